@@ -1,0 +1,149 @@
+/*
+ * Holds the one-click domestic-affairs job: on/off flags, speech and city strings, and a list of
+ * per-hero entries. OkFormat grades raw text by attempting a parse through TryParse. ToJsonString
+ * writes the job as a positional array that nests each AutoUpHero's own JSON. The ToString label
+ * also serves as the tree node key.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DraneTro.App.Dal;
+using DraneTro.Command;
+using DraneTro.Models;
+using DraneTro.Properties;
+using DraneTro.rControls;
+
+namespace DraneTro.rConfigs
+{
+    partial class ConfigAutoUp : ITreeView
+    {
+        public bool enabledspeek;
+        public string speekHeroStr;
+        public string cityStr;
+        public bool enabled;
+        public List<AutoUpHero> items;
+
+        /// <summary>
+        /// Any failure while building from the text, including a non-string argument failing the
+        /// cast, is caught; cwg is then null and false is returned.
+        /// </summary>
+        public static bool TryParse(object jsonStr, out ConfigAutoUp cwg)
+        {
+            try {
+                cwg = new ConfigAutoUp((string)jsonStr);
+                return true;
+            }
+            catch
+            {
+                cwg = null;
+                return false;
+            }
+        }
+
+        public static FormatState OkFormat(object jsonStr)
+        {
+            FormatState fmtState = FormatState.未知;
+            // Whitespace-only text stays 未知 without a parse attempt; otherwise the parse result
+            // alone picks 异常 or 正常.
+            if (((string)jsonStr).Trim() == "")
+                fmtState = FormatState.未知;
+            else
+            {
+                bool flag = TryParse(jsonStr, out ConfigAutoUp tmp);
+                if (!flag) fmtState = FormatState.异常;
+                else fmtState = FormatState.正常;
+            }
+            return fmtState;
+        }
+
+        public void CreateTreeNodes(TreeNode tn)
+        {
+            // Searching only direct children for the ToString key means repeated calls add at most
+            // one node per parent.
+            var treeNodeArray = tn.Nodes.Find(ToString(), false);
+            if (treeNodeArray.Length > 0)
+                return;
+
+            tn.Nodes.Add(new TreeNode("一键内政") { Name = ToString() });
+        }
+
+        public override string ToString()
+        {
+            return "一键内政";
+        }
+
+        public string ToJsonString()
+        {
+            // Readers must expect this order, with items stored as an array of already-serialized
+            // JSON strings; items must not be null.
+            var objs = new object[] {
+                enabled,
+                enabledspeek,
+                speekHeroStr,
+                cityStr,
+                items.Select(n => n.ToJsonString()).ToArray()
+            };
+            string jsonStr = Serial.JsonSerialize(objs);
+            return jsonStr;
+        }
+
+        public class AutoUpHero
+        {
+            public bool enabled;
+
+            public int cid;
+            public string cname;
+
+            public int hid;
+            public string hname;
+
+            public int type;
+            public int lilong;
+            public int takeyuanbao;
+            public int times;
+            public int timecan;
+
+            public override string ToString()
+            {
+                string tmpStr = "";
+                // Only type 1 adds the "-j " marker; 0 and any other value add nothing.
+                switch (this.type)
+                {
+                    case 0:
+                        tmpStr = "";
+                        break;
+                    case 1:
+                        tmpStr = "-j ";
+                        break;
+                }
+                // Disabled entries start with "[X] "; with type 1, lilong 5 and takeyuanbao 0 the
+                // text ends "-j [ -l 5 -y 0 ]".
+                var tmp = string.Format("{0}{1}{2}{3}[ -l {4} -y {5} ]",
+                    enabled ? "" : "[X] ",
+                    cname.PadRightEx(8, ' '),
+                    hname.PadRightEx(8, ' '),
+                    tmpStr,
+                    lilong,
+                    takeyuanbao
+                    );
+                return tmp;
+            }
+
+            public string ToJsonString()
+            {
+                // Ten values in fixed order; times and timecan are saved although ToString never
+                // shows them.
+                var objs = new object[] {
+                    enabled,
+                    cid,cname,
+                    hid,hname,
+                    type,
+                    lilong,takeyuanbao,times,timecan
+                };
+                string jsonStr = Serial.JsonSerialize(objs);
+                return jsonStr;
+            }
+        }
+    }
+}

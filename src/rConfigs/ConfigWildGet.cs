@@ -1,0 +1,154 @@
+/*
+ * Holds the wild-land raid settings: the level range, radius, count, upgrade options and exclusion
+ * strings. It also holds a list of WGTroop entries, each pairing a city and a hero with troops and
+ * a target. The settings round-trip as a positional JSON array. TryParse and OkFormat classify a
+ * stored string, and the type appears as a single node in the settings tree.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using FluorineFx.Json;
+using DraneTro.Command;
+using DraneTro.rObjects;
+using ICSharpCode.SharpZipLib.Zip;
+using System.Security.Cryptography;
+
+namespace DraneTro.rConfigs {
+    internal partial class ConfigWildGet : ITreeView {
+        public string wildStr;
+        public string excptCityStr;
+        public int stlevel;
+        public int etlevel;
+        public int wildR;
+        public int wildcount;
+        public int ruplevel;
+        public bool autoRup;
+        public int getLong;
+        public int troopCount;
+        public string exceptHidStr;
+        public bool exceptShaoshu;
+        public List<WGTroop> items;
+
+        /// <summary>
+        /// Any exception from the constructor is swallowed and reported as false with cwg set to
+        /// null. This includes a non-string argument failing the cast.
+        /// </summary>
+        public static bool TryParse(object jsonStr, out ConfigWildGet cwg) {
+            try {
+                cwg = new ConfigWildGet((string)jsonStr);
+
+                return true;
+            } catch {
+                cwg = null;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Blank or whitespace-only text gives 未知, text the constructor accepts gives 正常, and
+        /// anything else gives 异常. A non-string argument throws from the cast on the next line
+        /// instead of returning a state.
+        /// </summary>
+        public static FormatState OkFormat(object jsonStr) {
+            if (((string)jsonStr).Trim() == "") {
+                return FormatState.未知;
+            }
+
+            ConfigWildGet c;
+
+            if (TryParse(jsonStr, out c)) {
+                return FormatState.正常;
+            }
+
+            return FormatState.异常;
+        }
+
+        /// <summary>
+        /// Writes the fields as a positional array rather than as named properties, so their order
+        /// is the format. Each troop is first turned into its own JSON string, which makes items an
+        /// array of strings nested inside the outer array. exceptShaoshu comes after them at the
+        /// end. A null items list throws here.
+        /// </summary>
+        public string ToJsonString()
+            => Serial.JsonSerialize(new object[] {
+                wildStr,
+                excptCityStr,
+                stlevel,
+                etlevel,
+                wildR,
+                wildcount,
+                ruplevel,
+                autoRup,
+                getLong,
+                troopCount,
+                exceptHidStr,
+                items.Select(hm => hm.ToJsonString()).ToArray(),
+                exceptShaoshu
+            }
+        );
+
+        /// <summary>
+        /// This text is both the label of the tree node and the key that CreateTreeNodes searches
+        /// for.
+        /// </summary>
+        public override string ToString() => "打野";
+
+        public void CreateTreeNodes(TreeNode tn) {
+            TreeNode[] a = tn.Nodes.Find(ToString(), false);
+
+            if (a != null) {
+                return;
+            }
+
+            tn.Nodes.Add(new TreeNode {
+                Text = "打野"
+            });
+        }
+
+        /// <summary>
+        /// One raid entry: enabled turns it on, cid/cname and hid/hname give the city and the hero,
+        /// and troopStr holds the troop mix that AP.GetSoliderStr formats for display.
+        /// </summary>
+        internal class WGTroop {
+            public bool enabled;
+            public int cid;
+            public string cname;
+            public int hid;
+            public string hname;
+            public string troopStr;
+            public string wildStr;
+            public string PresePosStr;
+            public long PreseValueDay;
+            public long nexttime;
+
+            public override string ToString()
+                => string.Format(
+                    "{0}[{1}].{2}\t兵:{3}\t地:{4} 时:{5})",
+                    PublicClass.PadRightEx(cname, 8, ' '),
+                    PublicClass.PadRightEx(hname, 8, ' '),
+                    AP.GetSoliderStr(troopStr),
+                    PresePosStr
+                );
+
+            /// <summary>
+            /// Serialized positionally in the same way as the outer config: ten values, ending with
+            /// nexttime.
+            /// </summary>
+            public string ToJsonString()
+                => Serial.JsonSerialize(new object[] {
+                    enabled,
+                    cid,
+                    cname,
+                    hid,
+                    hname,
+                    troopStr,
+                    wildStr,
+                    PresePosStr,
+                    PreseValueDay,
+                    nexttime
+                }
+                );
+        }
+    }
+}

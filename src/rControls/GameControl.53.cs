@@ -1,0 +1,220 @@
+/*
+ * Filters map cities and wild fields into targets. gd.bde tests a city against the type list and
+ * one of eight owner modes held in bdd. Where a level range applies, it fetches the field level
+ * from the server and writes it back onto the matching rxsWild entry. gi and gk are predicates
+ * over rxsWild lists, and they reach the shared gd state through their bdv, bee and ber fields.
+ */
+namespace DraneTro.rControls
+{
+	using DraneTro.Helpers;
+	using DraneTro.rClass;
+	using DraneTro.rExtension;
+	using DraneTro.rGlobal;
+	using DraneTro.rObjects;
+	using DraneTro.rPackets;
+	using System;
+	using System.Collections.Generic;
+	using System.Drawing.Printing;
+	using System.Reflection;
+	using System.Runtime.CompilerServices;
+	using System.Windows.Forms;
+	using X4vckRISblwYfhcLu1;
+
+	internal partial class GameControl : UserControl
+	{
+		private sealed partial class gd
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool bde(DraneTro.rObjects.CityInfo n)
+			{
+				DraneTro.rObjects.FieldInfo fif;
+				DraneTro.rObjects.rxsWild wild;
+				// The type check runs before the mode switch, so every mode, including unknown
+				// ones, rejects cities of unlisted types.
+				if (!bdd.cityType.Contains(n.citytype))
+				{
+					return false;
+				}
+				// Modes 1 to 3 need the owner name, the alliance name or either one to be listed.
+				// Modes 4 to 6 need it to be absent, and a value above 7 rejects the city.
+				switch (bdd.userType)
+				{
+				case 0:
+					// Mode 0 accepts only cities whose owner and alliance names are both empty.
+					if (n.username != "" || n.unionname != "")
+					{
+						return false;
+					}
+					// A failed lookup is retried once only when tmperr equals that one error
+					// value, and failing both times rejects the city.
+					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && tmperr == yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) && !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr))
+					{
+						return false;
+					}
+					// Bounds are inclusive: with levelMin 3 and LevelMax 6, levels 3 through 6
+					// pass.
+					if (fif.level < bdd.levelMin || fif.level > bdd.LevelMax)
+					{
+						return false;
+					}
+					wild = bdd.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == fif.wid);
+					if (wild != null)
+					{
+						wild.level = fif.level;
+					}
+					break;
+				case 1:
+					if (!bdd.names.Contains(n.username))
+					{
+						return false;
+					}
+					break;
+				case 2:
+					if (!bdd.names.Contains(n.unionname))
+					{
+						return false;
+					}
+					break;
+				case 3:
+					if (!bdd.names.Exists((string m) => m == n.username || m == n.unionname))
+					{
+						return false;
+					}
+					break;
+				case 4:
+					if (bdd.names.Contains(n.username))
+					{
+						return false;
+					}
+					break;
+				case 5:
+					if (bdd.names.Contains(n.unionname))
+					{
+						return false;
+					}
+					break;
+				case 6:
+					if (bdd.names.Exists((string m) => m == n.username || m == n.unionname))
+					{
+						return false;
+					}
+					break;
+				case 7:
+					// Mode 7 needs flag 5, and an empty names list accepts any owner.
+					if (n.flag != 5 || (bdd.names.Count != 0 && !bdd.names.Contains(n.username)))
+					{
+						return false;
+					}
+					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && tmperr == yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) && !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr))
+					{
+						return false;
+					}
+					if (fif.level < bdd.levelMin || fif.level > bdd.LevelMax)
+					{
+						return false;
+					}
+					wild = bdd.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == fif.wid);
+					if (wild != null)
+					{
+						wild.level = fif.level;
+					}
+					break;
+				default:
+					return false;
+				}
+				// Mode 7 keeps the server level written above. Every other accepted city marks its
+				// field entry with level 20, so in mode 0 the fetched level is overwritten.
+				if (bdd.userType == 7)
+				{
+					return true;
+				}
+				int wid = AP.cid2wid(n.cid);
+				wild = bdd.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == wid);
+				if (wild != null)
+				{
+					wild.level = 20;
+				}
+				return true;
+			}
+		}
+
+		private sealed class gi
+		{
+			public GameControl.gd bdv;
+
+			public GameControl.ga bdw;
+
+			public List<DraneTro.rObjects.CityInfo> result_q;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool bdz(DraneTro.rObjects.rxsWild n)
+			{
+				// Only type-0 entries can match an accepted city, and each city's cid is mapped to
+				// a wid for the comparison.
+				if (n.type != 0)
+				{
+					return false;
+				}
+				return result_q.Exists(delegate(DraneTro.rObjects.CityInfo m)
+				{
+					return AP.cid2wid(m.cid) == n.wid;
+				});
+			}
+		}
+
+		private sealed class gk
+		{
+			public GameControl.gd bee;
+
+			public GameControl.ga bef;
+
+			public List<DraneTro.rObjects.rxsWild> queryw;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool beg(DraneTro.rObjects.rxsWild n)
+			{
+				// Returns true only for entries that are not type 0 and whose wid is absent from
+				// queryw.
+				if (n.type == 0)
+				{
+					return false;
+				}
+				return !queryw.Exists(delegate(DraneTro.rObjects.rxsWild m)
+				{
+					return m.wid == n.wid;
+				});
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public bool beh(DraneTro.rObjects.rxsWild n)
+			{
+				if (n.type == 0)
+				{
+					return false;
+				}
+				// beh also drops fields without a positive ownnercid.
+				if (n.ownnercid <= 0)
+				{
+					return false;
+				}
+				return !queryw.Exists(delegate(DraneTro.rObjects.rxsWild m)
+				{
+					return m.wid == n.wid;
+				});
+			}
+		}
+
+		private sealed partial class gn
+		{
+			public GameControl.gk beq;
+
+			public GameControl.gd ber;
+
+			public GameControl.ga bes;
+
+			public int trytime;
+
+			public DraneTro.rObjects.FieldInfo n;
+		}
+	}
+}
