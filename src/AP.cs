@@ -31,6 +31,8 @@ namespace DraneTro
     /// </summary>
     class AP
     {
+        /// <summary>The program's hidden string table under this name.</summary>
+        public static string Enc(int id) => X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(id);
         public static string TempPath;
         public static bool AutoLogin;
         /// <summary>
@@ -78,9 +80,8 @@ namespace DraneTro
 
         /// <summary>
         /// Runs once, before the first use of any AP member; BASE_TICKS and endserver are readonly,
-        /// so only this constructor can set them. DateTime.Parse follows the current culture, and a
-        /// date string it cannot read makes the first access to AP throw
-        /// TypeInitializationException.
+        /// so only this constructor can set them. DateTime.TryParse follows the current culture, and a
+        /// date string it cannot read leaves the default date.
         /// </summary>
         static AP()
         {
@@ -101,7 +102,8 @@ namespace DraneTro
             AP.fyStyle = 0;
             AP.sessionId = X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8418);
 
-            System.DateTime dt = DateTime.Parse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8012));
+            // An unreadable base date leaves the default date, so type initialization never fails on it.
+            DateTime.TryParse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8012), out System.DateTime dt);
             // Ticks count 100-nanosecond units, so dividing by 10000 gives milliseconds and then
             // by 1000 gives whole seconds; for example, Ticks of 630,000,000,000,000,000 give
             // 63,000,000,000.
@@ -127,9 +129,8 @@ namespace DraneTro
                 X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8896),
                 X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8926)
             };
-            // Parsed the same way as the base date above, so an unreadable string fails type
-            // initialization in the same way.
-            AP.endserver = DateTime.Parse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8438));
+            // Parsed the same way as the base date above, so an unreadable string leaves the default.
+            DateTime.TryParse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8438), out AP.endserver);
             AP.navwebbrowerindex = 0;
         }
 
@@ -740,7 +741,7 @@ namespace DraneTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime getDateTime(long times)
         {
-            DateTime dt = DateTime.Parse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8012));
+            DateTime.TryParse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8012), out DateTime dt);
             int seconds = (int)times % 86400;
             int day = (int)times / 86400;
             int hours = seconds / 3600;

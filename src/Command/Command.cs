@@ -8,9 +8,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using SmartIM;
 using DraneTro.rControls;
-using DraneTro.rForms;
 using FluorineFx;
 using System.Web.Script.Serialization;
 using ICSharpCode.SharpZipLib.Zip;

@@ -67,6 +67,19 @@ namespace DraneTro.Command
         /// </summary>
         public LogMessage() : this("", "", MessageType.Unkown) { }
 
+        /// <summary>
+        /// A message stamped with the current time.
+        /// </summary>
+        public LogMessage(string id, string content, MessageType type) : this(id, DateTime.Now, content, type) { }
+
+        public LogMessage(string id, DateTime time, string content, MessageType type)
+        {
+            _id = id;
+            _time = time;
+            _content = content;
+            _type = type;
+        }
+
         #endregion
 
         #region 方法
@@ -84,4 +97,14 @@ namespace DraneTro.Command
 
         #endregion
     }
+
+    /// <summary>
+    /// 消息类型: a log at one level takes every type whose value is at most that level's.
+    /// </summary>
+    public enum MessageType
+    {
+        Unkown, Error, Warning, Success, Info, Common, Calculation
+    }
+
+    delegate void LogMessageHandler(object sender, LogMessage lm);
 }

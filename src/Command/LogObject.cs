@@ -48,6 +48,15 @@ namespace DraneTro.Command
         /// </summary>
         public LogObject(string logpath, string headname) : this(logpath, LogType.Daily, headname, MessageType.Warning) { }
 
+        public LogObject(string logpath, LogType t, string headname, MessageType level)
+        {
+            _Name = headname;
+            path = logpath;
+            logtype = t;
+            HeadName = headname;
+            loglevel = level;
+        }
+
         #endregion
 
         #region 属性
@@ -157,5 +166,13 @@ namespace DraneTro.Command
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// 日志文件的分割周期
+    /// </summary>
+    public enum LogType
+    {
+        Daily, Weekly, Monthly, Annually
     }
 }

@@ -8,14 +8,12 @@
  * on the thread pool.
  */
 using DraneTro.rControls;
-using DraneTro.rTasks;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DraneTro.rObjects;
-using DraneTro.rchannels;
 using DraneTro.rConfigs;
 
 namespace DraneTro.Frm

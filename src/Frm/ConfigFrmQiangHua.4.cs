@@ -9,9 +9,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using DraneTro.rObjects;
-using Rxsg.rMaps;
-using Rxsg.rMisc;
-using Rxsg.rUi;
 using DraneTro.rConfigs;
 
 namespace DraneTro.Frm

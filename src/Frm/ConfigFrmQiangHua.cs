@@ -8,8 +8,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DraneTro.Forg;
-using DraneTro.Go;
 using DraneTro.rConfigs;
 using DraneTro.rControls;
 using DraneTro.rObjects;

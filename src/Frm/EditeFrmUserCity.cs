@@ -12,12 +12,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
 using DraneTro.Command;
-using DraneTro.contr;
 using System.Collections;
 using DraneTro.rConfigs;
 using DraneTro.rControls;
 using System.Web.Script.Serialization;
-using DraneTro.rControls.DragSelect;
 namespace DraneTro.Frm
 {
     internal class EditeFrmUserCity : aDialog

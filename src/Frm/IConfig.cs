@@ -5,8 +5,6 @@
 using System.Windows.Forms;
 using DraneTro.rObjects;
 using DraneTro.rConfigs;
-using DraneTro.rFormat;
-using DraneTro.SUI;
 
 namespace DraneTro.Frm
 {

@@ -8,9 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using DraneTro.App.Dal;
 using DraneTro.Command;
-using DraneTro.Models;
 using DraneTro.Properties;
 using DraneTro.rControls;
 

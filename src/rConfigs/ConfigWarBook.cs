@@ -11,7 +11,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DraneTro.Command;
-using DraneTro.Common;
 namespace DraneTro.rConfigs
 {
     partial class ConfigWarBook : ITreeView

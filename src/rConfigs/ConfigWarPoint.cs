@@ -6,9 +6,7 @@
  */
 using System;
 using System.Windows.Forms;
-using DraneTro.MyLib;
 using System.Runtime.CompilerServices;
-using DraneTro.OwnWebControl;
 using DraneTro.Command;
 
 namespace DraneTro.rConfigs

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using FluorineFx.Json;
 using DraneTro.Command;
 using DraneTro.rObjects;
 using ICSharpCode.SharpZipLib.Zip;

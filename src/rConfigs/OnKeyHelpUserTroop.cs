@@ -3,12 +3,9 @@
  * and copies every field from the source, so the copy can be edited without changing the original.
  */
 using DraneTro.Command;
-using DraneTro.Settings;
-using FluorineFx.Json;
 using System.Web;
 using FluorineFx;
 using System.Windows.Forms;
-using DraneTro.Logic;
 
 namespace DraneTro.rConfigs
 {

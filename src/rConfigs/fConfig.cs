@@ -3,7 +3,6 @@
  * nodes from a given TreeNode.
  */
 using System.Windows.Forms;
-using DraneTro.SUI;
 using DraneTro.rObjects;
 
 namespace DraneTro.rConfigs

@@ -14,16 +14,12 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using FluorineFx;
-using FluorineFx.Util;
 using ICSharpCode.SharpZipLib.Zip;
 using DraneTro;
 using DraneTro.rConfigs;
 using DraneTro.rObjects;
 using SharpPcap;
-using SharpPcap.LibPcap;
 using SharpPcap.Packets;
-using SharpPcap.Packets.IP;
-using SharpPcap.Packets.Tcp;
 namespace DraneTro.rControls
 {
     internal partial class GameControl : UserControl

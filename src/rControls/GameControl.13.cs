@@ -4,11 +4,9 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using AxShockwaveFlashObjects;
 using DraneTro;
 using DraneTro.rObjects;
 using SharpPcap;
-using SharpPcap.LibPcap;
 using System.Web.Script.Serialization;
 using FluorineFx;
 using System.Data.Common;

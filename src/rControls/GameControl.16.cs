@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DraneTro;
-using DraneTro.Object.rxsgv3Object;
-using DraneTro.enums;
 using DraneTro.rObjects;
 using FluorineFx;
 using System.Collections;
 using System.Web.Script.Serialization;
-using DraneTro.rScripts;
-using DraneTro.Wealthy;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 namespace DraneTro.rControls

@@ -18,10 +18,7 @@ using System.Web.Script.Serialization;
 using DraneTro.rObjects;
 using FluorineFx;
 using DraneTro.rConfigs;
-using DraneTro.rObjects.rBackpackInfo;
 using SharpPcap;
-using DraneTro.rExeFile;
-using DraneTro.rHelper;
 
 
 namespace DraneTro.rControls

@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using System.Web;
 using System.Web.Script.Serialization;
 using FluorineFx;
-using DraneTro.ui;
 using DraneTro.Properties;
 using SharpPcap;
 using System.Collections;

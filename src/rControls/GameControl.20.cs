@@ -8,14 +8,8 @@
  */
 using FluorineFx;
 using FluorineFx.AMF3;
-using FluorineFx.Messaging.Api;
-using FluorineFx.Messaging.Rtmp;
-using FluorineFx.Messaging.Rtmp.Event;
-using FluorineFx.Messaging.Rtmp.SO;
 using DraneTro.rControls;
 using DraneTro.rObjects;
-using DraneTro.rTools;
-using DraneTro.rTools.rDatabase;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

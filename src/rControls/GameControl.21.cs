@@ -5,17 +5,11 @@ using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using System.Resources;
 using System.Collections.Concurrent;
-using FluorineFx.Configuration;
-using FluorineFx.Json;
 using FluorineFx;
 using FluorineFx.AMF3;
 using FluorineFx.Messaging.Messages;
-using DraneTro.rMethod;
 using DraneTro.rObjects;
-using DraneTro.rForms;
-using DraneTro.rUI;
 using DraneTro.rConfigs;
-using DraneTro.wcf;
 using System.Runtime.CompilerServices;
 namespace DraneTro.rControls
 {

@@ -17,7 +17,6 @@ using System.Security.Cryptography;
 using System.Net;
 using System.IO;
 using DraneTro.rObjects;
-using DraneTro.Event;
 namespace DraneTro.rControls
 {
     internal partial class GameControl : UserControl

@@ -11,10 +11,6 @@ using System.Windows.Forms;
 using System.Reflection.Emit;
 using System.Security.Cryptography;
 
-using DraneTro.Page;
-using DraneTro.sAS;
-using DraneTro.Page.Universal;
-using DraneTro.Page.Base;
 using DraneTro.rObjects;
 using FluorineFx;
 using System.Runtime.CompilerServices;

@@ -11,10 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DraneTro.rObjects;
-using DraneTro.rForms;
 using System.Windows.Forms.VisualStyles;
 using DraneTro.Command;
-using DraneTro.rForms.Tips;
 using System.Dynamic;
 
 namespace DraneTro.rControls

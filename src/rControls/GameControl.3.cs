@@ -8,15 +8,8 @@
  */
 using FluorineFx;
 using FluorineFx.Messaging.Messages;
-using FluorineFx.Net;
 using DraneTro.Command;
-using DraneTro.MyAttributes;
-using DraneTro.rForms;
-using DraneTro.rRes;
-using DraneTro.Util;
 using SharpPcap;
-using SharpPcap.AirPcap;
-using SharpPcap.WinPcap;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using FluorineFx;
 using DraneTro.Frm;
-using DraneTro.net;
 using DraneTro.rConfigs;
 using DraneTro.rObjects;
 using System.Drawing.Imaging;

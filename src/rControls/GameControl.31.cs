@@ -1,7 +1,5 @@
 using DraneTro.Frm;
 using DraneTro.rObjects;
-using DraneTro.Util;
-using SysHtmlProject;
 using System;
 using System.Data;
 using System.Threading;

@@ -9,15 +9,11 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using FluorineFx.Messaging;
 using FluorineFx;
-using FluorineFx.Net;
 using FluorineFx.AMF3;
 using DraneTro.rObjects;
 using DraneTro.Command;
 using DraneTro.Frm;
-using DraneTro.rBinary;
-using DraneTro.rBinary.flv;
 using System.Web;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -133,5 +129,8 @@ namespace DraneTro.rControls
             // Reached for any dialog result other than OK.
             return null;
         }
+
+        /// <summary>The hidden string table under this name: the key itself is the placeholder.</summary>
+        static string F(string key) => key;
     }
 }

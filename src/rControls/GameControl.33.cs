@@ -13,9 +13,6 @@ using System.Windows.Forms;
 using DraneTro.Command;
 using DraneTro.Frm;
 using DraneTro.rObjects;
-using DraneTro.rSession;
-using DraneTro.rGlobalSetting;
-using DraneTro.rControls.rControlTools;
 using System.Web.Script.Serialization;
 
 namespace DraneTro.rControls

@@ -14,7 +14,6 @@ namespace DraneTro.rControls
     using System.Linq;
     using System.Web.Script.Serialization;
     using System.Windows.Forms;
-    using FluorineFx.Messaging.Rtmp.SharedObject;
     using DraneTro.Command;
     using DraneTro.Frm;
     using DraneTro.rObjects;

@@ -13,11 +13,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DraneTro.rNetwork;
 using DraneTro.rObjects;
 using DraneTro.Command;
-using DraneTro.rPacket;
-using DraneTro.Frm.bOneKeyOpAmrors;
 using DraneTro.Frm;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;

@@ -12,13 +12,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using DraneTro.cFiddler;
 using DraneTro.Command;
 using DraneTro.Frm;
-using DraneTro.Manage;
 using DraneTro.rObjects;
-using DraneTro.sFunctions;
-using DraneTro.tracingObj;
 
 
 namespace DraneTro.rControls

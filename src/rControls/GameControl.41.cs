@@ -8,10 +8,8 @@
  */
 using DraneTro.Command;
 using DraneTro.Frm;
-using DraneTro.net;
 using DraneTro.rLibrary;
 using DraneTro.rObjects;
-using rxsgGameAI;
 using SharpPcap;
 using System;
 using System.Collections.Generic;

@@ -6,8 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using DraneTro.Command;
 using DraneTro.rConfigs;
-using DraneTro.rControls.rLog;
-using DraneTro.rControls.UControls;
 using DraneTro.rObjects;
 
 namespace DraneTro.rControls

@@ -11,10 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DraneTro.Command;
-using DraneTro.rControls.rBase;
 using DraneTro.rObjects;
 using DraneTro.rConfigs;
-using AxShockwaveFlashObjects;
 using DraneTro.Frm;
 
 namespace DraneTro.rControls

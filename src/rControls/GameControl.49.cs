@@ -13,14 +13,9 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 
-using DraneTro.rCache;
 using DraneTro.rObjects;
 using DraneTro.rConfigs;
-using DraneTro.rProtocol;
 using DraneTro.Command;
-using DraneTro.rBasic;
-using DraneTro.rEngine;
-using DraneTro.rProtocolModel;
 
 namespace DraneTro.rControls
 {

@@ -11,15 +11,11 @@
 using System;
 using System.Windows.Forms;
 using DraneTro.Properties;
-using AxShockwaveFlashObjects;
-using DraneTro.rFunctions;
 using System.Collections;
 using System.Web.Script.Serialization;
 using FluorineFx;
 using DraneTro.rObjects;
-using DraneTro.RxsgCommand.CommandProccess;
 using DraneTro.Frm;
-using DraneTro.rForBackGroung;
 using System.Runtime.CompilerServices;
 
 namespace DraneTro.rControls

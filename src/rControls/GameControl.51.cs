@@ -13,7 +13,6 @@ using System.Web;
 using System.Timers;
 using System.Threading;
 using System.Collections;
-using AxShockwaveFlashObjects;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
@@ -22,13 +21,9 @@ using System.Web.Script.Serialization;
 using System.Media;
 using System.Runtime.CompilerServices;
 using DraneTro.Command;
-using DraneTro.Command.lRequest;
-using DraneTro.cLogin;
 using DraneTro.rObjects;
 using DraneTro.rConfigs;
-using SharpPcap.WinPcap;
 using SharpPcap;
-using DraneTro.rForms;
 
 namespace DraneTro.rControls
 {

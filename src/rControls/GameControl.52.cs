@@ -13,8 +13,6 @@ using System.Runtime.InteropServices;
 using DraneTro.rObjects;
 using DraneTro.rControls;
 using DraneTro.rConfigs;
-using DraneTro.rSF;
-using DraneTro.rScripts;
 
 namespace DraneTro.rControls
 {

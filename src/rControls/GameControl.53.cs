@@ -6,12 +6,7 @@
  */
 namespace DraneTro.rControls
 {
-	using DraneTro.Helpers;
-	using DraneTro.rClass;
-	using DraneTro.rExtension;
-	using DraneTro.rGlobal;
 	using DraneTro.rObjects;
-	using DraneTro.rPackets;
 	using System;
 	using System.Collections.Generic;
 	using System.Drawing.Printing;

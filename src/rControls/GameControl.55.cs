@@ -7,7 +7,6 @@
  * one.
  */
 using DraneTro.rConfigs;
-using DraneTro.rControls.rConfigTableUserControl;
 using DraneTro.rObjects;
 using System;
 using System.Collections.Generic;

@@ -14,16 +14,10 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using DraneTro.Command;
-using DraneTro.Configs;
-using DraneTro.Control;
-using DraneTro.rCommands;
 using DraneTro.rConfigs;
-using DraneTro.rHelp;
 using DraneTro.rObjects;
-using AV;
 using CommandActive = DraneTro.Configs.CommandActive;
 using Keys = System.Windows.Forms.Keys;
-using AxShockwaveFlashObjects;
 using IKeys = System.Windows.Forms.Keys;
 
 namespace DraneTro.rControls {

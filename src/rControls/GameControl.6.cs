@@ -11,7 +11,6 @@
 namespace DraneTro.rControls
 {
     using FluorineFx;
-    using DraneTro.rGlobals;
     using DraneTro.rObjects;
     using System.Collections.Generic;
     using System.Windows.Forms;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FluorineFx;
-using FluorineFx.Configuration;
 using FluorineFx.IO;
-using FluorineFx.Json;
 using DraneTro.rObjects;
 using System.Runtime.CompilerServices;
 using System.Collections;

@@ -17,18 +17,12 @@ using System.ComponentModel;  //执行后台操作
 using System.Runtime.CompilerServices;
 
 using SharpPcap;
-using PacketDotNet;
 using FluorineFx;
 using AxShockwaveFlashObjects;      //FLASh
-using FluorineFx.Net;
-using FluorineFx.Configuration;
 
 using DraneTro.rObjects;
 using DraneTro.rConfigs;
-using DraneTro.Messaging;
-using DraneTro.rObjectTypes;
 using DraneTro.rControls;
-using BaseLib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Web.UI;
@@ -36,9 +30,6 @@ using System.Security.Cryptography;
 
 using DraneTro.Command;
 using System.Security.Policy;
-using BaseLib.Http;
-using DraneTro.JsonClass;
-using DraneTro.GameUtils;
 
 namespace DraneTro.rControls
 {    

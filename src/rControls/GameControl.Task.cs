@@ -18,14 +18,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using DraneTro.rConfig;
 using DraneTro.rConfigs;
-using DraneTro.rEvents;
 using DraneTro.rObjects;
-using DraneTro.rSpells;
 
-using QCommon.Core;
-using QCommon.Events;
 
 namespace DraneTro.rControls
 {

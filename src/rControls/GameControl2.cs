@@ -9,11 +9,8 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using rDataCore;
-using DraneTro.rEvent;
 using DraneTro.rObjects;
 using FluorineFx;
-using SmartDll;
 
 namespace DraneTro.rControls
 {

@@ -11,8 +11,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using FluorineFx;
 using FluorineFx.Messaging.Messages;
-using FluorineFx.Net;
-using DraneTro.rWin;
 using System.Runtime.CompilerServices;
 using DraneTro.rObjects;
 

@@ -15,7 +15,6 @@ using System.Web.Script.Serialization;
 using FluorineFx;
 using DraneTro.Command;
 using DraneTro.rObjects;
-using DraneTro.rObjects.BaseObjects;
 
 namespace DraneTro.rControls
 {

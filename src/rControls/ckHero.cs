@@ -3,9 +3,7 @@
  * energy values plus a checked flag, with no logic of its own.
  */
 using System.Windows.Forms;
-using Gsc.App;
 using DraneTro.Command;
-using DraneTro.Models;
 using DraneTro.Properties;
 
 namespace DraneTro.rControls

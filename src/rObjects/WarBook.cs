@@ -13,6 +13,15 @@ namespace DraneTro.rObjects
         public string cityName;
         public string cityCmd;
         public List<ActionDetail> items = null;
+
+        /// <summary>
+        /// One comma piece of a war-book line names the city; its steps are added later.
+        /// </summary>
+        public WarBookAction(string line)
+        {
+            cityName = line;
+            items = new List<ActionDetail>();
+        }
         /// <summary>
         /// Returns the first "ccwin" step whose fname equals taskName. Since items starts as null,
         /// it must be assigned before this is called.
