@@ -1,5 +1,3 @@
-using System;
-
 using Xunit;
 
 namespace DraneTro.Tests
@@ -7,13 +5,12 @@ namespace DraneTro.Tests
     public class HiddenStringsTests
     {
         [Fact]
-        public void AP_starts_with_placeholder_dates_and_round_trips_times()
+        public void AP_starts_with_placeholder_dates_and_counts_seconds_from_its_base()
         {
             // The base date is a placeholder that does not parse: AP must still initialise.
-            var dt = new DateTime(2011, 5, 6, 7, 8, 9);
-            Assert.Equal(dt, AP.getDateTime(AP.getTimeSpan(dt)));
+            Assert.Equal(90061, AP.getTimeSpan(AP.getDateTime(90061)));
             Assert.Equal(AP.Enc(6916), X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(6916));
-            Assert.NotEqual(AP.Enc(6916), AP.Enc(33956));
+            Assert.NotEqual(StringTable.Get(6916), Protection.StringTable.Get(33956));
         }
     }
 }
