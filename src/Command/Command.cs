@@ -50,6 +50,19 @@ namespace DraneTro.Command
         public DraneTro.rControls.GameControl gc;
 
         /// <summary>
+        /// Opens the command on the game's AMF gateway ("http://" + host + path): service1 carries the
+        /// asynchronous sends, service2 the synchronous ones and service3 the city commands.
+        /// </summary>
+        public Command(DraneTro.rControls.GameControl gc, string gateway, string destination)
+        {
+            this.gc = gc;
+            service1 = new RemotingObject(gateway, destination);
+            service2 = new RemotingObject(gateway, destination);
+            service3 = new RemotingObject(gateway, destination);
+            mOpen = true;
+        }
+
+        /// <summary>
         /// Expects an ArrayList. The `as` cast gives null for any other type, and that null is what
         /// gets serialized.
         /// </summary>
@@ -178,8 +191,8 @@ namespace DraneTro.Command
             }
 
             long time = gc.getServerTime();
-            // The server time must fit in an int, or int.Parse throws before anything is sent.
-            Object sign = getSign(uid, vsid, int.Parse(time.ToString()));
+            // The sign takes the time's low 32 bits, as the bit operators of the game's client do.
+            Object sign = getSign(uid, vsid, unchecked((int)time));
 
             object list2c = null;
             if (DES_EN == true)
@@ -246,7 +259,7 @@ namespace DraneTro.Command
             }
 
             long time = gc.getServerTime();
-            Object sign = getSign(uid, vsid, int.Parse(time.ToString()));
+            Object sign = getSign(uid, vsid, unchecked((int)time));
 
             object list2c = null;
             if (DES_EN == true)

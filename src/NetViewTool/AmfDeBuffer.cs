@@ -12,11 +12,11 @@ namespace NetViewTool
         public static ASObject GetASObject(object bytes)
         {
             MemoryStream m_memoryStream;
-            AMF3.ByteArray m_byteArray;
+            FluorineFx.AMF3.ByteArray m_byteArray;
             ASObject as_obj;
 
             m_memoryStream = new MemoryStream((byte[])bytes, 0, ((byte[])bytes).Length);
-            m_byteArray = new AMF3.ByteArray(m_memoryStream);
+            m_byteArray = new FluorineFx.AMF3.ByteArray(m_memoryStream);
             m_byteArray.Uncompress();
             as_obj = (ASObject)m_byteArray.ReadObject();
             return as_obj;

@@ -80,7 +80,7 @@ namespace DraneTro.rControls
 			// A bad cast or a short array is caught below and shown, yet ret stays true, so partly
 			// filled maps still count as loaded.
 			try{
-				Int64 sTime = AP.INT(robj[0]);
+				Int64 sTime = AP.LONG(robj[0]);
 				// Ticks/10000/1000 gives local seconds; the offset is the server time minus the
 				// local seconds since AP.BASE_TICKS. For example, server 1000 and local 990 give
 				// 10.
