@@ -58,6 +58,16 @@ namespace NetViewTool
             }
         }
 
+        /// <summary>
+        /// Takes every capture device, and the hardware addresses of those that have one as the
+        /// local list.
+        /// </summary>
+        private WinCapHelper()
+        {
+            pdlist = Pcap.GetAllDevices();
+            localEndpoints = pdlist.Where(n => n.MacAddress != null).Select(n => n.MacAddress.ToString()).ToList();
+        }
+
         public static int OutSecoends
         {
             get
@@ -215,9 +225,8 @@ namespace NetViewTool
                     (n.Address.Equals(tcpPack.DestinationAddress) && (n.Port == 0 || n.Port == tcpPack.DestinationPort)));
                 if (!isWatched) return;
                 // When the hardware-address list is empty every packet passes. Otherwise a packet
-                // passes if some entry differs from its source or its destination hardware
-                // address.
-                bool isLocal = localEndpoints.Count > 0 ? localEndpoints.Exists(n => tcpPack.SourceHwAddress.ToString() != n || tcpPack.DestinationHwAddress.ToString() != n) : true;
+                // passes if some entry equals its source or its destination hardware address.
+                bool isLocal = localEndpoints.Count > 0 ? localEndpoints.Exists(n => tcpPack.SourceHwAddress.ToString() == n || tcpPack.DestinationHwAddress.ToString() == n) : true;
                 if (!isLocal) return;
                 // Pure acknowledgements and other packets with no payload never open or extend a
                 // stream.
@@ -407,7 +416,9 @@ namespace NetViewTool
 
         /// <summary>
         /// An exception on one adapter is traced and stops setup for the adapters after it.
-        /// Adapters without addresses are skipped, matching StopAll.
+        /// Adapters without addresses are skipped, matching StopAll. Then, once a second until
+        /// StopAll aborts the thread, streams that have aged or gone quiet are closed and handed
+        /// on, since the packet handler only looks at them when another packet comes in.
         /// </summary>
         private void Run()
         {
@@ -428,6 +439,33 @@ namespace NetViewTool
             catch (Exception er)
             {
                 System.Diagnostics.Trace.WriteLine(string.Format("{0}:{1}", DateTime.Now, er.Message));
+            }
+            while (true)
+            {
+                Thread.Sleep(1000);
+                Semaphore sem = semaphore_1;
+                sem.WaitOne();
+                try
+                {
+                    lock (syncObj)
+                    {
+                        TSK.ForEach(n => n.CheckOver());
+                        foreach (RealTcpStack tsk1 in TSK.Where(n => n.IsOver).ToList())
+                        {
+                            TSK.Remove(tsk1);
+                            if (!tsk1.IsTimeOut)
+                                TcpPackCreated(tsk1);
+                        }
+                    }
+                }
+                catch (Exception er)
+                {
+                    System.Diagnostics.Trace.WriteLine(string.Format("{0}:{1}", DateTime.Now, er.Message));
+                }
+                finally
+                {
+                    sem.Release();
+                }
             }
         }
       
@@ -465,17 +503,18 @@ namespace NetViewTool
             return (n != null);
         }
         /// <summary>
-        /// Joins one clause per endpoint address, each starting with " and ", and wraps the whole
-        /// in parentheses. Run trims the result and hands it to each adapter.
+        /// Joins one "host" clause per endpoint address with " or " behind "tcp and", for example
+        /// "tcp and ( host 1.2.3.4 or host 5.6.7.8 )"; with no endpoints it is just "tcp". Run
+        /// trims the result and hands it to each adapter.
         /// </summary>
         private void SetFilter()
         {
             _filter = "";
             foreach (IPEndPoint lep in endpoints)
             {
-                _filter += " and " + lep.Address.ToString() + " != " + lep.Address.ToString();
+                _filter += (_filter == "" ? "host " : " or host ") + lep.Address.ToString();
             }
-            _filter = "( " + _filter + " )";
+            _filter = _filter == "" ? "tcp" : "tcp and ( " + _filter + " )";
         }
 
         internal partial class RealTcpStack
@@ -503,6 +542,39 @@ namespace NetViewTool
             private Int64 cursqnNumber; public Int64 CurrSQN { get { return cursqnNumber; } }
             private Int64 ackNumber; public Int64 ACKN { get { return ackNumber; } }
             private DateTime lastPsh;
+
+            /// <summary>
+            /// Opens the stream with its first packet, which fixes the two ends and the
+            /// acknowledgement number the rest of the send carries.
+            /// </summary>
+            public RealTcpStack(TCPPacket pack, bool isRequest)
+            {
+                IsRequest = isRequest;
+                _SourceIP = pack.SourceAddress.ToString();
+                _SourcePort = pack.SourcePort;
+                _DestinationIP = pack.DestinationAddress.ToString();
+                _DestinationPort = pack.DestinationPort;
+                sequenceNumber = pack.SequenceNumber;
+                ackNumber = pack.AcknowledgmentNumber;
+                tflag = DateTime.Now;
+                lastPsh = tflag;
+                tcpPacks = new List<TCPPacket>();
+                packEnter(pack);
+            }
+
+            /// <summary>
+            /// The age and push checks of IsRightPack, for when no packet comes.
+            /// </summary>
+            public void CheckOver()
+            {
+                if (DateTime.Now.Subtract(tflag).TotalSeconds > OutSecoends)
+                {
+                    _timeOut = true;
+                    _isOver = true;
+                }
+                if (DateTime.Now.Subtract(lastPsh).TotalSeconds > 3)
+                    _isOver = true;
+            }
 
             /// <summary>
             /// Returns true only when the packet is taken into this stream. Along the way it may
@@ -600,6 +672,12 @@ namespace NetViewTool
             private bool isOver; public bool IsOver { get { return isOver; } }
             private bool _timeOut; public bool IsTimeOut { get { return _timeOut; } }
             private DateTime tflag;
+
+            public RealHttpStack(RealTcpStack stx)
+            {
+                packStx = stx;
+                tflag = DateTime.Now;
+            }
 
             public RealTcpStack PackStx
             {

@@ -3,6 +3,15 @@ using System.IO;
 
 namespace NetViewTool
 {
+    /// <summary>
+    /// OnHttpPackDataed: one request stream with its response stream.
+    /// </summary>
+    delegate void WinCapHttpEventHandler(object sender, WinCapHelper.RealHttpStack e);
+    /// <summary>
+    /// OnTcpPackDataed: one finished stream.
+    /// </summary>
+    delegate void WinCapTcpEventHandler(object sender, WinCapHelper.RealTcpStack e);
+
     class WinCapHttpDataEventArgs : EventArgs
     {
         private string _SourceIP;
