@@ -328,7 +328,7 @@ namespace DraneTro.Command
 
                 data = w.DownloadData(ConstVal.APPHost + host + RxfyPath + "downloadfile.ashx?machinemark=" + machinemark + "&passport=" + mypassport);
                 string[] h = w.ResponseHeaders.GetValues("Content-Disposition");
-                if (h.Length == 0)
+                if (h == null || h.Length == 0)
                 {
                     err = "格式文件并不存在请联系管理员!";
                     return false;
@@ -376,7 +376,7 @@ namespace DraneTro.Command
 
                 data = w.DownloadData(ConstVal.APPHost + host + RxfyPath + "downloadfile.ashx?machinemark=" + machinemark + "&passport=" + mypassport + "&u1=" + u1 + "&p1=" + p1);
                 string[] h = w.ResponseHeaders.GetValues("Content-Disposition");
-                if (h.Length == 0)
+                if (h == null || h.Length == 0)
                 {
                     err = "格式文件并不存在请联系管理员!";
                     return false;
