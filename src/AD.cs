@@ -569,18 +569,22 @@ namespace DraneTro
             }
         }
 
-        public static string get_Daili()
+        public static string Daili
         {
-            return daili;
+            get
+            {
+                return daili;
+            }
+            set
+            {
+                daili = value;
+            }
         }
 
         /// <summary>
-        /// value must be a string or null; any other type throws on the cast.
+        /// Base address of the licence/update service (App.config appSettings AccessHost), set by Program.Main.
         /// </summary>
-        public static void set_Daili(object value)
-        {
-            daili = (string) value;
-        }
+        public static string AccessHost;
 
         public static bool DailiEnabled
         {

@@ -20,6 +20,13 @@ namespace DraneTro
         Thread myLoginThread;
         FormWindowState LastState;      //记录窗口最小化前一个状态
 
+        public Form1()
+        {
+            InitializeComponent();
+            paopaofrm = new aFormPaoPao();
+            paopaofrm.Click += new EventHandler(PaoPaoFrm_Click);
+        }
+
         /// <summary>
         /// 更改系统热键
         /// </summary>
@@ -366,6 +373,7 @@ namespace DraneTro
                 {
                     rControl = item as GameControl;
                     rControl.OnStateChaned -= new GameControl.StateChange(gameControl1_OnStateChaned);
+                    rControl.ControlClose();
                 }
                 else if (item is Button)
                 {
@@ -582,7 +590,8 @@ namespace DraneTro
             }
             if (tabControl1.TabPages.Count >= count)
             {
-                MessageBox.Show("存在未知授权类型");
+                MessageBox.Show(count == 0 ? "存在未知授权类型" : "客户端最大数量限制，不能创建新的客户端。");
+                return;
             }
             NewPanel(new ConfigSystem.PageParmeter(0, "", "", "", false, true));
         }
@@ -619,7 +628,7 @@ namespace DraneTro
         #region 关于和检测
         private void 关于ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("rundll32.exe", @"url.dll,FileProtocolHandler http://txb.elvibex.com/joinm/qunf.aspx");
+            aDialogHelp.OpenURL(aDialogHelp.getDefwebBrowserStr(), "http://txb.elvibex.com/joinm/qunf.aspx");
         }
         private void webBrowser5_BeforeNewWindow(object sender, WebBrowserExtendedNavigatingEventArgs e)
         {
@@ -677,7 +686,7 @@ namespace DraneTro
         /// </summary>
         private void 游戏支持ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("rundll32.exe", @"url.dll,FileProtocolHandler http://txb.elvibex.com/2011guide.aspx");
+            aDialogHelp.OpenURL(aDialogHelp.getDefwebBrowserStr(), "http://txb.elvibex.com/2011guide.aspx");
         }
         #region 更新补丁包
         private bool loadUpdatePack(string newFilurl)
@@ -812,7 +821,7 @@ namespace DraneTro
         {
             try
             {
-                System.Diagnostics.Process.Start("rundll32.exe", @"url.dll,FileProtocolHandler http://txb.elvibex.com/2011pc/read.aspx");
+                aDialogHelp.OpenURL(aDialogHelp.getDefwebBrowserStr(), "http://txb.elvibex.com/2011pc/read.aspx");
             }
             catch (Exception ex)
             {

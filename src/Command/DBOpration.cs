@@ -1,5 +1,5 @@
 /*
- * Caches per-account game lists in a local OleDb database and reads per-server settings from it.
+ * Caches per-account game lists in a local database and reads per-server settings from it.
  * City, hero and item lists are each flattened into one text value, with fields joined by '~' and
  * records by '#', and kept in one row per host and passport that is updated if present or inserted
  * if not. The loaders split that text back into objects and keep only records with a positive id.

@@ -43,6 +43,23 @@ namespace DraneTro.Command
 
         #region 方法
 
+        /// <summary> 日志线程, one for all instances </summary>
+        private static Thread worker;
+
+        /// <summary>
+        /// Starts the worker that drains the queue, unless one is already running.
+        /// </summary>
+        public Log()
+        {
+            lock (logMessages)
+            {
+                if (worker != null && worker.IsAlive) return;
+                worker = new Thread(Work);
+                worker.IsBackground = true;
+                worker.Start();
+            }
+        }
+
         #region 启动日志
 
         /// <summary>
@@ -276,13 +293,13 @@ namespace DraneTro.Command
                             lo.FileOpen();
                         }
                         // One entry is the time, type and content joined by " ： ", followed by a
-                        // fixed trailer.
+                        // fixed trailer and the end of the line.
                         lo.writer.Write(message.Time); //时间
                         lo.writer.Write(" ： ");
                         lo.writer.Write(message.Type);  //类型
                         lo.writer.Write(" ： ");
                         lo.writer.Write(message.Content);  //内容
-                        lo.writer.Write(@"		<description/>	</message>");
+                        lo.writer.WriteLine(@"		<description/>	</message>");
                         // Flushing after each message puts entries on disk even if the process
                         // ends without CloseAll.
                         lo.writer.Flush();

@@ -15,6 +15,30 @@ namespace DraneTro.rConfigs
 {
     partial class ConfigSystem
     {
+        public const string IsTestKey = "IsTest";
+        public const string HotkeyKey = "Hotkey";
+        public const string ScanBuildKey = "ScanBuild";
+        public const string DailiEnabledKey = "DailiEnabled";
+        public const string DailiKey = "Daili";
+        public const string ScanWaringKey = "ScanWaring";
+        public const string ScanWarBookKey = "ScanWarBook";
+        public const string ScanAutoTroopKey = "ScanAutoTroop";
+        public const string ScanKeJiKey = "ScanKeJi";
+        public const string ScanSoilderKey = "ScanSoilder";
+        public const string loginModleKey = "loginModle";
+        public const string loginPassPortKey = "loginPassPort";
+        public const string loginPassWordKey = "loginPassWord";
+        public const string loginRememberKey = "loginRemember";
+
+        /// <summary>
+        /// Empty options and no accounts until ConfigIni loads the file.
+        /// </summary>
+        public ConfigSystem()
+        {
+            mydir = new Dictionary<string, string>();
+            list = new List<PageParmeter>();
+        }
+
         /// <summary>
         /// Reads the stored "curDate" entry and, when it is absent or blank, returns today's local
         /// date formatted as yyyy-MM-dd. There is no setter, so the entry only changes through
@@ -407,7 +431,7 @@ namespace DraneTro.rConfigs
         {
             // The same path is used by SaveDatasetToFile, so a save followed by ConfigIni
             // round-trips.
-            String fileName = AP.configpath + "\\config.ini";
+            String fileName = System.IO.Path.Combine(AP.configpath, "config.ini");
             DataSet ds = null;
             try
             {
@@ -504,7 +528,7 @@ namespace DraneTro.rConfigs
 
         void SaveDatasetToFile(DataSet ds)
         {
-            string strFilename = AP.configpath + "\\config.ini";
+            string strFilename = System.IO.Path.Combine(AP.configpath, "config.ini");
             // Writes the two-table DataSet as XML through ClassXml to the same file that
             // loadDataSetformFile reads.
             DraneTro.Command.ClassXml.DataSetSaveToXml(ds, strFilename);
@@ -527,6 +551,17 @@ namespace DraneTro.rConfigs
                 : this(vindex, addr, pp, pw, isauto, ispor, 0)
             {
 
+            }
+
+            public PageParmeter(int vindex, String addr, String pp, String pw, bool isauto, bool ispor, gameType vgt)
+            {
+                index = vindex;
+                address = addr;
+                passport = pp;
+                password = pw;
+                autoLogin = isauto;
+                isProcess = ispor;
+                gt = vgt;
             }
         }
     }

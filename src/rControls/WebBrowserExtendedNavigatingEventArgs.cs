@@ -14,6 +14,12 @@ namespace DraneTro.rControls
         private string _Frame;
         #endregion
 
+        public WebBrowserExtendedNavigatingEventArgs(string url, string frame)
+        {
+            _Url = url;
+            _Frame = frame;
+        }
+
         #region Public methods
         public string Url
         {
