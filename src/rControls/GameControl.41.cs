@@ -84,7 +84,7 @@ namespace DraneTro.rControls
 
             // Whatever message Zip.UnZipFile wrote into err is replaced by a fixed one. The zip
             // file stays in the game folder whether or not extraction succeeds.
-            if (!Zip.UnZipFile(zipfile, gamePath, out err))
+            if (!Zip.UnZipFile(zipfile, gamePath, "card", out err))
             {
                 err = "解压配置文件失败";
                 return false;

@@ -117,6 +117,23 @@ namespace DraneTro.rControls
             this.Invoke(new Action<string>(ame), new object[] { "" });
         }
 
+        /// <summary>
+        /// 授权检查的结果（会员等级）显示在等级标签上
+        /// </summary>
+        private void amd(string text)
+        {
+            this.label8.Text = text;
+        }
+
+        /// <summary>
+        /// 撤销授权：等级与到期时间一起清除
+        /// </summary>
+        private void ame(string text)
+        {
+            this.label8.Text = text;
+            this.lbvaluetime.Text = text;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public rxCity getCityInfo(int vcid)
         {
