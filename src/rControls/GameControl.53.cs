@@ -17,8 +17,37 @@ namespace DraneTro.rControls
 
 	internal partial class GameControl : UserControl
 	{
+		/// <summary>
+		/// The search's settings shared by its filters: the city types and names to match, the
+		/// owner mode, the level range, the wild list whose levels get written back, and the
+		/// GameControl that looks up field levels.
+		/// </summary>
+		private sealed class ga
+		{
+			public List<int> cityType;
+
+			public int userType;
+
+			public List<string> names;
+
+			public int levelMin;
+
+			public int LevelMax;
+
+			public List<DraneTro.rObjects.rxsWild> wlist;
+
+			public GameControl bcy;
+		}
+
 		private sealed partial class gd
 		{
+			public GameControl.ga bdd;
+
+			/// <summary>
+			/// The last field lookup's error text.
+			/// </summary>
+			public string tmperr;
+
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool bde(DraneTro.rObjects.CityInfo n)
 			{

@@ -17,6 +17,22 @@ namespace DraneTro.rControls
 {
 	internal partial class GameControl : UserControl
 	{
+		/// <summary>
+		/// Outer scopes of the construction filters (hi, hj) and of the armour-level filler
+		/// (jy): the filters keep references to them but read nothing from them.
+		/// </summary>
+		private sealed class hi
+		{
+		}
+
+		private sealed class hj
+		{
+		}
+
+		private sealed class jy
+		{
+		}
+
 		private sealed partial class hl
 		{
 			internal sealed class hm

@@ -73,6 +73,17 @@ namespace DraneTro.rControls
 			}
 		}
 
+		/// <summary>
+		/// The city's rank as an aPosation value: its type.
+		/// </summary>
+		public int cityPosation
+		{
+			get
+			{
+				return this._type;
+			}
+		}
+
 		// Token: 0x06000FF0 RID: 4080 RVA: 0x00325380 File Offset: 0x00323580
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string ToString()

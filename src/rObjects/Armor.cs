@@ -67,6 +67,7 @@ namespace DraneTro.rObjects
         /// </summary>
         public int evalue;
         public string ename;
+        public int Isvip;
 		
 		/// <summary>
 		/// Returns the slot label for a part code. Codes 1 to 12 have labels, and any other code,

@@ -66,8 +66,9 @@ namespace DraneTro.rObjects
             // Task is cast to aGetOut first, so that type's own text is printed rather than the
             // bare number; the timing part prints the formatted endtime, a dash, then starttime,
             // and state 0 gives the departed label while any other value gives the returning
-            // label.
-            String result = String.Format("任务：{0} 出发地：{1}<{5}> 目标地：{3}<{6}> 部队：{4} {7}-{8} 状态：{9}", (aGetOut)task,
+            // label. The start place is shown with the enemy's name, the target place with the
+            // target city's name.
+            String result = String.Format("任务：{0} 出发地：{1}<{3}> 目标地：{5}<{6}> 部队：{4} {7}-{8} 状态：{9}", (aGetOut)task,
                 AP.GetCityPosPad(this.cid), this.origincity, this.enemyuser,
                 AP.GetSoliderStr(this.soldiers),
                 AP.GetCityPosPad(this.targetcid),

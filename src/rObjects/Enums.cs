@@ -6,6 +6,10 @@ namespace DraneTro.rObjects
 {
     enum AutoType
     {
+        /// <summary>
+        /// A dialog's job before it is told which one it edits.
+        /// </summary>
+        Unknow = 0,
         自动养兵 = 1, 自动出征, 自动内政, 自动科技, 自动建设, 招募兵将, 据点战场, 剧情战场, 自动历练,
         占领采集, 战斗指挥, 自动赤壁, 自动强化, 报警设置, 任务设置, 烽火征途, 快速过关
     }
@@ -33,13 +37,48 @@ namespace DraneTro.rObjects
         /// </summary>
         西凉铁骑 = 45, 南蛮象兵, 青州兵, 虎豹骑, 突骑兵, 藤甲兵
     }
-    enum aLargess { 黄金 = 0, 珍珠, 珊瑚, 琉璃, 琥珀, 玛瑙, 水晶, 翡翠, 玉石, 夜明珠 }
+    /// <summary>
+    /// 无 is -1 so that 黄金 keeps value 0 and its own name when printed.
+    /// </summary>
+    enum aLargess { 黄金 = 0, 珍珠, 珊瑚, 琉璃, 琥珀, 玛瑙, 水晶, 翡翠, 玉石, 夜明珠, 无 = -1 }
     enum aStayState { 驻军 = 4, 采集 }
-    enum aGetOut { 运输 = 0, 派遣, 侦查, 掠夺, 占领 }
+    enum aGetOut { 运输 = 0, 派遣, 侦查, 掠夺, 占领, 征战, 进军 }
     enum gameType { rxsg, xrxsg, rxsg2, rxsgfast, rxsg1 }
     enum aTroopStartType { 运输 = 0, 派遣, 侦查, 掠夺, 占领 }
     /// <summary>
     /// 主将 jumps to 7 and 历练 to 10, so the values 6 and 9 have no name.
     /// </summary>
     enum aHeroState { 空闲 = 0, 城守, 出征, 战斗, 驻守, 俘虏, 主将 = 7, 军师, 历练 = 10 }
+
+    /// <summary>
+    /// How a troop's automatic target choice goes on (TroopDetail.autoWild): 0 keeps a fixed target
+    /// list and switches the troop off when none is left, 1 scans again on a timer, 2 takes its
+    /// targets from the task list.
+    /// </summary>
+    enum autoWildType { 出战后取消 = 0, 行军后30秒, 占领世界城池 }
+
+    /// <summary>
+    /// rxsWild.type of a map square; 0 is a city, as in aWtype.
+    /// </summary>
+    enum wildType { WORLD_CITY = 0 }
+
+    /// <summary>
+    /// A field's type as the server numbers it (ItemCityFiled.type); callers cast the numbers.
+    /// </summary>
+    enum FieldType { }
+
+    /// <summary>
+    /// Who holds a city's field; other holders are cast from their numbers.
+    /// </summary>
+    enum CityFiledType { Self = 0 }
+
+    /// <summary>
+    /// The city command index sent by sendCityCommand.
+    /// </summary>
+    enum Rx_CityCommand { HEROIVIEW = 1, ARMYINIT = 2 }
+
+    /// <summary>
+    /// A user city's rank (rxcityi.type); 0 is an ordinary city.
+    /// </summary>
+    enum aPosation { 普通 = 0 }
 }

@@ -314,6 +314,29 @@ namespace DraneTro.rObjects
 			}
 		}
 
+		/// <summary>
+		/// The hero id under the name the task worker matches on.
+		/// </summary>
+		public int HeroId
+		{
+			get
+			{
+				return this._hid;
+			}
+		}
+
+		/// <summary>
+		/// The hero's bravery, cBravery plus tBravery, which the chief swap compares with its
+		/// minimum.
+		/// </summary>
+		public int l
+		{
+			get
+			{
+				return this._tBravery + this._cBravery;
+			}
+		}
+
 		public override string ToString()
 		{
 			string str = null;

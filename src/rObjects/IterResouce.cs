@@ -29,5 +29,10 @@ namespace DraneTro.rObjects
         public int unionid;
 
         public int limittime;
+
+        /// <summary>
+        /// Order in which the food relist cancels queued sales.
+        /// </summary>
+        public int z;
     }
 }

@@ -79,6 +79,18 @@ namespace DraneTro.rObjects
         public int inform;
         public string todo;
         public bool state;
+        /// <summary>
+        /// state as a number: 1 for a finished task whose reward waits, 0 for one still to do.
+        /// </summary>
+        public int status
+        {
+            get { return state ? 1 : 0; }
+        }
+        public int isComplete
+        {
+            get { return state ? 1 : 0; }
+        }
+        public int costcount;
     }
     class FenghuoCity
     {

@@ -13,6 +13,29 @@ namespace DraneTro.rObjects
         public int tsid; // 目标城池
         public int priority;
         public int distance=0;
+
+        /// <summary>
+        /// Reads the record ToFormatString and ToFormatString1 write: row, sid, type, tsid and
+        /// priority, then distance when there is a sixth field. Padding spaces are ignored; any
+        /// other count of fields, or a field that is not a number, throws.
+        /// </summary>
+        public WarOpration(string formatStr)
+        {
+            string[] parts = formatStr.Split(',');
+            if (parts.Length != 5 && parts.Length != 6)
+            {
+                throw new System.FormatException(formatStr);
+            }
+            row = int.Parse(parts[0].Trim());
+            sid = int.Parse(parts[1].Trim());
+            type = int.Parse(parts[2].Trim());
+            tsid = int.Parse(parts[3].Trim());
+            priority = int.Parse(parts[4].Trim());
+            if (parts.Length == 6)
+            {
+                distance = int.Parse(parts[5].Trim());
+            }
+        }
         /// <summary>
         /// Any exception is caught and reported as false with wo set to null. That covers the
         /// string cast of a non-string argument and anything thrown by the string constructor.
@@ -151,6 +174,16 @@ namespace DraneTro.rObjects
 
     public   int jun;
     public   int troopid;
+
+        /// <summary>
+        /// The field's type as a FieldType value.
+        /// </summary>
+        public FieldType fType
+        {
+            get { return (FieldType)type; }
+        }
+
+        public CityFiledType yType;
 
         public override string ToString()
         {

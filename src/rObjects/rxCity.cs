@@ -133,6 +133,17 @@ namespace DraneTro.rObjects
 
 		public int govermentLevel;
 
+		/// <summary>
+		/// The key the interior settings file a city under: the city itself.
+		/// </summary>
+		public int areaid
+		{
+			get
+			{
+				return cid;
+			}
+		}
+
 		private List<rxBuild> builds = new List<rxBuild>();
 
 		private List<rxHero> heros = new List<rxHero>();

@@ -40,6 +40,10 @@ namespace DraneTro.rObjects
         /// Defaults to null until assigned.
         /// </summary>
         public string extName;
+        /// <summary>
+        /// Non-zero keeps the hero out of recruiting.
+        /// </summary>
+        public int isDispatch;
 
         public int id
         {
