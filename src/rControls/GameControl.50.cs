@@ -76,6 +76,17 @@ namespace DraneTro.rControls
         }
         bool vipRefreshChoice5(List<string> n) => n.Count > 0;
 
+        // 工具栏“上传配置”“下载配置”：在线程池里执行，按钮在执行期间不可用
+        private void tsbtnUpConfigZip_Click(object sender, EventArgs e)
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(upConfigZip);
+        }
+
+        private void tsbtnDowmConfigZip_Click(object sender, EventArgs e)
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(downConfigZip);
+        }
+
         //备份绑定配置文件
         void upConfigZip(object x)
         {
