@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using FluorineFx.IO;
 using FluorineFx.Messaging.Messages;
@@ -18,12 +20,13 @@ namespace DraneTro.Tests
     public class CaptureTests
     {
         /// <summary>
-        /// Packet capture on the loopback device (libpcap, run as root): one AMF POST to a small
-        /// HttpListener reaches OnHttpPackDataed once, as a request/response pair whose bodies
-        /// RealBaseTcpPack decodes through AmfDeBuffer.
+        /// Packet capture on the loopback device (libpcap, run as root): two POSTs on one
+        /// connection to a small HttpListener each reach OnHttpPackDataed once, as a
+        /// request/response pair whose bodies RealBaseTcpPack reads: the first both AMF (through
+        /// AmfDeBuffer), the second answered chunked and gzipped.
         /// </summary>
         [Fact]
-        public void Amf_post_on_loopback_is_reported_once_as_a_pair_with_both_bodies()
+        public void Posts_on_loopback_are_reported_once_each_as_pairs_with_both_bodies()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -43,6 +46,16 @@ namespace DraneTro.Tests
                 ctx.Response.ContentLength64 = answerData.Length;
                 ctx.Response.OutputStream.Write(answerData, 0, answerData.Length);
                 ctx.Response.Close();
+                ctx = server.GetContext();
+                ctx.Request.InputStream.CopyTo(Stream.Null);
+                ctx.Response.SendChunked = true;
+                ctx.Response.AddHeader("Content-Encoding", "gzip");
+                using (GZipStream gz = new GZipStream(ctx.Response.OutputStream, CompressionMode.Compress))
+                {
+                    byte[] text = Encoding.UTF8.GetBytes("second answer");
+                    gz.Write(text, 0, text.Length);
+                }
+                ctx.Response.Close();
             });
             serve.IsBackground = true;
             serve.Start();
@@ -57,22 +70,11 @@ namespace DraneTro.Tests
             {
                 wincap.Listen();
                 Thread.Sleep(2000);
-                byte[] request = AmfEnBuffer.ToArray(AmfEnBuffer.GetRemotingMessage("null", "/1", null, "dest", null, "op",
-                    new object[] { 7, 8, 2, "S_SC", "loadGlobalData" }, new object[0]));
-                HttpWebRequest post = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/gateway");
-                post.Method = "POST";
-                post.ContentType = "application/x-amf";
-                post.ServicePoint.Expect100Continue = false;
-                using (Stream body = post.GetRequestStream())
-                {
-                    body.Write(request, 0, request.Length);
-                }
-                using (WebResponse response = post.GetResponse())
-                {
-                    response.GetResponseStream().CopyTo(Stream.Null);
-                }
+                Post(port, "/gateway", "application/x-amf", AmfEnBuffer.ToArray(AmfEnBuffer.GetRemotingMessage("null", "/1", null, "dest", null, "op",
+                    new object[] { 7, 8, 2, "S_SC", "loadGlobalData" }, new object[0])));
+                Post(port, "/page", "text/plain", Encoding.UTF8.GetBytes("second"));
                 // A finished exchange is reported within about four seconds of the answer.
-                for (int i = 0; i < 100 && got.Count == 0; i++)
+                for (int i = 0; i < 100 && got.Count < 2; i++)
                 {
                     Thread.Sleep(100);
                 }
@@ -85,7 +87,7 @@ namespace DraneTro.Tests
                 server.Stop();
             }
 
-            Assert.Single(got);
+            Assert.Equal(2, got.Count);
             RealBaseTcpPack pack = new RealBaseTcpPack(got[0]);
             HttpNode node = pack.Node;
             Assert.Null(pack.Error);
@@ -97,6 +99,26 @@ namespace DraneTro.Tests
             Assert.True(node.receviedisAmf);
             AcknowledgeMessage ack = (AcknowledgeMessage)((AMFMessage)node.receviedObjcet).GetBodyAt(0).Content;
             Assert.Equal("S_SC", ((object[])ack.body)[2]);
+            HttpNode second = new RealBaseTcpPack(got[1]).Node;
+            Assert.Equal("/page", second.Path);
+            Assert.Equal("second", Encoding.UTF8.GetString((byte[])second.sendObject));
+            Assert.Equal("second answer", Encoding.UTF8.GetString((byte[])second.receviedObjcet));
+        }
+
+        private static void Post(int port, string path, string contentType, byte[] data)
+        {
+            HttpWebRequest post = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + path);
+            post.Method = "POST";
+            post.ContentType = contentType;
+            post.ServicePoint.Expect100Continue = false;
+            using (Stream body = post.GetRequestStream())
+            {
+                body.Write(data, 0, data.Length);
+            }
+            using (WebResponse response = post.GetResponse())
+            {
+                response.GetResponseStream().CopyTo(Stream.Null);
+            }
         }
     }
 }
