@@ -38,6 +38,28 @@ namespace DraneTro
                 // 技术名称
                 string _techname;
                 public string techname { [MethodImpl(MethodImplOptions.NoInlining)] get { return _techname; } [MethodImpl(MethodImplOptions.NoInlining)] set { this._techname = value; } }
+                // 目标等级: the research pass compares the city's level with destlevel under this name
+                public int level { get { return destlevel; } set { destlevel = value; } }
+                // 排序: the research pass tries higher values first; it is the priority
+                public int minlevel { get { return priority; } set { priority = value; } }
+                // 剩余等级: none once complete, otherwise the target level; items with none left are dropped
+                public int levelremain { get { return IsComplete ? 0 : destlevel; } }
+                // 剩余时间: nothing is waited for before an item is tried again
+                public int timeremain { get { return 0; } }
+
+                public ItemTechnology()
+                {
+                }
+
+                public ItemTechnology(string jsonStr)
+                {
+                    object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+                    IsComplete = (bool)v[0];
+                    destlevel = Convert.ToInt32(v[1]);
+                    priority = Convert.ToInt32(v[2]);
+                    techid = Convert.ToInt32(v[3]);
+                    techname = (string)v[4];
+                }
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public override string ToString()
                 {
@@ -67,6 +89,21 @@ namespace DraneTro
             }
             public bool autofast;
             public List<ItemTechnology> TechnologyList;
+
+            public ConfigTechnology()
+            {
+                TechnologyList = new List<ItemTechnology>();
+            }
+
+            /// <summary>
+            /// Reads the array ToJsonString writes; text of another shape throws.
+            /// </summary>
+            public ConfigTechnology(string jsonStr)
+            {
+                object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+                TechnologyList = ((object[])v[0]).Select(n => new ItemTechnology((string)n)).ToList();
+                autofast = (bool)v[1];
+            }
             /// <summary>
             /// 尝试读入不会抛出异常
             /// </summary>

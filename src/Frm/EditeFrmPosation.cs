@@ -16,6 +16,11 @@ namespace DraneTro.Frm
 {
 	internal class EditeFrmPosation : aDialog
 	{
+		public EditeFrmPosation()
+		{
+			this.InitializeComponent();
+		}
+
 		public void LoadCitysStr(string citysStr)
 		{
 			// Stored before the empty check, so an empty or unconfirmed input stays unchanged in

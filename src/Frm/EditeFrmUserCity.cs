@@ -20,6 +20,11 @@ namespace DraneTro.Frm
 {
     internal class EditeFrmUserCity : aDialog
     {
+        public EditeFrmUserCity()
+        {
+            InitializeComponent();
+        }
+
         #region Dispose
         protected override void Dispose(bool disposing)
         {

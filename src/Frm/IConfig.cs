@@ -8,6 +8,11 @@ using DraneTro.rConfigs;
 
 namespace DraneTro.Frm
 {
+    /// <summary>
+    /// 配置保存时触发：操作类型、新的配置字符串、是否修改延迟、延迟秒数
+    /// </summary>
+    delegate void ConfigElpsed(AutoType at, string commandStr, bool isModifyDelay, int delayTime);
+
     interface IConfig
     {
         AutoType AT { get; }

@@ -12,6 +12,11 @@ namespace DraneTro.Frm
 	// Token: 0x02000238 RID: 568
 	internal class aDialogOneKey : aDialog
 	{
+		public aDialogOneKey()
+		{
+			this.InitializeComponent();
+		}
+
 		// Token: 0x06000E75 RID: 3701 RVA: 0x00318E48 File Offset: 0x00317048
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)

@@ -14,6 +14,11 @@ namespace DraneTro.Frm
 
 		private TextBox textBox1;
 
+		public aFormText()
+		{
+			this.InitializeComponent();
+		}
+
 		/// <summary>
 		/// Goes straight to the text box, so a read after the user edits returns the edited text.
 		/// </summary>

@@ -73,6 +73,12 @@ namespace DraneTro.Frm
             InitializeComponent();
         }
 
+        public bDoKeyReport(string savePath)
+            : base(savePath)
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Returns a new list of the non-empty string items in display order, so callers can change
         /// it without touching lb1.
@@ -223,10 +229,10 @@ namespace DraneTro.Frm
                     if (cb.Checked)
                         if (cb.Tag != null)
                         {
-                            // Each comma-separated piece goes through AP.I32, and only results
+                            // Each comma-separated piece goes through AP.INT, and only results
                             // above zero are kept. Results are appended without removing
                             // duplicates: two checked boxes that both yield 5 give [5, 5].
-                            List<int> ck = AP.STR(cb.Tag).Split(',').Select(n => AP.I32(n)).Where(n => n > 0).ToList();
+                            List<int> ck = AP.STR(cb.Tag).Split(',').Select(n => AP.INT(n)).Where(n => n > 0).ToList();
                             // The order follows gb.Controls, which is the Add order in
                             // InitializeComponent (ckd18, ckd10, ckd1, ckd17, …), not the numbers
                             // in the names.
@@ -251,7 +257,7 @@ namespace DraneTro.Frm
                     CheckBox cb = item as CheckBox;
                     if (cb.Tag != null)
                     {
-                        List<int> ck = AP.STR(cb.Tag).Split(',').Select(n => AP.I32(n)).Where(n => n > 0).ToList();
+                        List<int> ck = AP.STR(cb.Tag).Split(',').Select(n => AP.INT(n)).Where(n => n > 0).ToList();
                         ret = ret.Concat(ck).ToList();
                     }
                 }

@@ -22,6 +22,24 @@ namespace DraneTro.rConfigs
         public bool enabled;
         public List<AutoUpHero> items;
 
+        public ConfigAutoUp()
+        {
+            items = new List<AutoUpHero>();
+        }
+
+        /// <summary>
+        /// Reads the array ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigAutoUp(string jsonStr)
+        {
+            object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+            enabled = (bool)v[0];
+            enabledspeek = (bool)v[1];
+            speekHeroStr = (string)v[2];
+            cityStr = (string)v[3];
+            items = ((object[])v[4]).Select(n => new AutoUpHero((string)n)).ToList();
+        }
+
         /// <summary>
         /// Any failure while building from the text, including a non-string argument failing the
         /// cast, is caught; cwg is then null and false is returned.
@@ -102,6 +120,25 @@ namespace DraneTro.rConfigs
             public int times;
             public int timecan;
 
+            public AutoUpHero()
+            {
+            }
+
+            public AutoUpHero(string jsonStr)
+            {
+                object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+                enabled = (bool)v[0];
+                cid = Convert.ToInt32(v[1]);
+                cname = (string)v[2];
+                hid = Convert.ToInt32(v[3]);
+                hname = (string)v[4];
+                type = Convert.ToInt32(v[5]);
+                lilong = Convert.ToInt32(v[6]);
+                takeyuanbao = Convert.ToInt32(v[7]);
+                times = Convert.ToInt32(v[8]);
+                timecan = Convert.ToInt32(v[9]);
+            }
+
             public override string ToString()
             {
                 string tmpStr = "";
@@ -119,8 +156,8 @@ namespace DraneTro.rConfigs
                 // text ends "-j [ -l 5 -y 0 ]".
                 var tmp = string.Format("{0}{1}{2}{3}[ -l {4} -y {5} ]",
                     enabled ? "" : "[X] ",
-                    cname.PadRightEx(8, ' '),
-                    hname.PadRightEx(8, ' '),
+                    PublicClass.PadRightEx(cname, 8, ' '),
+                    PublicClass.PadRightEx(hname, 8, ' '),
                     tmpStr,
                     lilong,
                     takeyuanbao

@@ -22,6 +22,25 @@ namespace DraneTro.rConfigs
         public List<ItemBuild> Onelist;
         public List<ItemBuild1> Batlist;
 
+        public ConfigBuild()
+        {
+            Onelist = new List<ItemBuild>();
+            Batlist = new List<ItemBuild1>();
+        }
+
+        /// <summary>
+        /// Reads the array ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigBuild(string jsonStr)
+        {
+            object[] v = (object[])DraneTro.Command.Serial.JsonDeserialize(jsonStr);
+            isOneCut = (bool)v[0];
+            isBatCut = (bool)v[1];
+            Onelist = ((object[])v[2]).Select(n => new ItemBuild((string)n)).ToList();
+            Batlist = ((object[])v[3]).Select(n => new ItemBuild1((string)n)).ToList();
+            autofast = (bool)v[4];
+        }
+
         /// <summary>
         /// Any exception from the cast or the constructor is caught, so a non-string or unreadable
         /// input gives false with cwg set to null.
@@ -139,6 +158,23 @@ namespace DraneTro.rConfigs
             public int state { get => F_state; set => F_state = value; }
             public bool isexist { get => F_isexist; set => F_isexist = value; }
 
+            public ItemBuild()
+            {
+            }
+
+            public ItemBuild(string jsonStr)
+            {
+                object[] v = (object[])DraneTro.Command.Serial.JsonDeserialize(jsonStr);
+                IsComplete = (bool)v[0];
+                cid = Convert.ToInt32(v[1]);
+                cname = (string)v[2];
+                bid = Convert.ToInt32(v[3]);
+                taglevel = Convert.ToInt32(v[4]);
+                x = Convert.ToInt32(v[5]);
+                y = Convert.ToInt32(v[6]);
+                priority = Convert.ToInt32(v[7]);
+            }
+
             public override string ToString()
             {
                 string F_r;
@@ -149,7 +185,7 @@ namespace DraneTro.rConfigs
                     // bid is cast to the aBuild enum, so a defined value prints its member name
                     // and an undefined one prints the number, before going to PadRightEx with 6
                     // and a space.
-                    F_r = string.Format("[{0}]-[等级{1}][{2},{3}] {4}[{5}]-{6}", cname, PublicClass.PadRightEx(((DraneTro.rObjects.aBuild)bid).ToString(), 6, ' '), taglevel, x, y, IsComplete ? "⑥" : "", AD.Priority(priority), l, cid);
+                    F_r = string.Format("[{0}]-[{1}][等级{2}][{3},{4}] {5}[{6}]", cname, PublicClass.PadRightEx(((DraneTro.rObjects.aBuild)bid).ToString(), 6, ' '), taglevel, x, y, IsComplete ? "⑥" : "", AD.Priority(priority), l, cid);
                 }
                 else
                 {
@@ -193,6 +229,22 @@ namespace DraneTro.rConfigs
             public int taglevel { get => F_taglevel; set => F_taglevel = value; }
             public int count { get => F_count; set => F_count = value; }
             public int priority { get => F_priority; set => F_priority = value; }
+
+            public ItemBuild1()
+            {
+            }
+
+            public ItemBuild1(string jsonStr)
+            {
+                object[] v = (object[])DraneTro.Command.Serial.JsonDeserialize(jsonStr);
+                IsComplete = (bool)v[0];
+                cid = Convert.ToInt32(v[1]);
+                cname = (string)v[2];
+                bid = Convert.ToInt32(v[3]);
+                taglevel = Convert.ToInt32(v[4]);
+                count = Convert.ToInt32(v[5]);
+                priority = Convert.ToInt32(v[6]);
+            }
 
             public override string ToString()
             {

@@ -23,6 +23,29 @@ namespace DraneTro.rConfigs
 		public int curTime;
 		public int curIndex;
 
+		public ConfigFenghuo()
+		{
+		}
+
+		/// <summary>
+		/// Reads the array ToJsonString writes; text of another shape throws.
+		/// </summary>
+		public ConfigFenghuo(string jsonStr)
+		{
+			object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+			cid = Convert.ToInt32(v[0]);
+			name = (string)v[1];
+			hid = Convert.ToInt32(v[2]);
+			hname = (string)v[3];
+			startIndex = Convert.ToInt32(v[4]);
+			endindex = Convert.ToInt32(v[5]);
+			count = Convert.ToInt32(v[6]);
+			troopString = (string)v[7];
+			curDay = Convert.ToInt32(v[8]);
+			curTime = Convert.ToInt32(v[9]);
+			curIndex = Convert.ToInt32(v[10]);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool TryParse(Object jsonStr, out ConfigFenghuo cwg)
 		{

@@ -36,6 +36,42 @@ namespace DraneTro.rConfigs
 
 			public bool isDoubledResouce;
 
+			/// <summary>
+			/// Soldier kind the recruiting pass tests (it takes kinds containing 兵 other than 练兵),
+			/// the soldier id whose count must reach needMinCount, and the lowest barracks level,
+			/// both as number text. Written after the first seven slots.
+			/// </summary>
+			public string type = "";
+
+			public int typeid;
+
+			public string needMinCount = "0";
+
+			public string NeedLevel = "0";
+
+			public ItemSoilder()
+			{
+			}
+
+			public ItemSoilder(string jsonStr)
+			{
+				object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+				cid = Convert.ToInt32(v[0]);
+				cname = (string)v[1];
+				sid = Convert.ToInt32(v[2]);
+				sname = (string)v[3];
+				CountPerQueue = Convert.ToInt32(v[4]);
+				TotelHours = Convert.ToInt32(v[5]);
+				isDoubledResouce = (bool)v[6];
+				if (v.Length > 10)
+				{
+					type = (string)v[7];
+					typeid = Convert.ToInt32(v[8]);
+					needMinCount = (string)v[9];
+					NeedLevel = (string)v[10];
+				}
+			}
+
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
@@ -49,7 +85,7 @@ namespace DraneTro.rConfigs
 			{
 				// Values are written by position rather than by name, so this index order is the
 				// stored layout of each entry.
-				object[] values = new object[7];
+				object[] values = new object[11];
 				values[0] = cid;
 				values[1] = cname;
 				values[2] = sid;
@@ -57,6 +93,10 @@ namespace DraneTro.rConfigs
 				values[4] = CountPerQueue;
 				values[5] = TotelHours;
 				values[6] = isDoubledResouce;
+				values[7] = type;
+				values[8] = typeid;
+				values[9] = needMinCount;
+				values[10] = NeedLevel;
 				return Serial.JsonSerialize(values);
 			}
 		}
@@ -94,6 +134,46 @@ namespace DraneTro.rConfigs
 		public int autoArmorLevel;
 
 		public List<ConfigHeroSoilder.ItemSoilder> items;
+
+		/// <summary>
+		/// Lowest l, as number text, of the hero autoChangeHero makes chief; written in slot 17.
+		/// </summary>
+		public string autoChangeHeroLastWLevel = "0";
+
+		public ConfigHeroSoilder()
+		{
+			items = new List<ConfigHeroSoilder.ItemSoilder>();
+			autoArmorString = "";
+		}
+
+		/// <summary>
+		/// Reads the array ToJsonString writes; text of another shape throws.
+		/// </summary>
+		public ConfigHeroSoilder(string jsonStr)
+		{
+			object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+			enabled1 = (bool)v[0];
+			autoGetHongdong = (bool)v[1];
+			autoGiveUpHongdong = (bool)v[2];
+			iTong = Convert.ToInt32(v[3]);
+			iZheng = Convert.ToInt32(v[4]);
+			iYong = Convert.ToInt32(v[5]);
+			iZili = Convert.ToInt32(v[6]);
+			MaxLevel = Convert.ToInt32(v[7]);
+			enabled2 = (bool)v[8];
+			creadTSCthen10 = (bool)v[9];
+			autoChangeHero = (bool)v[10];
+			autoRateProtect = (bool)v[11];
+			autoCityMinSoilder = (bool)v[12];
+			items = ((object[])v[13]).Select(n => new ConfigHeroSoilder.ItemSoilder((string)n)).ToList();
+			autoArmor = (bool)v[14];
+			autoArmorString = (string)v[15];
+			autoArmorLevel = Convert.ToInt32(v[16]);
+			if (v.Length > 17)
+			{
+				autoChangeHeroLastWLevel = (string)v[17];
+			}
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool TryParse(object jsonStr, out ConfigHeroSoilder cwg)
@@ -152,7 +232,7 @@ namespace DraneTro.rConfigs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ToJsonString()
 		{
-			object[] values = new object[17];
+			object[] values = new object[18];
 			values[0] = this.enabled1;
 			values[1] = this.autoGetHongdong;
 			values[2] = this.autoGiveUpHongdong;
@@ -173,6 +253,7 @@ namespace DraneTro.rConfigs
 			values[14] = this.autoArmor;
 			values[15] = this.autoArmorString;
 			values[16] = this.autoArmorLevel;
+			values[17] = this.autoChangeHeroLastWLevel;
 			return Serial.JsonSerialize(values);
 		}
 	}

@@ -51,6 +51,45 @@ namespace DraneTro.rConfigs
         public bool ChibiTaskEnabled2;
         public bool ChibiTaskEnabled3;
 
+        public ConfigTasking()
+        {
+            DaliyTaskStr = SsTaskStr = SsTaskExceptCityStr = HuodongTaskStr = ChengzhangTaskStr = SuijiTaskStr = "";
+        }
+
+        /// <summary>
+        /// Reads the 26 slots ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigTasking(string jsonStr)
+        {
+            object[] v = (object[])DraneTro.Command.Serial.JsonDeserialize(jsonStr);
+            DaliyTaskEnabled = (bool)v[0];
+            DaliyTaskStr = (string)v[1];
+            SsTaskEnabled = (bool)v[2];
+            SsTaskStr = (string)v[3];
+            SsTaskExceptCityStr = (string)v[4];
+            SsTaskResouceA = Convert.ToInt32(v[5]);
+            SsTaskResouceB = Convert.ToInt32(v[6]);
+            SsTaskResouceC = Convert.ToInt32(v[7]);
+            SsTaskResouceD = Convert.ToInt32(v[8]);
+            SsTaskResouceE = Convert.ToInt32(v[9]);
+            SsTaskHeroLevel = Convert.ToInt32(v[10]);
+            SsTaskHeroCommand = Convert.ToInt32(v[11]);
+            SsTaskHeroLei = Convert.ToInt32(v[12]);
+            SsTaskHeroYong = Convert.ToInt32(v[13]);
+            SsTaskHeroZi = Convert.ToInt32(v[14]);
+            HuodongTaskEnabled = (bool)v[15];
+            HuodongTaskStr = (string)v[16];
+            ChengzhangTaskEnabled = (bool)v[17];
+            ChengzhangTaskStr = (string)v[18];
+            SuijiTaskEnabled = (bool)v[19];
+            SuijiTaskStr = (string)v[20];
+            KingTaskEnabled = (bool)v[21];
+            BatteTaskEnabled = (bool)v[22];
+            ChibiTaskEnabled1 = (bool)v[23];
+            ChibiTaskEnabled2 = (bool)v[24];
+            ChibiTaskEnabled3 = (bool)v[25];
+        }
+
         /// <summary>
         /// Any exception from the cast or the constructor is swallowed, so the result is false with
         /// cwg null, and callers test the return value instead of catching.

@@ -28,6 +28,29 @@ namespace DraneTro.rConfigs
         public int scount;
         public string excptCity;
         public string excptHeros;
+
+        public ConfigTroopSpring()
+        {
+            tslist = new List<TroopSpring>();
+            ZhanluanCitys = excptCity = excptHeros = "";
+        }
+
+        /// <summary>
+        /// Reads the array ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigTroopSpring(string jsonStr)
+        {
+            object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+            tslist = ((object[])v[0]).Select(n => new TroopSpring((string)n)).ToList();
+            isZhanluan = (bool)v[1];
+            ZhanluanCitys = (string)v[2];
+            ttlPerZCity = Convert.ToInt32(v[3]);
+            countPerMyCity = Convert.ToInt32(v[4]);
+            sid = Convert.ToInt32(v[5]);
+            scount = Convert.ToInt32(v[6]);
+            excptCity = (string)v[7];
+            excptHeros = (string)v[8];
+        }
         /// <summary>
         /// One donation record per target city. Its fields are written as a positional array, so
         /// their order in ToJsonString is the stored format.
@@ -44,6 +67,23 @@ namespace DraneTro.rConfigs
             public int offsetmax;//误差
             public int troopsCount;//剩余兵数(注意，小于这个数量就不捐兵了)
             public string exceptCityStr;//排除的城池
+
+            public TroopSpring()
+            {
+            }
+
+            public TroopSpring(string jsonStr)
+            {
+                object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+                tagcid = Convert.ToInt32(v[0]);
+                tagname = (string)v[1];
+                troopCountPerCity = Convert.ToInt32(v[2]);
+                foodcount = Convert.ToInt32(v[3]);
+                beforeScoend = Convert.ToInt32(v[4]);
+                offsetmax = Convert.ToInt32(v[5]);
+                troopsCount = Convert.ToInt32(v[6]);
+                exceptCityStr = (string)v[7];
+            }
 
 
             public override string ToString()

@@ -43,6 +43,34 @@ namespace DraneTro.rConfigs
 
 		public int wildCityfile;
 
+		public ConfigTroopStart()
+		{
+			selectWildStr = fuluFiler = "";
+			TroopList = new List<TroopDetail>();
+			ResouceCityList = new List<CityResManager>();
+		}
+
+		/// <summary>
+		/// Reads the array ToJsonString writes; text of another shape throws.
+		/// </summary>
+		public ConfigTroopStart(string jsonStr)
+		{
+			object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+			selectWildStr = (string)v[0];
+			areaWildR = Convert.ToInt32(v[1]);
+			tiliMin = Convert.ToInt32(v[2]);
+			firstWildGet = (bool)v[3];
+			AutoCheckForeler = (bool)v[4];
+			autoUpheros = (bool)v[5];
+			reflashWild = Convert.ToInt32(v[6]);
+			wildMaxCount = Convert.ToInt32(v[7]);
+			TroopList = ((object[])v[8]).Select(n => new TroopDetail((string)n)).ToList();
+			autoFulu = (bool)v[9];
+			fuluFiler = (string)v[10];
+			exceptShaoshu = (bool)v[11];
+			ResouceCityList = ((object[])v[12]).Select(n => new CityResManager((string)n)).ToList();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool TryParse(object jsonStr, out ConfigTroopStart cwg)
 		{
@@ -165,6 +193,80 @@ namespace DraneTro.rConfigs
 
 			public bool fastfitght;
 
+			/// <summary>
+			/// Read stationed troops before a pass, for ending a finished 征战; written after
+			/// fastfitght.
+			/// </summary>
+			public bool canish;
+
+			/// <summary>
+			/// Use trick 10 on every marching army before a pass; written after canish.
+			/// </summary>
+			public bool exEndhuanclose;
+
+			/// <summary>
+			/// The troop is led by a hero, so the pass reads its city's heroes.
+			/// </summary>
+			public bool autoHero
+			{
+				get { return hid > 0; }
+			}
+
+			/// <summary>
+			/// The first target city, which a troop moved out of a lost city does not move to.
+			/// </summary>
+			public int tagcid
+			{
+				get
+				{
+					List<int> cids = AP.getPosationCids(tagCityStr ?? "");
+					return cids.Count > 0 ? cids[0] : 0;
+				}
+			}
+
+			public TroopDetail()
+			{
+			}
+
+			public TroopDetail(string jsonStr)
+			{
+				object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+				Enabled = (bool)v[0];
+				cid = Convert.ToInt32(v[1]);
+				canme = (string)v[2];
+				hid = Convert.ToInt32(v[3]);
+				hanme = (string)v[4];
+				tagCityStr = (string)v[5];
+				autoWild = Convert.ToInt32(v[6]);
+				autoWildlevel = Convert.ToInt32(v[7]);
+				troopStr = (string)v[8];
+				resouceStr = (string)v[9];
+				junqi = (bool)v[10];
+				bengxi = (bool)v[11];
+				xigu = (bool)v[12];
+				space = Convert.ToInt32(v[13]);
+				stopBeforEnd = Convert.ToInt32(v[14]);
+				type = Convert.ToInt32(v[15]);
+				lastwar = Convert.ToInt64(v[16]);
+				lindex = Convert.ToInt32(v[17]);
+				lastReflash = Convert.ToInt64(v[18]);
+				zlAutoRpt = (bool)v[19];
+				AddPoingType = Convert.ToInt32(v[20]);
+				AutoHuiliang = (bool)v[21];
+				datemark = Convert.ToInt32(v[22]);
+				autoWildlevelMax = Convert.ToInt32(v[23]);
+				IsStopThenNoSolider = (bool)v[24];
+				wildTypeStr = (string)v[25];
+				jmjincan = (bool)v[26];
+				jmyydailao = (bool)v[27];
+				fastfitght = (bool)v[28];
+				if (v.Length > 30)
+				{
+					canish = (bool)v[29];
+					exEndhuanclose = (bool)v[30];
+				}
+			}
+
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()
 			{
@@ -239,7 +341,9 @@ namespace DraneTro.rConfigs
 					wildTypeStr,
 					jmjincan,
 					jmyydailao,
-					fastfitght
+					fastfitght,
+					canish,
+					exEndhuanclose
 				});
 			}
 
@@ -280,6 +384,21 @@ namespace DraneTro.rConfigs
 			public int foodcount;
 
 			public int state;
+
+			public CityResManager()
+			{
+			}
+
+			public CityResManager(string jsonStr)
+			{
+				object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+				cid = Convert.ToInt32(v[0]);
+				canme = (string)v[1];
+				zzCount = Convert.ToInt32(v[2]);
+				wildres = Convert.ToInt32(v[3]);
+				foodcount = Convert.ToInt32(v[4]);
+				state = Convert.ToInt32(v[5]);
+			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public override string ToString()

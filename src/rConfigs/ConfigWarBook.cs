@@ -33,6 +33,38 @@ namespace DraneTro.rConfigs
         public int HuiLiangPos;
         public int HuiLiangZZcount;
 
+        public ConfigWarBook()
+        {
+            yaoQing = "";
+            items = new List<itemBattle>();
+        }
+
+        /// <summary>
+        /// Reads the 18 slots ToJsonString writes, in its order; text of another shape throws.
+        /// </summary>
+        public ConfigWarBook(string jsonStr)
+        {
+            object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+            autoQinzhan = (bool)v[0];
+            autoIn = (bool)v[1];
+            jastCreate = (bool)v[2];
+            yaoQing = (string)v[3];
+            shiChangIn = (bool)v[4];
+            shiHerJin = Convert.ToInt32(v[5]);
+            shiTaiHou = Convert.ToInt32(v[6]);
+            startHour = Convert.ToInt32(v[7]);
+            endHour = Convert.ToInt32(v[8]);
+            stopBeforeEndFTimes = Convert.ToInt32(v[9]);
+            AutoHuiLiang = (bool)v[10];
+            tottl = Convert.ToInt32(v[11]);
+            battleid = Convert.ToInt32(v[12]);
+            state = Convert.ToInt32(v[13]);
+            HuiLiangCount = Convert.ToInt32(v[14]);
+            HuiLiangPos = Convert.ToInt32(v[15]);
+            HuiLiangZZcount = Convert.ToInt32(v[16]);
+            items = ((object[])v[17]).Select(n => new itemBattle((string)n)).ToList();
+        }
+
         /// <summary>
         /// One configured battle. Its ToString gives a padded display line and its ToJsonString
         /// gives the array that the parent embeds as a string.
@@ -87,6 +119,34 @@ namespace DraneTro.rConfigs
             }
             public int FastCan;
             public long DayReg;
+
+            public itemBattle()
+            {
+            }
+
+            public itemBattle(string jsonStr)
+            {
+                object[] t = (object[])Serial.JsonDeserialize(jsonStr);
+                bid = Convert.ToInt32(t[0]);
+                cid = Convert.ToInt32(t[1]);
+                cname = (string)t[2];
+                hid = Convert.ToInt32(t[3]);
+                hname = (string)t[4];
+                blevel = Convert.ToInt32(t[5]);
+                justRenWuHero = Convert.ToInt32(t[6]);
+                mytroops = (string)t[7];
+                yjtroops = (string)t[8];
+                Lings = Convert.ToInt32(t[9]);
+                FastTtl = Convert.ToInt32(t[10]);
+                EventTtl = Convert.ToInt32(t[11]);
+                pathIndex = Convert.ToInt32(t[12]);
+                battleid = Convert.ToInt32(t[13]);
+                SetFastPE(Convert.ToInt32(t[14]));
+                SetEventPD(Convert.ToInt32(t[15]));
+                EventCan = Convert.ToInt32(t[16]);
+                DayReg = Convert.ToInt64(t[17]);
+                FastCan = Convert.ToInt32(t[18]);
+            }
 
             public override string ToString()
             {          

@@ -8,6 +8,23 @@ namespace DraneTro.rConfigs {
         public bool isDefultAuto;
         public string isDefultAutoStr;
         public List<ItemWoObject> items;
+
+        public ConfigWarOpration()
+        {
+            isDefultAutoStr = "";
+            items = new List<ItemWoObject>();
+        }
+
+        /// <summary>
+        /// Reads the array ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigWarOpration(string jsonStr)
+        {
+            object[] data = (object[])Command.Serial.JsonDeserialize(jsonStr);
+            isDefultAuto = (bool)data[0];
+            items = ((object[])data[1]).Select(n => new ItemWoObject((string)n)).ToList();
+            isDefultAutoStr = (string)data[2];
+        }
         public static bool TryParse(object jsonStr, out ConfigWarOpration cwg)
         {
             try {
@@ -78,6 +95,34 @@ namespace DraneTro.rConfigs {
             public string LdStr;
             public bool Yd;
             public string YdStr;
+
+            public ItemWoObject()
+            {
+            }
+
+            public ItemWoObject(string jsonStr)
+            {
+                object[] data = (object[])Command.Serial.JsonDeserialize(jsonStr);
+                cid = Convert.ToInt32(data[0]);
+                name = (string)data[1];
+                ftunbin = (bool)data[2];
+                fzhaoya = (bool)data[3];
+                fbeforeSconds = Convert.ToInt32(data[4]);
+                fcount = Convert.ToInt32(data[5]);
+                fanZlAuto = (bool)data[6];
+                fanZl1 = (bool)data[7];
+                fanZl1Str = (string)data[8];
+                fanZl2 = (bool)data[9];
+                fanZl2Str = (string)data[10];
+                fanLd = (bool)data[11];
+                fanLdStr = (string)data[12];
+                Zl = (bool)data[13];
+                ZlStr = (string)data[14];
+                Ld = (bool)data[15];
+                LdStr = (string)data[16];
+                Yd = (bool)data[17];
+                YdStr = (string)data[18];
+            }
             public override string ToString()
             {
                 return string.Format("{0}自动突围{1}……招呀{2}自动应答{3}……应答1{4}应答2{5}干扰联队{6}……整列{7}拉电{8}|;| ", PublicClass.PadRightEx(name, 10, ' '), ftunbin ? "√" : "□", fzhaoya ? "√" : "□", fanZlAuto ? "√" : "□", fanZl1 ? "√" : "□", fanZl2 ? "√" : "□", fanLd ? "√" : "□", Zl ? "√" : "□", Ld ? "√" : "□", Yd ? "√" : "□");

@@ -37,6 +37,36 @@ namespace DraneTro.rConfigs {
         public bool unionAttackCheck;
 
         public bool zhongjiLogText;
+
+        public ConfigWarning()
+        {
+            warningAudioPath = exceptUserNames = autoMianzStr = mianChuStr = mianChuExceptCitys = "";
+        }
+
+        /// <summary>
+        /// Reads the 17 slots ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigWarning(string jsonStr)
+        {
+            object[] data = (object[])Command.Serial.JsonDeserialize(jsonStr);
+            Weioutline = (bool)data[0];
+            warningAudio = (bool)data[1];
+            warningAudioPath = (string)data[2];
+            warningPaopao = (bool)data[3];
+            zhencaInLog = (bool)data[4];
+            wildWarnback = (bool)data[5];
+            wildWarnMax = Convert.ToInt32(data[6]);
+            attackSoilderMax = Convert.ToInt32(data[7]);
+            attackHoursMax = Convert.ToInt32(data[8]);
+            exceptUserNames = (string)data[9];
+            autoMianZ = (bool)data[10];
+            autoMianzStr = (string)data[11];
+            mianChuStr = (string)data[12];
+            mianChuExceptCitys = (string)data[13];
+            unionAttackCheck = (bool)data[14];
+            zhongjiLogText = (bool)data[15];
+            autoMianZ1 = (bool)data[16];
+        }
         public static bool TryParse(object jsonStr, out ConfigWarning cwg)
         {
             try {

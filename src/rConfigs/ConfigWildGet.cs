@@ -29,6 +29,31 @@ namespace DraneTro.rConfigs {
         public bool exceptShaoshu;
         public List<WGTroop> items;
 
+        public ConfigWildGet() {
+            wildStr = excptCityStr = exceptHidStr = "";
+            items = new List<WGTroop>();
+        }
+
+        /// <summary>
+        /// Reads the array ToJsonString writes; text of another shape throws.
+        /// </summary>
+        public ConfigWildGet(string jsonStr) {
+            object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+            wildStr = (string)v[0];
+            excptCityStr = (string)v[1];
+            stlevel = Convert.ToInt32(v[2]);
+            etlevel = Convert.ToInt32(v[3]);
+            wildR = Convert.ToInt32(v[4]);
+            wildcount = Convert.ToInt32(v[5]);
+            ruplevel = Convert.ToInt32(v[6]);
+            autoRup = (bool)v[7];
+            getLong = Convert.ToInt32(v[8]);
+            troopCount = Convert.ToInt32(v[9]);
+            exceptHidStr = (string)v[10];
+            items = ((object[])v[11]).Select(n => new WGTroop((string)n)).ToList();
+            exceptShaoshu = (bool)v[12];
+        }
+
         /// <summary>
         /// Any exception from the constructor is swallowed and reported as false with cwg set to
         /// null. This includes a non-string argument failing the cast.
@@ -121,9 +146,26 @@ namespace DraneTro.rConfigs {
             public long PreseValueDay;
             public long nexttime;
 
+            public WGTroop() {
+            }
+
+            public WGTroop(string jsonStr) {
+                object[] v = (object[])Serial.JsonDeserialize(jsonStr);
+                enabled = (bool)v[0];
+                cid = Convert.ToInt32(v[1]);
+                cname = (string)v[2];
+                hid = Convert.ToInt32(v[3]);
+                hname = (string)v[4];
+                troopStr = (string)v[5];
+                wildStr = (string)v[6];
+                PresePosStr = (string)v[7];
+                PreseValueDay = Convert.ToInt64(v[8]);
+                nexttime = Convert.ToInt64(v[9]);
+            }
+
             public override string ToString()
                 => string.Format(
-                    "{0}[{1}].{2}\t兵:{3}\t地:{4} 时:{5})",
+                    "{0}[{1}]\t兵:{2}\t地:{3}",
                     PublicClass.PadRightEx(cname, 8, ' '),
                     PublicClass.PadRightEx(hname, 8, ' '),
                     AP.GetSoliderStr(troopStr),

@@ -21,6 +21,10 @@ namespace DraneTro.rConfigs
     {
         正常,
         未知,
-        异常
+        异常,
+        /// <summary>
+        /// Not yet sorted; OkFormat starts from it before it decides.
+        /// </summary>
+        初始化
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Column names shared by the backing table, DisplayMember and ValueMember.
  */
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace DraneTro.rControls
@@ -12,5 +13,30 @@ namespace DraneTro.rControls
         /// </summary>
         string Key = "Key";
         string Member = "Member";
+
+        public ListObjectBox()
+        {
+            InitializeComponent();
+            createtable();
+            this.DrawMode = DrawMode.OwnerDrawFixed;
+            this.DrawItem += new DrawItemEventHandler(ListBoxA_DrawItem);
+        }
+
+        public ListObjectBox(IContainer container)
+            : this()
+        {
+            container.Add(this);
+        }
+    }
+
+    /// <summary>
+    /// Marks that ListObjectBox compares with the first two characters of a row's text to colour
+    /// it; each holds its own name, which begins no row, so rows are drawn black.
+    /// </summary>
+    internal static class Resource
+    {
+        public const string ColorRed = "ColorRed";
+        public const string ColorGreen = "ColorGreen";
+        public const string ColorGray = "ColorGray";
     }
 }
