@@ -1,7 +1,7 @@
 /*
  * Keeps one settings string per automated task in memory and mirrors it to a file named after the
- * task's enum number under gamePath. That file's single line holds the task's delay number
- * followed by its settings. gameConfigLoad reads every enabled task's file: it refreshes the
+ * task's enum number under gamePath. That file's single line holds the task's delay number,
+ * a comma and its settings. gameConfigLoad reads every enabled task's file: it refreshes the
  * matching MyAutoThread and flags it with IsModify, or it creates a new thread; it then updates
  * the display on the UI thread. The thread-side save helpers check that flag, and a save that
  * finds it set only clears it, so the first save after a load leaves the file untouched. The login
@@ -17,11 +17,6 @@ using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using DraneTro.Frm;
 using ccn = DraneTro.Command.CommandToClientName;
-using cts = DraneTro.Command.CommandToServerName;
-using gls = DraneTro.CommandSet.GameLoginFrmSet;
-using mcs = DraneTro.CommandSet.MainControlSet;
-using mss = DraneTro.CommandSet.MapSaveToolSet;
-using rmp = DraneTro.rMap.nrsMap;
 using rob = DraneTro.rObjects;
 #endregion
 
@@ -46,13 +41,13 @@ namespace DraneTro.rControls
                {
                    for (int i = 0; i < navTable.Rows.Count; i++)
                    {
-                       if (AP.INT(navTable.Rows[i]["AT"]) == at_i)
+                       if (AP.INT(navTable.Rows[i][XmlRootNav.NAV_AT_COL]) == at_i)
                        {
                            lock (dgvNav)
                            {
                                for (int j = 0; j < dgvNav.Columns.Count; j++)
                                {
-                                   if (dgvNav.Columns[j].DataPropertyName == "STATUS")
+                                   if (dgvNav.Columns[j].DataPropertyName == XmlRootNav.NAV_STATUS_COL)
                                    {
                                        DataGridViewDisableButtonCell btn = (DataGridViewDisableButtonCell)dgvNav.Rows[i].Cells[j];
                                        btn.Enabled = false;
@@ -86,10 +81,10 @@ namespace DraneTro.rControls
                    for (int i = 0; i < navTable.Rows.Count; i++)
                    {
 
-                       notFind = AP.INT(navTable.Rows[i]["AT"]) != at_i;
+                       notFind = AP.INT(navTable.Rows[i][XmlRootNav.NAV_AT_COL]) != at_i;
                        if (notFind)
                            continue;
-                       navTable.Rows[i]["STATUS"] = threadIsRun ? "AUTO" : "STOP";
+                       navTable.Rows[i][XmlRootNav.NAV_STATUS_COL] = threadIsRun ? "AUTO" : "STOP";
                        DataGridViewDisableButtonCell btn = (DataGridViewDisableButtonCell)dgvNav.Rows[i].Cells[3];
                        btn.Style.BackColor = threadIsRun ? System.Drawing.Color.Green : System.Drawing.Color.Red;
                        btn.Enabled = true;
@@ -241,7 +236,7 @@ namespace DraneTro.rControls
 
        /// <summary>
        /// Updates memory and file together under the thread's SyncRoot. The delay number is
-       /// prepended with no separator, so delay 5 and settings "abc" are stored as "5abc". Unlike
+       /// prepended with a comma, so delay 5 and settings "abc" are stored as "5,abc". Unlike
        /// the other save paths, this ignores IsModify.
        /// </summary>
        void savePrivateCommand(rObjects.AutoType at, String commandStr)
@@ -253,7 +248,7 @@ namespace DraneTro.rControls
                String saveString = gamePath;
                rObjects.AutoType saveat = at;
                int DelayNumer = f.DelayNumber;
-               saveCommandToFile(saveString, saveat, DelayNumer.ToString() + commandStr);
+               saveCommandToFile(saveString, saveat, DelayNumer.ToString() + "," + commandStr);
            }
        }
 
@@ -288,7 +283,7 @@ namespace DraneTro.rControls
                String saveString = gamePath;
                rObjects.AutoType saveat = f.AT;
                int DelayNumer = f.DelayNumber;
-               saveCommandToFile(saveString, saveat, DelayNumer.ToString() + commandStr);
+               saveCommandToFile(saveString, saveat, DelayNumer.ToString() + "," + commandStr);
 
            }
 
@@ -315,7 +310,7 @@ namespace DraneTro.rControls
                    String saveString = gamePath;
                    rObjects.AutoType saveat = at;
                    int DelayNumer = mat.DelayNumber;
-                   saveCommandToFile(saveString, saveat, DelayNumer.ToString() + commandStr);
+                   saveCommandToFile(saveString, saveat, DelayNumer.ToString() + "," + commandStr);
                }
 
            }
@@ -404,7 +399,7 @@ namespace DraneTro.rControls
                            String saveString = gamePath;
                            rObjects.AutoType saveat = mat.AT;
                            int DelayNumer = mat.DelayNumber;
-                           saveCommandToFile(saveString, saveat, DelayNumer.ToString() + mat.ConfigString);
+                           saveCommandToFile(saveString, saveat, DelayNumer.ToString() + "," + mat.ConfigString);
 
                        }
 

@@ -191,10 +191,10 @@ namespace DraneTro.rControls
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void gameLogCreate()
         {
-            // Builds a per-account prefix from the host with colons removed, a backslash, the
-            // passport and an underscore. For example, host "abc:81" gives "abc81\" followed by
-            // the passport and "_", and the log path appends "log" to that prefix.
-            gamePath = AP.configpath + string.Format("{0}\\{1}_", host.Replace(":", ""), passport);
+            // Builds the account's folder from the host with colons removed and the passport, with
+            // a trailing separator. For example, host "abc:81" gives "abc81/<passport>/"; the task
+            // files, the gameConfig folder and the log ("log" appended) live in it.
+            gamePath = AP.configpath + System.IO.Path.Combine(host.Replace(":", ""), passport) + System.IO.Path.DirectorySeparatorChar;
             gameLogPath = gamePath + "log";
             logSN = host.Replace(":", "") + "_" + passport;
             // Removes any log already registered under the same name first, so a repeated call

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 
 internal partial class GameControl : UserControl
 {
-    public int uid;
     public int sid;
 
     /// <summary>

@@ -18,6 +18,7 @@ using DraneTro.rObjects;
 using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using static X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ;
 namespace DraneTro.rControls
 {
 	internal partial class GameControl : UserControl
@@ -298,7 +299,7 @@ namespace DraneTro.rControls
 				// rows in the same order.
 				for (int num = 0; num < navTable.Rows.Count; num++)
 				{
-					if (AP.INT(navTable.Rows[num]["bcqp"]) != (int)myAutoThread.AT)
+					if (AP.INT(navTable.Rows[num][XmlRootNav.NAV_AT_COL]) != (int)myAutoThread.AT)
 					{
 						continue;
 					}

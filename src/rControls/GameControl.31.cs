@@ -107,7 +107,7 @@ namespace DraneTro.rControls
                 athread.ConfigString = commandStr;
                 if (isModifyDelay) //需要修改延迟
                     athread.SetDelayNumber(delayTime);
-                saveCommandToFile(gamePath, at, athread.DelayNumber + athread.ConfigString);
+                saveCommandToFile(gamePath, at, athread.DelayNumber + "," + athread.ConfigString);
             }
         }
 

@@ -30,20 +30,10 @@ namespace DraneTro.rControls
         /// Folder handed to the batch item dialog as its savePath.
         /// </summary>
         private string gamePath;
-        public int uid;
         private TextBox textBox2;
         private Button btnSearchMysolider;
         private Button btOneKeyWeiyao;
 
-        /// <summary>
-        /// Read-only view of _IsOnLine; the click handlers return early when it is false.
-        /// </summary>
-        public bool IsOnLine 
-        {
-            get {
-                return _IsOnLine;
-            }
-        }
         #endregion
 
         #region 争霸

@@ -30,12 +30,15 @@ namespace DraneTro.rControls
     internal partial class GameControl : System.Windows.Forms.UserControl
     {
         /// <summary>
-        /// Pairs a wild type with a level as two plain public fields with no checks.
+        /// Pairs a wild type with a level (and the field's x, y when known) as plain public fields
+        /// with no checks.
         /// </summary>
         internal class TaskwildTag
         {
             public int wildType;
             public int wildlevel;
+            public int x;
+            public int y;
         }
 
         internal partial class MyAutoThread

@@ -27,8 +27,8 @@ namespace DraneTro.rControls
 
 			/// <summary>
 			/// Sets _DelayNumber and returns the rest of the config. For "300,abc" the delay
-			/// becomes 300 and ",abc" is returned, comma included. If the text before the comma
-			/// does not parse, the delay keeps its old value.
+			/// becomes 300 and "abc" is returned, without the comma the writers put between them.
+			/// If the text before the comma does not parse, the delay keeps its old value.
 			/// </summary>
 			public string CheckSacnConfig(string vconfig)
 			{
@@ -101,7 +101,7 @@ namespace DraneTro.rControls
 				{
 					_DelayNumber = num2;
 				}
-				return vconfig.Substring(i);
+				return vconfig.Substring(i + 1);
 			}
 
 			public void Start()
@@ -163,9 +163,9 @@ namespace DraneTro.rControls
 
 		private class WarnConfig
 		{
-			public List<int> EnemyList;
+			public List<int> EnemyList = new List<int>();
 
-			public List<int> NionList;
+			public List<int> NionList = new List<int>();
 
 			public string wavePath;
 

@@ -16,7 +16,6 @@ using System.Windows.Forms;
 using DraneTro.Command;
 using DraneTro.rConfigs;
 using DraneTro.rObjects;
-using CommandActive = DraneTro.Configs.CommandActive;
 using Keys = System.Windows.Forms.Keys;
 using IKeys = System.Windows.Forms.Keys;
 
@@ -249,7 +248,5 @@ namespace DraneTro.rControls {
 
             void LoadConfig();
         }
-
-        internal delegate void StateChange(object sender, int type, string str);
     }
 }

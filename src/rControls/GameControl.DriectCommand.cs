@@ -18,7 +18,6 @@ using System.Runtime.CompilerServices;
 
 using SharpPcap;
 using FluorineFx;
-using AxShockwaveFlashObjects;      //FLASh
 
 using DraneTro.rObjects;
 using DraneTro.rConfigs;
@@ -34,7 +33,7 @@ using System.Security.Policy;
 namespace DraneTro.rControls
 {    
     //游戏线程单元
-    partial class GameControl : UserControl
+    partial class GameControl : System.Windows.Forms.UserControl
     {
         #region        
 
