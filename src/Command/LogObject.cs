@@ -79,11 +79,12 @@ namespace DraneTro.Command
         /// </summary>
         public void FileOpen()
         {
-            // path is joined to the file name without a separator, so it must end with one.
+            // path is joined to the file name without a separator: ending in one it names the
+            // folder, otherwise it also prefixes the file name. The file's folder is created.
             String str = path + GetFileName();
-            if (!Directory.Exists(path))
+            if (!Directory.Exists(Path.GetDirectoryName(str)))
             {
-                Directory.CreateDirectory(path);
+                Directory.CreateDirectory(Path.GetDirectoryName(str));
             }
             // Appends to an existing file using the system's default ANSI code page; a writer that
             // is already open is not closed here, so callers close it first.
