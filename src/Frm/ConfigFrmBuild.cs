@@ -34,6 +34,13 @@ namespace DraneTro.Frm
     /// </summary>
     class ConfigFrmBuild : aConfigDialog
     {
+        public ConfigFrmBuild()
+        {
+            InitializeComponent();
+            _at = AutoType.自动建设;
+            title = "建筑";
+            exd = "build";
+        }
 
 
 
@@ -379,6 +386,7 @@ namespace DraneTro.Frm
                 }
                 buiLoTag.RemoveAll();
                 buiLoTag.BindObjects = arraylist;
+                ShowOneBuildCommandCount(buiLoTag.BindObjects.Count);
             }
             catch (Exception ex)
             {
@@ -601,6 +609,7 @@ namespace DraneTro.Frm
                                 buiLoTag.AddObject(cc);
                             }
                         }
+                        ShowOneBuildCommandCount(buiLoTag.BindObjects.Count);
                         MessageBox.Show("指令已成功导入！");
                     }
                     catch (Exception ezz)
@@ -721,6 +730,7 @@ namespace DraneTro.Frm
                 }
                 bui1LoTag.RemoveAll();
                 bui1LoTag.BindObjects = arraylist;
+                ShowBatBuildCommandCount(bui1LoTag.BindObjects.Count);
             }
             catch (Exception ex)
             {
@@ -879,8 +889,8 @@ namespace DraneTro.Frm
         }
 
         /// <summary>
-        /// After confirmation, removes every single order for all cities. The batch list and the
-        /// count label are left as they are.
+        /// After confirmation, removes every single order for all cities. The batch list is left
+        /// as it is.
         /// </summary>
         private void 清空所城池内的配置ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -891,6 +901,7 @@ namespace DraneTro.Frm
 
 
             buiLoTag.RemoveAll();
+            ShowOneBuildCommandCount(0);
             return;
         }
 
@@ -934,6 +945,7 @@ namespace DraneTro.Frm
                                 .OrderBy(n => n.cid).ThenBy(n => n.bid).ToList();
             buiLoTag.RemoveAll();
             buiLoTag.BindObjects = ListObjectBox.CreateList(nb);
+            ShowOneBuildCommandCount(nb.Count);
         }
 
         /// <summary>
@@ -1445,6 +1457,7 @@ namespace DraneTro.Frm
             this.tableLayoutPanel11.Controls.Add(this.button1, 0, 7);
             this.tableLayoutPanel11.Controls.Add(this.buiCkAutoCut, 3, 0);
             this.tableLayoutPanel11.Controls.Add(this.checkBox1, 3, 1);
+            this.tableLayoutPanel11.Controls.Add(this.label3, 0, 8);
             this.tableLayoutPanel11.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel11.Location = new System.Drawing.Point(3, 17);
             this.tableLayoutPanel11.Name = "tableLayoutPanel11";

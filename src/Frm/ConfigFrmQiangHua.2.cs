@@ -67,16 +67,13 @@ namespace DraneTro.Frm
             this.CTS.enabledXiu = this.checkBox1.Checked;
             this.CTS.hidStr = this.HeroStr;
 			ConfigQiangHua CTS = this.CTS;
-			object[] source = this.listObjectBox5.BindObjects.ToArray<object>();
-            // The converter delegate is built on the first save and reused on later saves.
-            if ((object)uj == null) uj = new Func<object, ConfigQiangHua.item1Tao>(va);
+			object[] source = this.listObjectBox5.BindObjects.ToArray();
 			// Items1 is replaced wholesale in the list box's current order; an empty list box
 			// gives an empty list rather than null.
-			CTS.Items1 = source.Select(uj).ToList<ConfigQiangHua.item1Tao>();
+			CTS.Items1 = source.Select(n => n as ConfigQiangHua.item1Tao).ToList<ConfigQiangHua.item1Tao>();
 			ConfigQiangHua CTS2 = this.CTS;
-			object[] value = this.listObjectBox2.BindObjects.ToArray<object>();
-            if ((object)ui == null) ui = new Func<object, ConfigQiangHua.ItemQiangHua>(uz);
-			CTS2.Items = value.Select(ui).ToList<ConfigQiangHua.ItemQiangHua>();
+			object[] value = this.listObjectBox2.BindObjects.ToArray();
+			CTS2.Items = value.Select(n => n as ConfigQiangHua.ItemQiangHua).ToList<ConfigQiangHua.ItemQiangHua>();
             this.CTS.cidStr = this.HeroCityStr;
             this.CTS.cityMajiu = this.MaJiuCid;
             this.CTS.cityTiejiang = this.TieJianCid;
@@ -279,8 +276,7 @@ namespace DraneTro.Frm
 				{
 					this.citys = this.GetUserCitys();
 				}
-				if ((object)uk == null) uk = new Func<rxcityi, int>(vl);
-				HeroCids = this.citys.Select(uk).ToList<int>();
+				HeroCids = this.citys.Select(c => c.cid).ToList<int>();
 				// The editor gets the current hero string and the city IDs; on cancel both HeroStr
 				// and HeroCityStr keep their previous values.
 				editeFrmHero.LoadHeroStr(this, this.HeroStr, HeroCids);
@@ -314,7 +310,7 @@ namespace DraneTro.Frm
         {
             // The steps below return at the first failed check, so the worker is queued only when
             // cities, armor and CheckOpration all pass.
-            var ar=new ar();
+            var ar=new ConfigFrmQiangHua.ar();
             #region 准备 MJ TJ 2件
             if (!checkMajiuTCity()) return;
             #endregion

@@ -124,7 +124,7 @@ namespace DraneTro.Frm
                     // "1,10,\r\n2,20,\r\n".
                     AmsWrite += string.Format("{0},{1},", hpart.spart, hpart.sid) + "\r\n";
                 }
-                if (AmsWrite.Length != 0) AmsWrite.Remove(AmsWrite.LastIndexOf(','), 1);
+                if (AmsWrite.Length != 0) AmsWrite = AmsWrite.Remove(AmsWrite.LastIndexOf(','), 1);
                 frmedit.Text = "Équiper le général " + myHero.hname + "'Équipement ou enregistrement de l'équipement";
                 // The editor is offered the form's armors list followed by the hero's currently
                 // worn pieces.

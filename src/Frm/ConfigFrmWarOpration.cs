@@ -25,6 +25,12 @@ namespace DraneTro.Frm
 	/// </summary>
 	internal class ConfigFrmWarOpration : aConfigDialog
 	{
+		public ConfigFrmWarOpration()
+		{
+			InitializeComponent();
+			_at = DraneTro.rObjects.AutoType.战斗指挥;
+			WOobjects = new List<rxcityi>();
+		}
 
 		/// <summary>
 		/// Disposes the designer's components container when disposing is true, then lets the base
@@ -645,7 +651,7 @@ namespace DraneTro.Frm
                // Tuntian is recorded only when checkBox1 is both checked and enabled, which means
                // the city's cid is zero or greater.
                entry.iwo.ftunbin = checkBox1.Checked && checkBox1.Enabled;
-                entry.iwo.fzhaoya = checkBox2.Checked && checkBox1.Enabled;
+                entry.iwo.fzhaoya = checkBox2.Checked && checkBox2.Enabled;
                 // The spinner allows 1–60, so fbeforeSconds falls within that range.
                 entry.iwo.fbeforeSconds = (int)numericUpDown1.Value;
               entry.iwo.fcount = count;
@@ -899,4 +905,18 @@ namespace DraneTro.Frm
         }
 
     }
+}
+
+namespace DraneTro.Frm
+{
+	internal static class ObjectExtensions
+	{
+		/// <summary>
+		/// Text of a control's Tag; null gives "".
+		/// </summary>
+		public static string STR(this object o)
+		{
+			return AP.STR(o);
+		}
+	}
 }

@@ -21,6 +21,11 @@ namespace DraneTro.Frm
     /// </summary>
     class aConfigDialog : aDialog, IConfig
     {
+        public aConfigDialog()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Listeners attach through OnConfigSaved, which forwards to this field, and RealOK invokes
         /// the field directly; with no listeners it stays null and no event is raised.
