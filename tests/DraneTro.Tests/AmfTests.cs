@@ -1,6 +1,10 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using DraneTro.Command;
 using FluorineFx;
 using FluorineFx.IO;
 using FluorineFx.Messaging.Messages;
@@ -10,8 +14,76 @@ using Xunit;
 
 namespace DraneTro.Tests
 {
-    public class AmfTests
+    /// <summary>The game stand-in's gateway, started once in-process on a free port with its game.json.</summary>
+    public sealed class GameServerFixture : IDisposable
     {
+        private readonly StringWriter log = new StringWriter();
+        private readonly GameServer.Gateway gateway;
+
+        public GameServerFixture()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            gateway = new GameServer.Gateway(GameServer.GameData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "game.json")), log);
+            gateway.Start(port);
+            Host = "127.0.0.1:" + port;
+        }
+
+        public string Host { get; }
+
+        public string Log
+        {
+            get
+            {
+                lock (log)
+                {
+                    return log.ToString();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            gateway.Dispose();
+        }
+    }
+
+    public class AmfTests : IClassFixture<GameServerFixture>
+    {
+        private readonly GameServerFixture server;
+
+        public AmfTests(GameServerFixture server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void A_city_command_goes_over_HTTP_to_the_game_stand_in_and_its_reply_passes_the_city_check()
+        {
+            // The arguments as Command.sendCityCommand builds them: [uid, cid, sid, index].
+            RemotingObject channel = new RemotingObject("http://" + server.Host + "/gateway/amf", "amfphp");
+
+            object reply = channel.Call("87272", new object[] { new ArrayList { 10001, 101, 1, 1 } });
+
+            Assert.True(AP.IsCommandCity(reply, out int code, out object heroes, out string err), err);
+            Assert.Equal(501, AP.INT(((ASObject)((object[])heroes)[0])["hid"]));
+            Assert.Contains("city 1 cid=101 -> ok", server.Log);
+        }
+
+        [Fact]
+        public void A_command_without_an_answer_and_a_failed_connection_come_back_as_faults()
+        {
+            object[] args = { new ArrayList { 10001, 1, 2, "S_SC", "noSuchMethod" }, new ArrayList() };
+
+            Assert.True(AP.Isfault(new RemotingObject("http://" + server.Host + "/gateway/amf", "amfphp").Call("87272", args), out string fault, out object[] list));
+            Assert.StartsWith("no answer: global S_SC.noSuchMethod", fault);
+
+            Assert.True(AP.Isfault(new RemotingObject("http://127.0.0.1:1/gateway/amf", "amfphp").Call("87272", args), out fault, out list));
+            Assert.Contains("ConnectFailure", fault);
+        }
+
         [Fact]
         public void GetASObject_inflates_and_reads_AMF3_with_string_trait_and_object_references()
         {
