@@ -85,6 +85,14 @@ namespace FluorineFx.AMF3
             return (v << 8) | BigEndian.ReadU8(stream);
         }
 
+        /// <summary>Reads a U29 header: true with the object it refers to, or false with the header of a value that follows.</summary>
+        private bool ReadReference(out object known, out int h)
+        {
+            h = ReadU29();
+            known = (h & 1) == 0 ? objects[h >> 1] : null;
+            return (h & 1) == 0;
+        }
+
         private string ReadString()
         {
             int h = ReadU29();
@@ -104,10 +112,9 @@ namespace FluorineFx.AMF3
 
         private object ReadXml()
         {
-            int h = ReadU29();
-            if ((h & 1) == 0)
+            if (ReadReference(out object known, out int h))
             {
-                return objects[h >> 1];
+                return known;
             }
             string s = Encoding.UTF8.GetString(BigEndian.ReadBytes(stream, h >> 1));
             objects.Add(s);
@@ -116,10 +123,9 @@ namespace FluorineFx.AMF3
 
         private object ReadDate()
         {
-            int h = ReadU29();
-            if ((h & 1) == 0)
+            if (ReadReference(out object known, out int h))
             {
-                return objects[h >> 1];
+                return known;
             }
             object d = Epoch.AddMilliseconds(BigEndian.ReadDouble(stream)).ToLocalTime();
             objects.Add(d);
@@ -128,10 +134,9 @@ namespace FluorineFx.AMF3
 
         private object ReadByteArray()
         {
-            int h = ReadU29();
-            if ((h & 1) == 0)
+            if (ReadReference(out object known, out int h))
             {
-                return objects[h >> 1];
+                return known;
             }
             ByteArray b = new ByteArray(BigEndian.ReadBytes(stream, h >> 1));
             objects.Add(b);
@@ -140,10 +145,9 @@ namespace FluorineFx.AMF3
 
         private object ReadArray()
         {
-            int h = ReadU29();
-            if ((h & 1) == 0)
+            if (ReadReference(out object known, out int h))
             {
-                return objects[h >> 1];
+                return known;
             }
             int count = h >> 1;
             int index = objects.Count;
@@ -176,10 +180,9 @@ namespace FluorineFx.AMF3
 
         private object ReadObject()
         {
-            int h = ReadU29();
-            if ((h & 1) == 0)
+            if (ReadReference(out object known, out int h))
             {
-                return objects[h >> 1];
+                return known;
             }
             Traits t;
             if ((h & 2) == 0)
