@@ -1,7 +1,7 @@
 /*
  * The label-and-box rows the settings dialogs lay their fields out in, as ConfigFrmBuild does with
- * its table panels: one row a field, check boxes across both columns, and a list row that takes
- * the rest of the height. PickCity fills a city box (and a hero box that follows it) from the
+ * its table panels: one row a field, check boxes across both columns, and list rows with 添加
+ * and 删除 buttons; the table scrolls when the rows are taller than the dialog. PickCity fills a city box (and a hero box that follows it) from the
  * dialog's game once the dialog is shown.
  */
 using System;
@@ -44,32 +44,36 @@ namespace DraneTro.Frm
             }
         }
 
-        public T Row<T>(string label, T c) where T : Control
+        /// <summary>
+        /// A labelled row; the box is named after the setting it edits.
+        /// </summary>
+        public T Row<T>(string name, string label, T c) where T : Control
         {
+            c.Name = name;
             add(new Label { Text = label, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleRight }, c, SizeType.Absolute, 26F);
             return c;
         }
 
-        public CheckBox Check(string text)
+        public CheckBox Check(string name, string text)
         {
-            CheckBox c = new CheckBox { Text = text };
+            CheckBox c = new CheckBox { Name = name, Text = text };
             add(null, c, SizeType.Absolute, 24F);
             return c;
         }
 
-        public NumericUpDown Number(string label, int min, int max)
+        public NumericUpDown Number(string name, string label, int min, int max)
         {
-            return Row(label, new NumericUpDown { Minimum = min, Maximum = max });
+            return Row(name, label, new NumericUpDown { Minimum = min, Maximum = max });
         }
 
-        public TextBox Input(string label)
+        public TextBox Input(string name, string label)
         {
-            return Row(label, new TextBox());
+            return Row(name, label, new TextBox());
         }
 
-        public ComboBox Choice(string label, params string[] items)
+        public ComboBox Choice(string name, string label, params string[] items)
         {
-            ComboBox c = Row(label, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList });
+            ComboBox c = Row(name, label, new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList });
             c.Items.AddRange(items);
             if (items.Length > 0)
                 c.SelectedIndex = 0;
@@ -80,10 +84,10 @@ namespace DraneTro.Frm
         /// A list of items with 添加 and 删除 below it; 删除 removes the selected rows, 添加 runs
         /// onAdd.
         /// </summary>
-        public ListObjectBox List(IContainer components, EventHandler onAdd)
+        public ListObjectBox List(string name, IContainer components, EventHandler onAdd)
         {
-            ListObjectBox lb = new ListObjectBox(components) { IntegralHeight = false, HorizontalScrollbar = true, SelectionMode = SelectionMode.MultiExtended };
-            add(null, lb, SizeType.Percent, 100F);
+            ListObjectBox lb = new ListObjectBox(components) { Name = name, IntegralHeight = false, HorizontalScrollbar = true, SelectionMode = SelectionMode.MultiExtended };
+            add(null, lb, SizeType.Absolute, 150F);
             FlowLayoutPanel p = new FlowLayoutPanel();
             Button btAdd = new Button { Text = "添加", Width = 70 };
             Button btDel = new Button { Text = "删除", Width = 70 };
@@ -105,7 +109,8 @@ namespace DraneTro.Frm
 
         /// <summary>
         /// Once dlg is shown, fills cityBox with the player's cities; choosing a city fills
-        /// heroBox (if any) with that city's heroes.
+        /// heroBox (if any) with that city's heroes. A city or hero id in a box's Tag is selected
+        /// when it appears.
         /// </summary>
         public static void PickCity(aConfigDialog dlg, ComboBox cityBox, ComboBox heroBox)
         {
@@ -121,7 +126,11 @@ namespace DraneTro.Frm
                     if (c == null)
                         return;
                     foreach (ItemHero h in dlg.GetCityHeros(c.cid))
+                    {
                         heroBox.Items.Add(h);
+                        if (heroBox.Tag is int && h.hid == (int)heroBox.Tag)
+                            heroBox.SelectedItem = h;
+                    }
                 };
             }
             dlg.Load += (s, e) => ThreadPool.QueueUserWorkItem(x =>
@@ -133,7 +142,11 @@ namespace DraneTro.Frm
                 {
                     cityBox.Items.Clear();
                     foreach (rxcityi c in citys)
+                    {
                         cityBox.Items.Add(c);
+                        if (cityBox.Tag is int && c.cid == (int)cityBox.Tag)
+                            cityBox.SelectedItem = c;
+                    }
                 }));
             });
         }

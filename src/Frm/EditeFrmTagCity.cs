@@ -105,15 +105,15 @@ namespace DraneTro.Frm
         {
             this.fields = new ConfigFields();
             this.SuspendLayout();
-            this.nuScanSec = fields.Number("搜索间隔(秒,-1默认)", -1, 86400);
-            this.nuScanR = fields.Number("搜索半径(-1默认)", -1, 100);
-            this.nuScanCount = fields.Number("目标数(-1默认)", -1, 100);
-            this.nuLevelStart = fields.Number("起始等级", 0, 100);
-            this.nuLevelEnd = fields.Number("结束等级", 0, 100);
-            this.tbWildType = fields.Input("野地类型");
-            this.nuUserType = fields.Number("玩家类型", 0, 100);
-            this.tbUserNames = fields.Input("玩家名");
-            this.tbCityType = fields.Input("城池类型");
+            this.nuScanSec = fields.Number("scanSec", "搜索间隔(秒,-1默认)", -1, 86400);
+            this.nuScanR = fields.Number("scanR", "搜索半径(-1默认)", -1, 100);
+            this.nuScanCount = fields.Number("scanCount", "目标数(-1默认)", -1, 100);
+            this.nuLevelStart = fields.Number("levelStart", "起始等级", 0, 100);
+            this.nuLevelEnd = fields.Number("levelEnd", "结束等级", 0, 100);
+            this.tbWildType = fields.Input("wildTypeStr", "野地类型");
+            this.nuUserType = fields.Number("userType", "玩家类型", 0, 100);
+            this.tbUserNames = fields.Input("userNames", "玩家名");
+            this.tbCityType = fields.Input("cityTypeStr", "城池类型");
             this.AutoScaleDimensions = new SizeF(6F, 12F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(320, 330);
