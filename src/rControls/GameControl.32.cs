@@ -91,7 +91,7 @@ namespace DraneTro.rControls
                     }
                 }
             }
-            if (b == null)
+            if (!string.IsNullOrEmpty(b))
                 threadShow(MessageType.Warning, fopFont + b);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -169,9 +169,11 @@ namespace DraneTro.rControls
                             if (gd.gid <= 0) continue;
                             while (getn < cgd.count)
                             {
-                                // Each sell request carries a batch of at most 999 items, and getn
+                                // Each sell request carries a batch of at most 999 items, no more
+                                // than the bag still holds or the target still lacks, and getn
                                 // grows by the batch that was sent.
-                                int samll = Math.Min(999, gd.count - getn);
+                                int samll = Math.Min(999, Math.Min(gd.count, cgd.count - getn));
+                                if (samll <= 0) break;
                                 if (!IsOnLine) return;
                                 //出售物品
                                 if (sellGoods(cgd.sellcid, gd.gid, samll, out info))
@@ -303,17 +305,20 @@ namespace DraneTro.rControls
                     // getReport fills jj, n and b once. Each delReport call then refreshes jj and
                     // n in place, so the loop ends when n reaches 0, when the list comes back
                     // empty, or when a delete fails.
+                    bool delOk = true;
                     while (n > 0 && jj.Count > 0)
                     {
                         if (!delReport(mode, 0, ref jj, out n, out b))
                         {
+                            delOk = false;
                             break;
                         }
                     }
-                    // A failed delete only breaks the loop, so this success message is shown even
-                    // then. The error branch runs only when the first getReport fails, and it
-                    // shows b as the reason.
-                    threadShow(MessageType.Success, string.Format(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(49104), logInfo));
+                    // A failed delete ends the run with its reason, as a failed first read does.
+                    if (delOk)
+                        threadShow(MessageType.Success, string.Format(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(49104), logInfo));
+                    else
+                        threadShow(MessageType.Error, string.Format(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(49122), logInfo, b));
                 }
                 else
                 {

@@ -19,8 +19,8 @@ namespace DraneTro.rControls
     partial class GameControl
     {
         /// <summary>
-        /// Worker entry point; the state argument is not read. The finally block re-enables the
-        /// button through Invoke unless the control is disposed, so every exit path, including a
+        /// Worker entry point; state is the name of the button that started it. The finally block
+        /// re-enables that button through Invoke unless the control is disposed, so every exit path, including a
         /// cancelled dialog, restores the UI.
         /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -47,8 +47,8 @@ namespace DraneTro.rControls
                 }
                 if (funcIsSucess)
                 {
-                    // shoulHandle stays 0 when the city already held more than foodTack, so in
-                    // that case troops are sent only if foodTack is 0.
+                    // shoulHandle is the food taken back, or the city's stock when it already
+                    // held more than foodTack.
                     if (shoulHandle >= cts.foodTack || cts.foodTack == 0)
                     {
                         List<int> hids = AP.getCids(cts.hids);
@@ -105,13 +105,14 @@ namespace DraneTro.rControls
             { threadShow(DraneTro.Command.MessageType.Error, ERR + ex.Message); }
             finally
             {
-                if (!this.IsDisposed) this.Invoke(new Action<string, bool>(this.SetButtonState), ERR, true);
+                if (!this.IsDisposed) this.Invoke(new Action<string, bool>(this.SetButtonState), AP.STR(state), true);
             }
         }
         /// <summary>
         /// Cancels queued food sales, lowest z first, until the returned count reaches foodTack,
         /// and reports the returned total in ttlcountfang. It returns true early, without
-        /// cancelling anything, when the city already holds more than foodTack. A cancel that still
+        /// cancelling anything, when the city already holds more than foodTack, with that stock in
+        /// ttlcountfang. A cancel that still
         /// fails after one retry on 用户不存在 is skipped and its count is not added, so the total can
         /// stay below foodTack while the method returns true.
         /// </summary>
@@ -133,7 +134,11 @@ namespace DraneTro.rControls
                     return false;
                 }
             }
-            if (foodTack < curCity.food) return true;
+            if (foodTack < curCity.food)
+            {
+                ttlcountfang = curCity.food;
+                return true;
+            }
 
             if (!getResultQueue(curCity, out buildRsg, out flist, out ftcount, out err))
             {
@@ -148,13 +153,18 @@ namespace DraneTro.rControls
                     return false;
                 }
             }
-            // Only entries with id 6 or 28 are treated as food sales, and ordering by z decides
-            // which are cancelled first.
-            IOrderedEnumerable<IterResouce> foodList = flist.Where(p => p.id == "6" || p.id == "28").OrderBy(p => p.z);
+            // Only entries of resource type 6 or 28 are treated as food sales, and ordering by z
+            // decides which are cancelled first.
+            IOrderedEnumerable<IterResouce> foodList = flist.Where(p => p.restype == 6 || p.restype == 28).OrderBy(p => p.z);
             // Fails before cancelling anything when the queued food cannot cover foodTack at all.
-            if (foodList.Count() == 0 || foodList.Sum(p => p.count) < foodTack)
+            if (foodList.Count() == 0)
             {
                 err = curCity.name + "未开通聚贤馆！";
+                return false;
+            }
+            if (foodList.Sum(p => p.count) < foodTack)
+            {
+                err = curCity.name + "挂单粮食不足" + foodTack;
                 return false;
             }
             foreach (IterResouce flistt in foodList)
@@ -197,9 +207,9 @@ namespace DraneTro.rControls
                     return false;
                 }
             }
-            if (!getResultQueue(curCity, out buildRsg, out flist, out ftcount, out err) && err == "用户不存在")
+            if (!getResultQueue(curCity, out buildRsg, out flist, out ftcount, out err))
             {
-                if (!getResultQueue(curCity, out buildRsg, out flist, out ftcount, out err))
+                if (err != "用户不存在" || !getResultQueue(curCity, out buildRsg, out flist, out ftcount, out err))
                 {
                     err = "资源队列获取失败";
                     return false;

@@ -55,12 +55,13 @@ namespace DraneTro.rControls
 				}
 				bOneKeyDropWild.DropWildConfig cib = (bOneKeyDropWild.DropWildConfig)obj;
 				List<int> cids = AP.getCids(cib.Dropcitys);
-				// num counts retries for the whole run, not for each field.
 				int num = 2;
 				List<rxTroopInfo> list2 = null;
 				ItemFiledDetil itemFiledDetil = null;
 				foreach (int arg in cids)
 				{
+					// Messages name the city being worked on.
+					selectCityName = list.Where(c => c.cid == arg).Select(c => c.name).FirstOrDefault() ?? selectCityName;
 					List<ItemCityFiled> cityField = this.getCityField(arg);
 					foreach (ItemCityFiled itemCityFiled in (from a in cityField
 															where (a.fType == (FieldType)1 || a.fType == (FieldType)2 || a.fType == (FieldType)4 || a.fType == (FieldType)8) && (a.yType == CityFiledType.Self || (a.yType == (CityFiledType)3 && cib.GroupDrop))
@@ -71,7 +72,9 @@ namespace DraneTro.rControls
 							return;
 						}
 						// Retries only while the error text equals one particular value; any other
-						// error is shown as a warning and ends the retries.
+						// error is shown as a warning and ends the retries. Each field has its own
+						// two tries.
+						num = 2;
 						while (num > 0 && !this.getFieldDetail(itemCityFiled.wid, out list2, out itemFiledDetil, out text))
 						{
 							if (text != X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628))

@@ -85,13 +85,11 @@ namespace DraneTro.rControls
                     {
                         foreach (var p in config.herosStr)
                         {
-                            // The counter is decremented before each call, so a failure leaves it
-                            // one lower than before that call; with a count of 3 and a failure on
-                            // the second call it ends at 1 and no message is shown.
+                            // The counter drops only after a use succeeds, so the success message
+                            // is shown only when every use went through.
                             var count = config.count;
                             while (count > 0)
                             {
-                                count--;
                                 // Going offline returns from the whole run, skipping the remaining
                                 // heroes and goods.
                                 if (IsOnLine == false)
@@ -99,10 +97,11 @@ namespace DraneTro.rControls
                                 var success = useTypeGoods(fg.gid, p.cid, p.hid, out err);
                                 if (success == false)
                                 {
-                                    // A failure only moves on to the next hero, and in this branch
-                                    // its error text is not shown.
+                                    // A failure is shown and moves on to the next hero.
+                                    threadShowErr(title + p.hname + err);
                                     break;
                                 }
+                                count--;
                             }
                             if (count == 0)
                                 threadShow(MessageType.Info, title + p.hname + "成功激活武将智玉:" + fg.name + config.count);
@@ -118,15 +117,13 @@ namespace DraneTro.rControls
                             {
                                 if (IsOnLine == false)
                                     return;
-                                count--;
                                 var success = largessHeroWithGid(fg.gid, p.cid, p.hid, out err);
                                 if (success == false)
                                 {
-                                    // Unlike the other two branches, this one reports each failure
-                                    // with the hero's name.
                                     threadShowErr(title + p.hname + err);
                                     break;
                                 }
+                                count--;
                             }
                             if (count == 0)
                                 threadShow(MessageType.Info, title + p.hname + "成功激活武将智玉:" + fg.name + config.count);
@@ -140,7 +137,6 @@ namespace DraneTro.rControls
                             var count = config.count;
                             while (count > 0)
                             {
-                                count--;
                                 if (IsOnLine == false)
                                     return;
                                 // The trial type chosen in the dialog is forwarded, and the helper
@@ -148,8 +144,10 @@ namespace DraneTro.rControls
                                 var success = useTypeGoods_TsYao(config.ts_type, fg.gid, p.cid, p.hid, out err);
                                 if (success == false)
                                 {
+                                    threadShowErr(title + p.hname + err);
                                     break;
                                 }
+                                count--;
                             }
                             if (count == 0)
                                 threadShow(MessageType.Info, title + p.hname + "成功激活武将智玉:" + fg.name + config.count);

@@ -16,6 +16,7 @@ using System.Linq;
 using DraneTro.rObjects;
 using DraneTro.Command;
 using DraneTro.Frm;
+using static DraneTro.Frm.bOneKeyOpAmrors;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
@@ -361,12 +362,12 @@ namespace DraneTro.rControls
                                     return;
                                 }
                             }
-                            // Candidates are armor whose sid appears in LastAid, sorted by level,
+                            // Candidates are armor whose part appears in LastAid, sorted by level,
                             // then by evalue from high to low, then by Isvip from high to low, and
                             // grouped by level.
                             var QS22 = jsonobj.Armro.Where(delegate (Armor armor)
                             {
-                                return (from p in LastAid select p).Contains(armor.sid);
+                                return (from p in LastAid select p).Contains(armor.part);
                             }).OrderBy(p => p.level).ThenByDescending(p => p.evalue).ThenByDescending(p => p.Isvip).GroupBy(P => P.level);
                             var Ar_attr2 = new List<Armor>();
                             var Ar_attr2Mask = new List<Armor>();
@@ -462,8 +463,8 @@ namespace DraneTro.rControls
                                 threadShowErr(n + X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(52176));
                             }
                             // In model 0 the target piece is moved from the kept set to the worn
-                            // set. A worn piece at the same level whose part is not in LastAid
-                            // takes its place in the kept set.
+                            // set. The worn piece of the same level and part takes its place in
+                            // the kept set.
                             if (jsonobj.lhModel == 0)
                             {
                                 Predicate<Armor> p22 =
@@ -478,7 +479,7 @@ delegate (Armor p)
                                     {
                                         return;
                                     }
-                                    Predicate<Armor> p23 = new Predicate<Armor>((Armor p) => p.level == tag_Ap.level && !LastAid.Contains(p.part));
+                                    Predicate<Armor> p23 = new Predicate<Armor>((Armor p) => p.level == tag_Ap.level && p.part == tag_Ap.part);
                                     Armor Tag_YF = Ar_attr2.Find(p23);
                                     if (Tag_YF == null)
                                     {
@@ -496,14 +497,14 @@ delegate (Armor p)
                             // work out slot numbers below, and TRYI holds the last slot number
                             // computed.
                             bool is3 = false;
-                            int _L_ = 0, cul = 0;
+                            int _L_ = -1, cul = 0;
                             int TRYI = 0;
                             if (jsonobj.lhModel != 2)
                             {
                                 // For models 0 and 1, if every kept piece already meets the
                                 // target, the enchanting loop is skipped and only the final equip
                                 // runs.
-                                if (Ar_attr.Where(p => p.evalue >= jsonobj.LhValue && p.ename.IndexOf(jsonobj.LhText) >= 0).Count() == LastAid.Count)
+                                if (Ar_attr.Where(p => p.evalue >= jsonobj.LhValue && p.ename.IndexOf(jsonobj.LhText) >= 0).Count() == LhIt)
                                 {
                                     is3 = true;
                                 }
@@ -520,7 +521,7 @@ delegate (Armor p)
                                 {
                                     Armor MoveL2 = Ar_attr.Where(p => p.level == Ar_attr2OK[i].level)
                                         .OrderBy(p => p.ename.IndexOf(jsonobj.LhText) >= 0 ? p.evalue : 0)
-                                        .ThenByDescending(p => p.Isvip).Last();
+                                        .ThenByDescending(p => p.Isvip).LastOrDefault();
                                     if (MoveL2 == null)
                                     {
                                         threadShowErr(n + X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(52230));
@@ -535,14 +536,14 @@ delegate (Armor p)
                                     }
                                 }
                             }
-                            // Before enchanting, every worn-set piece goes onto the hero in level
+                            // Before enchanting, every worn-set piece goes onto the hero in part
                             // order. Its slot is part times 10 plus its position within a run of
                             // the same part; for example, parts 3, 3, 5 get 30, 31, 50. dici keeps
                             // the slot for each sid so that later swaps can reuse it.
                             if (!is3)
                             {
                                 Dictionary<int, int> dici = new Dictionary<int, int>();
-                                Ar_attr2 = Ar_attr2.OrderBy(p => p.level).ToList();
+                                Ar_attr2 = Ar_attr2.OrderBy(p => p.part).ThenBy(p => p.level).ToList();
                                 foreach (Armor armorc in Ar_attr2)
                                 {
                                     if (armorc.part == _L_)
@@ -590,12 +591,12 @@ delegate (Armor p)
                                         return;
                                     }
 
-                                    // Each worn piece looks up the returned entry whose name
-                                    // equals its current ename and takes that entry's value. If no
-                                    // entry matches, the run stops.
+                                    // Each worn piece looks up the returned entry of its sid and
+                                    // takes that entry's attribute and value. If no entry matches,
+                                    // the run stops.
                                     for (int i = 0; i < Ar_attr2.Count; i++)
                                     {
-                                        ArmorTmp ArmorPub2 = a_ArmorTmp.Find(pk2 => pk2.name == Ar_attr2[i].ename);
+                                        ArmorTmp ArmorPub2 = a_ArmorTmp.Find(pk2 => pk2.sid == Ar_attr2[i].sid);
                                         if (ArmorPub2 == null)
                                         {
                                             threadShowErr(n + X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(52292));
@@ -723,13 +724,13 @@ delegate (Armor p)
                                     }
                                 }
                             }
-                            // Final equip of the kept set. _L_ starts at -1, so the first piece
-                            // gets position 0. Failures only raise a warning after the second
+                            // Final equip of the kept set in part order. _L_ starts at -1, so the
+                            // first piece gets position 0. Failures only raise a warning after the second
                             // attempt.
                             if (is3)
                             {
                                 _L_ = -1;
-                                foreach (Armor armorc in Ar_attr)
+                                foreach (Armor armorc in Ar_attr.OrderBy(p => p.part).ToList())
                                 {
                                     if (armorc.part == _L_)
                                     {

@@ -176,12 +176,13 @@ namespace DraneTro.rControls
             threadShowSys(mess + "开始处理战报");
             try
             {
-                button.Enabled = false;
+                Invoke(new Action(() => button.Enabled = false));
                 // The dialog gathers title ids for deleting and opening, each with an "other" list
                 // that is only used when its flag is set, plus key=value lines.
                 using (var doKeyFrm = new bDoKeyReport(gamePath))
                 {
-                    if (doKeyFrm.ShowDialog(this) != DialogResult.OK)
+                    // The dialog is shown on the UI thread.
+                    if ((DialogResult)Invoke(new Func<DialogResult>(() => doKeyFrm.ShowDialog(this))) != DialogResult.OK)
                         return;
                     bool deleteOther = doKeyFrm.DeleteOther;
                     List<int> delist = doKeyFrm.Get_Select_Delete();
@@ -303,6 +304,10 @@ namespace DraneTro.rControls
                         int num2 =
                             content.IndexOf("<br><br><font color='#00FF00'>请盟主回复对方帮助！</font>",
                                 num);
+                        if (num2 < 0)
+                        {
+                            continue;
+                        }
                         string word = content.Substring(num + 7, num2 - num - 7);
                         // Text holding this fragment has the fragment removed and goes to
                         // finishMeetWife; all other text goes to finishCommonExpr.
@@ -318,7 +323,7 @@ namespace DraneTro.rControls
                         // A failed reply is logged, and processing moves on to the next report.
                         if (err != "")
                         {
-                            threadShowSys(mess + "与游戏服务器脱离连接" + err);
+                            threadShowErr(mess + err);
                         }
                     }
                 }
@@ -331,7 +336,8 @@ namespace DraneTro.rControls
             {
                 // Runs even after a cancelled dialog or an exception, so the button is always
                 // re-enabled and the end message is always logged.
-                button.Enabled = true;
+                if (!IsDisposed)
+                    Invoke(new Action(() => button.Enabled = true));
                 threadShowSys(mess + "完成处理战报");
             }
         }

@@ -91,7 +91,7 @@ namespace DraneTro.rControls
                 // The button stays disabled for the whole job so a second click cannot start an
                 // overlapping run. The finally block enables it again after a cancel, an error or
                 // going offline.
-                but.Enabled = false;
+                Invoke(new Action(() => but.Enabled = false));
                 string err = "";
                 List<rxcityi> cidlist = getUserCities();
                 using (Frm.bDoKeyBuyResouce f = new Frm.bDoKeyBuyResouce(gamePath))
@@ -99,7 +99,7 @@ namespace DraneTro.rControls
                     f.LoadCity(cidlist);
                     // Cancelling the dialog returns early, and the finally block still reports
                     // that the job ended.
-                    if (f.ShowDialog(this) != DialogResult.OK) return;
+                    if ((DialogResult)Invoke(new Func<DialogResult>(() => f.ShowDialog(this))) != DialogResult.OK) return;
 
                     int foodCount = f.foodCount,
                             woodCount = f.woodCount,
@@ -134,7 +134,8 @@ namespace DraneTro.rControls
             }
             finally
             {
-                but.Enabled = true;
+                if (!IsDisposed)
+                    Invoke(new Action(() => but.Enabled = true));
                 threadShowSys(msg + "购买任务结束");
             }
         }
@@ -189,7 +190,7 @@ namespace DraneTro.rControls
                 if (inviteBattleUser(battlefieldid, w.Trim(), username, out err))
                 {
                     // Only players whose invite succeeded receive this mail.
-                    sendPersonMail(username, w, "见字如面，吾欲执所谓夹带私货者", "踏犁佬我请你来战场煮茶叙叙嘛");
+                    sendPersonMail(username, w.Trim(), "见字如面，吾欲执所谓夹带私货者", "踏犁佬我请你来战场煮茶叙叙嘛");
                     threadShow(MessageType.Success, msg + w.Trim() + " 邮件猜到战场了");
                 }
                 else
@@ -235,8 +236,7 @@ namespace DraneTro.rControls
             else
             {
                 threadShow(MessageType.Warning, string.Format("[{0}] {1}", myat, "抱歉！该功能只限VIP使用"));
-                // Before returning false, gameThreadStart is called with the same type.
-                gameThreadStart(myat);
+                gameThreadStop(myat);
                 return false;
             }
         }
