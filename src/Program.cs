@@ -8,6 +8,11 @@ namespace DraneTro
 {
     static class Program
     {
+        /// <summary>
+        /// Put before the error texts the game tabs show.
+        /// </summary>
+        internal static string tiptitle = "热血风云：";
+
         [STAThread]
         static void Main()
         {
