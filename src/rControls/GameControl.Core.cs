@@ -83,6 +83,10 @@ namespace DraneTro.rControls
         /// </summary>
         private DataTable navTable;
         private bool IsAllThreadStop;
+        /// <summary>
+        /// The error a report page request gives while the session must log in again.
+        /// </summary>
+        private const string NEED_LOGIN = "NEED_LOGIN";
         private DraneTro.Frm.IConfig currentConfigFrm;
 
         internal partial class MyAutoThread
@@ -122,11 +126,18 @@ namespace DraneTro.rControls
         {
             switch (at)
             {
+                case AutoType.自动内政:
+                    return dothread3;
+                case AutoType.自动科技:
+                    return dothread4;
+                case AutoType.据点战场:
+                    return dothread7;
+                case AutoType.自动历练:
+                    return dothread9;
                 case AutoType.任务设置:
                     return dothread15;
-                // 自动养兵 dothread1, 自动出征 dothread2, 自动内政 dothread3, 自动科技 dothread4,
-                // 自动建设 dothread5, 招募兵将 dothread6, 据点战场 dothread7, 剧情战场 dothread8,
-                // 自动历练 dothread9, 占领采集 dothread10, 战斗指挥 dothread11, 自动赤壁 dothread12,
+                // 自动养兵 dothread1, 自动出征 dothread2, 自动建设 dothread5, 招募兵将 dothread6,
+                // 剧情战场 dothread8, 占领采集 dothread10, 战斗指挥 dothread11, 自动赤壁 dothread12,
                 // 自动强化 dothread13, 报警设置 dothread14, 烽火征途 dothread16, 快速过关 dothread17:
                 // each is bound here once its worker is in the build.
                 default:
@@ -416,6 +427,7 @@ namespace DraneTro.rControls
         {
             if (e.ClickedItem.Tag == null || AP.INT(e.ClickedItem.Tag) <= 0)
                 return;
+            cmsNavEdit.Close();
             CreateNewThreadProcess((AutoType)AP.INT(e.ClickedItem.Tag), false, "");
             createEnum(gt);
         }

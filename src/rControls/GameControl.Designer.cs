@@ -114,6 +114,9 @@ namespace DraneTro.rControls
             this.button50 = new System.Windows.Forms.Button();
             this.button51 = new System.Windows.Forms.Button();
             this.button53 = new System.Windows.Forms.Button();
+            this.btFoodStartTroop = new System.Windows.Forms.Button();
+            this.btUpHero = new System.Windows.Forms.Button();
+            this.btSearchHero = new System.Windows.Forms.Button();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
             this.textBox2 = new System.Windows.Forms.TextBox();
             this.button44 = new System.Windows.Forms.Button();
@@ -163,7 +166,7 @@ namespace DraneTro.rControls
             // 
             // btLoginGame
             // 
-            this.btLoginGame.Location = new System.Drawing.Point(4, 4);
+            this.btLoginGame.Location = new System.Drawing.Point(124, 4);
             this.btLoginGame.Name = "btLoginGame";
             this.btLoginGame.Size = new System.Drawing.Size(80, 26);
             this.btLoginGame.TabIndex = 0;
@@ -172,7 +175,7 @@ namespace DraneTro.rControls
             // 
             // button37
             // 
-            this.button37.Location = new System.Drawing.Point(88, 4);
+            this.button37.Location = new System.Drawing.Point(208, 4);
             this.button37.Name = "button37";
             this.button37.Size = new System.Drawing.Size(60, 26);
             this.button37.TabIndex = 1;
@@ -181,7 +184,7 @@ namespace DraneTro.rControls
             // 
             // button40
             // 
-            this.button40.Location = new System.Drawing.Point(152, 4);
+            this.button40.Location = new System.Drawing.Point(272, 4);
             this.button40.Name = "button40";
             this.button40.Size = new System.Drawing.Size(80, 26);
             this.button40.TabIndex = 2;
@@ -190,7 +193,7 @@ namespace DraneTro.rControls
             // 
             // btnAllContrl
             // 
-            this.btnAllContrl.Location = new System.Drawing.Point(260, 4);
+            this.btnAllContrl.Location = new System.Drawing.Point(360, 4);
             this.btnAllContrl.Name = "btnAllContrl";
             this.btnAllContrl.Size = new System.Drawing.Size(70, 26);
             this.btnAllContrl.TabIndex = 3;
@@ -199,7 +202,7 @@ namespace DraneTro.rControls
             // 
             // btnTaskConfig
             // 
-            this.btnTaskConfig.Location = new System.Drawing.Point(334, 4);
+            this.btnTaskConfig.Location = new System.Drawing.Point(434, 4);
             this.btnTaskConfig.Name = "btnTaskConfig";
             this.btnTaskConfig.Size = new System.Drawing.Size(80, 26);
             this.btnTaskConfig.TabIndex = 4;
@@ -230,12 +233,14 @@ namespace DraneTro.rControls
             this.tsbtnUpConfigZip.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.tsbtnUpConfigZip.Name = "tsbtnUpConfigZip";
             this.tsbtnUpConfigZip.Text = "上传配置";
+            this.tsbtnUpConfigZip.Click += new System.EventHandler(this.tsbtnUpConfigZip_Click);
             // 
             // tsbtnDowmConfigZip
             // 
             this.tsbtnDowmConfigZip.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.tsbtnDowmConfigZip.Name = "tsbtnDowmConfigZip";
             this.tsbtnDowmConfigZip.Text = "下载配置";
+            this.tsbtnDowmConfigZip.Click += new System.EventHandler(this.tsbtnDowmConfigZip_Click);
             // 
             // tabControl1
             // 
@@ -568,10 +573,13 @@ namespace DraneTro.rControls
             this.groupBox2.Controls.Add(this.button50);
             this.groupBox2.Controls.Add(this.button51);
             this.groupBox2.Controls.Add(this.button53);
+            this.groupBox2.Controls.Add(this.btFoodStartTroop);
+            this.groupBox2.Controls.Add(this.btUpHero);
+            this.groupBox2.Controls.Add(this.btSearchHero);
             this.groupBox2.Dock = System.Windows.Forms.DockStyle.Top;
             this.groupBox2.Location = new System.Drawing.Point(3, 3);
             this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(586, 200);
+            this.groupBox2.Size = new System.Drawing.Size(586, 216);
             this.groupBox2.TabIndex = 0;
             this.groupBox2.TabStop = false;
             this.groupBox2.Text = "一键功能";
@@ -579,10 +587,12 @@ namespace DraneTro.rControls
             this.button41.Name = "button41";
             this.button41.Size = new System.Drawing.Size(120, 26);
             this.button41.Text = "一键物品";
+            this.button41.Click += new System.EventHandler(this.button41_Click);
             this.button42.Location = new System.Drawing.Point(140, 20);
             this.button42.Name = "button42";
             this.button42.Size = new System.Drawing.Size(120, 26);
             this.button42.Text = "一键删除战报";
+            this.button42.Click += new System.EventHandler(this.button42_Click);
             this.cbReportIndex.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbReportIndex.Items.AddRange(new object[] { "全部战报", "战报类型0", "战报类型1", "战报类型2", "战报类型3" });
             this.cbReportIndex.Location = new System.Drawing.Point(270, 22);
@@ -592,14 +602,17 @@ namespace DraneTro.rControls
             this.button17.Name = "button17";
             this.button17.Size = new System.Drawing.Size(120, 26);
             this.button17.Text = "一键进场挂机";
+            this.button17.Click += new System.EventHandler(this.button17_Click);
             this.button52.Location = new System.Drawing.Point(140, 52);
             this.button52.Name = "button52";
             this.button52.Size = new System.Drawing.Size(120, 26);
             this.button52.Text = "一键放弃野地";
+            this.button52.Click += new System.EventHandler(this.button52_Click);
             this.btnOneKeyPointTroop.Location = new System.Drawing.Point(270, 52);
             this.btnOneKeyPointTroop.Name = "btnOneKeyPointTroop";
             this.btnOneKeyPointTroop.Size = new System.Drawing.Size(120, 26);
             this.btnOneKeyPointTroop.Text = "一键点兵";
+            this.btnOneKeyPointTroop.Click += new System.EventHandler(this.btnOneKeyPointTroop_Click);
             this.btnSearchMysolider.Location = new System.Drawing.Point(10, 84);
             this.btnSearchMysolider.Name = "btnSearchMysolider";
             this.btnSearchMysolider.Size = new System.Drawing.Size(120, 26);
@@ -619,6 +632,7 @@ namespace DraneTro.rControls
             this.btXiLian.Name = "btXiLian";
             this.btXiLian.Size = new System.Drawing.Size(120, 26);
             this.btXiLian.Text = "一键处理战报";
+            this.btXiLian.Click += new System.EventHandler(this.btXiLian_Click);
             this.btResBuy.Location = new System.Drawing.Point(140, 116);
             this.btResBuy.Name = "btResBuy";
             this.btResBuy.Size = new System.Drawing.Size(120, 26);
@@ -644,6 +658,21 @@ namespace DraneTro.rControls
             this.button34.Size = new System.Drawing.Size(120, 26);
             this.button34.Text = "聊天地址";
             this.button34.Click += new System.EventHandler(this.button34_Click);
+            this.btFoodStartTroop.Location = new System.Drawing.Point(10, 180);
+            this.btFoodStartTroop.Name = "btFoodStartTroop";
+            this.btFoodStartTroop.Size = new System.Drawing.Size(120, 26);
+            this.btFoodStartTroop.Text = "一键回粮销兵";
+            this.btFoodStartTroop.Click += new System.EventHandler(this.btFoodStartTroop_Click);
+            this.btUpHero.Location = new System.Drawing.Point(140, 180);
+            this.btUpHero.Name = "btUpHero";
+            this.btUpHero.Size = new System.Drawing.Size(120, 26);
+            this.btUpHero.Text = "一键武将升级";
+            this.btUpHero.Click += new System.EventHandler(this.btUpHero_Click);
+            this.btSearchHero.Location = new System.Drawing.Point(270, 180);
+            this.btSearchHero.Name = "btSearchHero";
+            this.btSearchHero.Size = new System.Drawing.Size(120, 26);
+            this.btSearchHero.Text = "争霸查询";
+            this.btSearchHero.Click += new System.EventHandler(this.btSearchHero_Click);
             // 
             // groupBox3: the name lists and the enemy text
             // 
@@ -654,9 +683,9 @@ namespace DraneTro.rControls
             this.groupBox3.Controls.Add(this.button49);
             this.groupBox3.Controls.Add(this.textBox1);
             this.groupBox3.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.groupBox3.Location = new System.Drawing.Point(3, 203);
+            this.groupBox3.Location = new System.Drawing.Point(3, 219);
             this.groupBox3.Name = "groupBox3";
-            this.groupBox3.Size = new System.Drawing.Size(586, 409);
+            this.groupBox3.Size = new System.Drawing.Size(586, 393);
             this.groupBox3.TabIndex = 1;
             this.groupBox3.TabStop = false;
             this.groupBox3.Text = "名单";
@@ -776,6 +805,9 @@ namespace DraneTro.rControls
         private System.Windows.Forms.Button button50;
         private System.Windows.Forms.Button button51;
         private System.Windows.Forms.Button button53;
+        private System.Windows.Forms.Button btFoodStartTroop;
+        private System.Windows.Forms.Button btUpHero;
+        private System.Windows.Forms.Button btSearchHero;
         private System.Windows.Forms.GroupBox groupBox3;
         private System.Windows.Forms.Button button44;
         private System.Windows.Forms.TextBox textBox4;
