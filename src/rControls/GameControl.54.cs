@@ -91,7 +91,8 @@ namespace DraneTro.rControls
         /// <param name="levelMin">玩家城镇NPC等级最小值</param>
         /// <param name="LevelMax">玩家城镇NPC等级最大值</param>
         /// <param name="qtype">NPC塞查询</param>
-        public List<CityInfo> getCityList(List<rxsWild> wlist, List<int> cityType, List<string> names, bool exceptShaoshu, int levelMin, int LevelMax, List<int> qtype)
+        /// <param name="userType">归属方式</param>
+        public List<CityInfo> getCityList(List<rxsWild> wlist, List<int> cityType, List<string> names, bool exceptShaoshu, int levelMin, int LevelMax, List<int> qtype, int userType)
         {
             //玩家主城附近的NPC
             var result_q = new List<CityInfo>();
@@ -99,10 +100,6 @@ namespace DraneTro.rControls
             // A non-empty name list switches on the mode that, in the wild-scan branch, keeps only
             // wilds whose `state` is not 0.
             bool isZhanluan = names.Count != 0;
-
-            // Copies the member into a local, so the filter lambda below sees one fixed value for
-            // the whole call.
-            var userType = this.userType;
 
             if (userType == 7)
             {
@@ -118,8 +115,9 @@ namespace DraneTro.rControls
                 {
                     string tmperr;
                     // Only the return value (greater than -1) decides success. The entry added is
-                    // built from the `Cityid` member with a null second argument.
-                    bool citysuccess = getCidByWild(city.wid, out tmperr) > -1;
+                    // built from that city id with a null second argument.
+                    int Cityid = getCidByWild(city.wid, out tmperr);
+                    bool citysuccess = Cityid > -1;
                     if (citysuccess)
                     {
                         result_q.Add(new CityInfo(Cityid, null));

@@ -220,5 +220,74 @@ namespace DraneTro.rControls
             }
             return false;
         }
+        //空间坐标: 由 wid 换算出 x/y (与 AP.GetCityPos 相同: x = cid % 1000, y = cid / 1000)
+        private bool getWorldFieldInfo(int wid, out ItemWorldField field, out string err)
+        {
+            err = "";
+            int cid = AP.wid2cid(wid);
+            field = new ItemWorldField();
+            field.x = cid % 1000;
+            field.y = cid / 1000;
+            return true;
+        }
+        //野地所在的城池坐标, 失败为 -1
+        private int getCidByWild(int wid, out string err)
+        {
+            FieldInfo fi = null;
+            if (!getWorldFieldInfo(wid, out fi, out err) || fi == null) return -1;
+            return AP.wid2cid(fi.wid);
+        }
+        //全图的世界城池: 扫描全图 (getBlockData 半径 450) 后读出其中城池的归属; 返回全图野地, 失败为 null
+        private List<rxsWild> getFACityList(out List<CityInfo> citys)
+        {
+            citys = new List<CityInfo>();
+            List<rxsWild> wlist = null;
+            string err = "";
+            if (!getBlockData(250250, 450, out wlist, out err) || !getWorldCityInfo(wlist, out citys, out err)) return null;
+            return wlist;
+        }
+        /// <summary>
+        /// 扫描城池 vcid 周围 r 格内的目标: 类型在 types 中 (exceptShaoshu 时只取 provinceid &lt; 14)。
+        /// 城池 (type 0) 按城池类型 cityTypeStr、归属方式 userType 与名字 userNames 筛选 (gd.bde),
+        /// 其他野地按等级 levelMin..levelMax 与归属 (checkWildMatch) 筛选; 取最近的 count 个, cids 为其城池坐标, 逗号分隔。
+        /// </summary>
+        private bool refreshWild(int vcid, int r, bool exceptShaoshu, int levelMin, int levelMax, int count, List<int> types, int userType, string userNames, string cityTypeStr, out string cids, out string err)
+        {
+            cids = "";
+            List<rxsWild> wlist = null;
+            if (!getBlockData(vcid, r, out wlist, out err)) return false;
+            List<string> names = (userNames ?? "").Replace("，", ",").Split(',').Select(n => n.Trim()).Where(n => n.Length > 0).ToList();
+            List<rxsWild> queryw = wlist.Where(w => types.Contains(w.type) && (!exceptShaoshu || w.provinceid < 14)).ToList();
+            gi cityMatch = new gi();
+            cityMatch.result_q = new List<CityInfo>();
+            if (queryw.Exists(w => w.type == (int)wildType.WORLD_CITY))
+            {
+                List<CityInfo> citys = null;
+                if (!getWorldCityInfo(queryw, out citys, out err)) return false;
+                cityMatch.result_q = citys.FindAll(wildFilter(AP.getCids(cityTypeStr), userType, names, levelMin, levelMax, wlist).bde);
+            }
+            cids = string.Join(",", queryw.OrderBy(w => getWildDistance(vcid, w))
+                .Where(w => w.type == (int)wildType.WORLD_CITY ? cityMatch.bdz(w) : w.level >= levelMin && w.level <= levelMax && checkWildMatch(w, names, userType))
+                .Take(count).Select(w => AP.wid2cid(w.wid)));
+            if (cids == "") err = string.Format("{0} 周围 {1} 格内没有目标", AP.GetCityPos(vcid), r);
+            return cids != "";
+        }
+        //目标城池 vcid 是否仍符合筛选 (城池类型、归属、等级)
+        private bool isRightCity(int vcid, List<int> cityTypes, List<string> names, int userType, int levelMin, int levelMax, out string err)
+        {
+            List<rxsWild> wlist = new List<rxsWild>();
+            rxsWild w = new rxsWild();
+            w.wid = AP.cid2wid(vcid);
+            w.type = (int)wildType.WORLD_CITY;
+            wlist.Add(w);
+            List<CityInfo> citys = null;
+            if (!getWorldCityInfo(wlist, out citys, out err)) return false;
+            return citys.Exists(wildFilter(cityTypes, userType, names, levelMin, levelMax, wlist).bde);
+        }
+        //城池筛选 (gd.bde): 城池类型、归属方式与名字、等级; 等级写回 wlist
+        private gd wildFilter(List<int> cityTypes, int userType, List<string> names, int levelMin, int levelMax, List<rxsWild> wlist)
+        {
+            return new gd { bdd = new ga { cityType = cityTypes, userType = userType, names = names, levelMin = levelMin, LevelMax = levelMax, wlist = wlist, bcy = this } };
+        }
     }
 }

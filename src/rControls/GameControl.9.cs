@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FluorineFx;
@@ -295,6 +296,61 @@ namespace DraneTro.rControls
 				}
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// 回粮开始: 城中粮食不足 food 时, 召回本城存在野地 wildres 上的部队, 把粮食带回城中。
+		/// isStart: 召回已发出 (粮食不再存在野地上)。
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void HuiLiang_Start(string caption, int food, int wildres, int vcid, out bool isStart)
+		{
+			isStart = false;
+			string err = "";
+			rxCity city = getCityInfo(vcid, false, out err);
+			if (city == null)
+			{
+				threadShow(DraneTro.Command.MessageType.Error, caption + AP.GetCityPos(vcid) + err);
+				return;
+			}
+			if (city.food >= food) return;
+			int wid = AP.cid2wid(wildres);
+			List<rxTroopInfo> troops = null;
+			ItemFiledDetil detail = null;
+			if (!getFieldDetail(wid, out troops, out detail, out err))
+			{
+				threadShow(DraneTro.Command.MessageType.Error, caption + city.name + AP.GetCityPos(wildres) + err);
+				return;
+			}
+			foreach (rxTroopInfo troop in troops)
+			{
+				if (troop.cid != vcid) continue;
+				if (callBackFieldTroop(troop.id, wid, out err)) isStart = true;
+				else threadShow(DraneTro.Command.MessageType.Error, caption + city.name + AP.GetCityPos(wildres) + err);
+			}
+		}
+
+		/// <summary>
+		/// 回粮结束: 粮食还没存野时 (first), 派 zzCount 兵把城中粮食 (以这些兵的负重为限) 送到野地 wildres 驻扎。
+		/// isStore: 已派出。
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void HuiLiang_End(string caption, int zzCount, int wildres, int vcid, bool first, out bool isStore)
+		{
+			isStore = false;
+			if (!first || zzCount <= 0) return;
+			string err = "";
+			rxCity city = getCityInfo(vcid, false, out err);
+			if (city == null)
+			{
+				threadShow(DraneTro.Command.MessageType.Error, caption + AP.GetCityPos(vcid) + err);
+				return;
+			}
+			double carryPerSoldier = 5000d * (1d + city.getTechnicLevel(aTechnology.负重技术) * 0.1);
+			int food = (int)Math.Min(city.food, zzCount * (carryPerSoldier - 10d));
+			if (food <= 0) return;
+			if (StartTroop(city, vcid, wildres, 0, zzCount, food, out err)) isStore = true;
+			else threadShow(DraneTro.Command.MessageType.Error, caption + city.name + AP.GetCityPos(wildres) + err);
 		}
 	}
 }

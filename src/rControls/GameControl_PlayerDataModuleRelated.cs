@@ -373,5 +373,19 @@ namespace DraneTro.rControls
             }
             return list;
         }
+
+        /// <summary>
+        /// 所有城池中兵种 sid 的总数 (每城一次 ARMYINIT)。
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public int getSoilderCountById(int sid)
+        {
+            int count = 0;
+            foreach (rxcityi city in getUserCities())
+            {
+                count += GetCitySoldiers(city.cid).Where(s => s.sid == sid).Sum(s => s.count);
+            }
+            return count;
+        }
     }
 }
