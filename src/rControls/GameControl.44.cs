@@ -124,7 +124,7 @@ namespace DraneTro.rControls
                             List<int> aa_hids = new List<int>();
                             if (cts.ZdHidString1 != "")
                             {
-                                aa_hids = q1protel = cts.ZdHidString1.Split(',').Select(aa => AP.INT(aa)).ToList();
+                                aa_hids = cts.ZdHidString1.Split(',').Select(aa => AP.INT(aa)).ToList(); q1protel = q1protel.Union(aa_hids).ToList();
                             }
                             #endregion
 
@@ -353,7 +353,7 @@ namespace DraneTro.rControls
                                                 addtime = 0;
                                                 actionString = "虫子";
                                             }
-                                            if (StartTroop(mCity, ucity.cid, d_cid, aGetOut.派遣, name.hid, addtime, actionString, "", out err))
+                                            if (StartTroop(mCity, ucity.cid, d_cid, aGetOut.派遣, name.hid, addtime, "", "", out err))
                                             {
                                                 threadShow(MessageType.Info, String.Format("{0} {1} {2} {3}", name.hname, AP.GetCityPos(d_cid), addtime / 3600, actionString));
                                                 break;

@@ -152,18 +152,20 @@ namespace DraneTro.rControls
                                     #endregion
                                     #region 自动换装备
 
-                                    // The same condition guards the restore block after training,
+                                    // The same flag guards the restore block after training,
                                     // so equipment is only restored when it was swapped.
-                                    if (cfg.autoArmor && luChief.hid > 0 && cfg.autoArmorLevel <= luChief.level && cfg.autoArmorString != "")
+                                    bool swapArmor = cfg.autoArmor && luChief.hid > 0 && cfg.autoArmorLevel <= luChief.level && cfg.autoArmorString != "";
+                                    if (swapArmor)
                                     {
                                         List<Armor> equipedArmors = null;
                                         s_array = "";
                                         err = "参数通讯异常！";
                                         int readTimes = 2;
+                                        bool armorRead = false;
                                         // Reads equipped armor up to two times, retrying only
                                         // while the error equals the communication-error text. Any
                                         // other error ends the loop at once.
-                                        while (readTimes > 0 && err == "参数通讯异常！" && !getHeroArmor(luChief.hid, out equipedArmors, out err))
+                                        while (readTimes > 0 && err == "参数通讯异常！" && !(armorRead = getHeroArmor(luChief.hid, out equipedArmors, out err)))
                                         {
                                             readTimes--;
                                             if (readTimes <= 0)
@@ -171,6 +173,9 @@ namespace DraneTro.rControls
                                                 threadShow(MessageType.Warning, $"共鸣工具：{name}{err}");
                                             }
                                         }
+                                        // Without the worn set the swap could not be undone, so
+                                        // a failed read leaves the armour as it is.
+                                        swapArmor = armorRead;
                                         foreach (var a in equipedArmors)
                                         {
                                             // Records each equipped piece in the same part string
@@ -178,6 +183,9 @@ namespace DraneTro.rControls
                                             // original set can be re-equipped.
                                             s_array += $"(rid1:{a.spart},rid2:{a.sid}),";
                                         }
+                                    }
+                                    if (swapArmor)
+                                    {
 
                                         // Armor is unloaded only if something was equipped.
                                         if (s_array != "" && !offloadAllArmor(luChief.hid, out err)) { threadShow(MessageType.Error, name + city.name + err); }
@@ -200,12 +208,14 @@ namespace DraneTro.rControls
 
                                     // Without rate protection these defaults are never sent.
                                     int t1 = 100, t2 = 100, t3 = 100, t4 = 100;
+                                    bool rateFree = false;
                                     if (cfg.autoRateProtect)
                                     {
-                                        // A failed read sets t1 to -1. When the read succeeds, all
-                                        // four rates are set to -100 while training is queued.
+                                        // A failed read leaves the rates alone. When the read
+                                        // succeeds, all four rates are set to -100 while training
+                                        // is queued, and rateFree says they need restoring.
                                         if (!getCityProductRate(city.cid, out t1, out t2, out t3, out t4)) { t1 = -1; }
-                                        else if (!setCityProductRate(city.cid, -100, -100, -100, -100)) { threadShow(MessageType.Warning, $"{city.name}城征收不能设置为免费！"); }
+                                        else if (!(rateFree = setCityProductRate(city.cid, -100, -100, -100, -100))) { threadShow(MessageType.Warning, $"{city.name}城征收不能设置为免费！"); }
                                     }
                                     #endregion
                                     // An exception while queuing is swallowed here, so rates,
@@ -233,13 +243,13 @@ namespace DraneTro.rControls
                                     catch { }
                                     #endregion
                                     //还原自动征收
-                                    if (cfg.autoRateProtect && !setCityProductRate(city.cid, t1, t2, t3, t4))
+                                    if (rateFree && !setCityProductRate(city.cid, t1, t2, t3, t4))
                                     {
                                         // Restores the four rates read before training.
                                         threadShow(MessageType.Warning, $"{city.name}城征收不能设置为原来值！");
                                     }
                                     //还原装备
-                                    if (cfg.autoArmor && luChief.hid > 0 && cfg.autoArmorLevel <= luChief.level && cfg.autoArmorString != "")
+                                    if (swapArmor)
                                     {
                                         // Unloading is tried twice before the error is shown.
                                         if (!offloadAllArmor(luChief.hid, out err) && !offloadAllArmor(luChief.hid, out err))

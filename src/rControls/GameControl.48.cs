@@ -77,9 +77,9 @@ namespace DraneTro.rControls
 
                     List<int> quansuoheros = AP.getCids(cts.speekHeroStr);
 
-                    // Item hero ids and city ids are merged and de-duplicated; each id is then
-                    // looked up with getCityInfo, and ids that yield no city are skipped.
-                    IEnumerable<int> cids3 = cts.items.Select(_bkmz => _bkmz.hid).ToList().Concat(cids2).Distinct();
+                    // The items' city ids and the listed city ids are merged and de-duplicated;
+                    // each is then looked up with getCityInfo, and ids that yield no city are skipped.
+                    IEnumerable<int> cids3 = cts.items.Select(_bkmz => _bkmz.cid).ToList().Concat(cids2).Distinct();
 
                     string result3 = "";
                     foreach (int cid2 in cids3)
@@ -96,10 +96,10 @@ namespace DraneTro.rControls
                         if (cts.enabled)
                         {
                             // A hero is trained only if its state is 0, it is not in the excluded
-                            // list, and it has a matching entry in cts.items.
+                            // list, and it has a matching enabled entry in cts.items.
                             foreach (ItemHero eh in hs.Where(ah => ah.state == 0 && !quansuoheros.Contains(ah.hid)))
                             {
-                                ConfigAutoUp.AutoUpHero item2 = cts.items.Find(_bkmz => _bkmz.hid == eh.hid);
+                                ConfigAutoUp.AutoUpHero item2 = cts.items.Find(_bkmz => _bkmz.hid == eh.hid && _bkmz.enabled);
 
                                 if (item2 == null)
                                 {

@@ -183,7 +183,7 @@ namespace DraneTro.rControls
                 gameThreadStop(th.AT);
                 return;
             }
-            threadShow(MessageType.Common, th + " 其他设备登陆");
+            threadShow(MessageType.Common, th + X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(54102));
             gameThreadStart(th.AT);
 
             // Loops until DelayWaitSecend returns true.
@@ -249,6 +249,8 @@ namespace DraneTro.rControls
 
                                     foreach (taskDetail task in tasks.Where(it => it.status == 0).ToList())
                                     {
+                                        // getKingTask fills todo only for the kinds below.
+                                        if (task.todo == null || task.todo.Length < 4) continue;
                                         switch (task.todo.Substring(0, 2))
                                         {
                                             case "杀怪":

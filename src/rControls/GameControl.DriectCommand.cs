@@ -51,7 +51,7 @@ namespace DraneTro.rControls
                 gameThreadStop(AT.AT);
                 return;
             }
-            threadShow(MessageType.Common, AT.ToString() + "没有VIP5");
+            threadShow(MessageType.Common, AT.ToString() + X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(54102));
             gameThreadStart(AT.AT);
 
             bool result3;
