@@ -126,17 +126,21 @@ namespace DraneTro.rControls
         {
             switch (at)
             {
+                case AutoType.自动出征:
+                    return dothread2;
                 case AutoType.自动内政:
                     return dothread3;
                 case AutoType.自动科技:
                     return dothread4;
                 case AutoType.据点战场:
                     return dothread7;
+                case AutoType.招募兵将:
+                    return dothread6;
                 case AutoType.自动历练:
                     return dothread9;
                 case AutoType.任务设置:
                     return dothread15;
-                // 自动养兵 dothread1, 自动出征 dothread2, 自动建设 dothread5, 招募兵将 dothread6,
+                // 自动养兵 dothread1, 自动建设 dothread5,
                 // 剧情战场 dothread8, 占领采集 dothread10, 战斗指挥 dothread11, 自动赤壁 dothread12,
                 // 自动强化 dothread13, 报警设置 dothread14, 烽火征途 dothread16, 快速过关 dothread17:
                 // each is bound here once its worker is in the build.
