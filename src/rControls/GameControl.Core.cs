@@ -140,10 +140,19 @@ namespace DraneTro.rControls
                     return dothread9;
                 case AutoType.任务设置:
                     return dothread15;
-                // 自动养兵 dothread1, 自动建设 dothread5,
-                // 剧情战场 dothread8, 占领采集 dothread10, 战斗指挥 dothread11, 自动赤壁 dothread12,
-                // 自动强化 dothread13, 报警设置 dothread14, 烽火征途 dothread16, 快速过关 dothread17:
-                // each is bound here once its worker is in the build.
+                case AutoType.自动养兵:
+                    return dothread1;
+                case AutoType.自动建设:
+                    return dothread5;
+                case AutoType.占领采集:
+                    return dothread10;
+                case AutoType.自动强化:
+                    return dothread13;
+                case AutoType.报警设置:
+                    return dothread14;
+                case AutoType.烽火征途:
+                    return dothread16;
+                // 剧情战场, 战斗指挥, 自动赤壁 and 快速过关 have no worker (GameControl.Workers.cs).
                 default:
                     return null;
             }
