@@ -33,6 +33,17 @@ namespace DraneTro
     {
         /// <summary>The program's hidden string table under this name.</summary>
         public static string Enc(int id) => X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(id);
+        /// <summary>The armour service, as GameControl.15.cs names it.</summary>
+        public const string ARMOR_KRY = "armorCmd";
+        /// <summary>Field names of an armour record; each name is its key.</summary>
+        public const string PRO_ID = "PRO_ID", PRO_UID = "PRO_UID", PRO_SID = "PRO_SID", PRO_HID = "PRO_HID";
+        public const string PRO_ARMORID = "PRO_ARMORID", PRO_NAME = "PRO_NAME", PRO_LEVEL = "PRO_LEVEL", PRTO_TYPE = "PRTO_TYPE";
+        public const string PRO_PART = "PRO_PART", PRO_STRONG_LEVEL = "PRO_STRONG_LEVEL", PRO_HP = "PRO_HP", PRO_HPMAX = "PRO_HPMAX";
+        public const string PRO_ORI_HP_MAX = "PRO_ORI_HP_MAX", PRO_STRONG_VALUE = "PRO_STRONG_VALUE", PRO_VALUE = "PRO_VALUE", PRO_BOXDROP = "PRO_BOXDROP";
+        public const string PRO_ATTRIBUTE = "PRO_ATTRIBUTE", PRO_BEST_QUALITY = "PRO_BEST_QUALITY", PRO_STRONG_TIMES = "PRO_STRONG_TIMES", PRO_ACTIVE_SPECIAL = "PRO_ACTIVE_SPECIAL";
+        public const string PRO_DEIFIED = "PRO_DEIFIED", PRO_EMBED_HOLES = "PRO_EMBED_HOLES", PRO_EMBED_PEARLS = "PRO_EMBED_PEARLS", PRO_HERO_LEVEL = "PRO_HERO_LEVEL";
+        public const string PRO_INUSE = "PRO_INUSE", PRO_BATTLE_DROP = "PRO_BATTLE_DROP", PRO_COMBINE_LEVEL = "PRO_COMBINE_LEVEL", PRO_SPECIAL = "PRO_SPECIAL";
+        public const string PRO_BID = "PRO_BID", PRO_TIEID = "PRO_TIEID";
         public static string TempPath;
         public static bool AutoLogin;
         /// <summary>
