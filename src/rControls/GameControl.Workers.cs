@@ -4,7 +4,8 @@
  * runTimedTask, the frame of dothread3/4/9: the VIP check, the start text and mark, then one pass per
  * wait (DelayWaitSecend) with the task's saved settings parsed into its settings class, settings that
  * changed saved back. 剧情战场, 战斗指挥, 自动赤壁 and 快速过关 have no worker: nothing in the code shows
- * what their passes send.
+ * what their passes send (剧情战场 keeps only the filters of its battles, 战斗指挥's settings match no
+ * call, ConfigChibi and ConfigFastFight hold no setting).
  */
 using System;
 using System.Collections;
@@ -496,7 +497,8 @@ namespace DraneTro.rControls
                 if (!ConfigFenghuo.TryParse(cmdStr, out cts) || cts.hid <= 0)
                     return null;
                 string err;
-                int today = AP.getDateTime(getServerTime()).AddHours(8).DayOfYear;
+                // The server's day (UTC+8) as a day count.
+                int today = (int)((getServerTime() + 8 * 3600L) / 86400L);
                 if (cts.curDay != today)
                 {
                     cts.curDay = today;
