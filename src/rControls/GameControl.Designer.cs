@@ -17,6 +17,9 @@ namespace DraneTro.rControls
         public GameControl()
         {
             InitializeComponent();
+            // The log pane sits on a page that is not shown at first; its window is made now so
+            // that the lines written before the page is opened are kept.
+            IntPtr logHandle = rtb.Handle;
             mainHashTable = new List<MyAutoThread>();
             busyHeros = new List<int>();
             taskWilds = new List<TaskwildTag>();
