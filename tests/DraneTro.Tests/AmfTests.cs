@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using DraneTro.Command;
+using DraneTro.rControls;
 using FluorineFx;
 using FluorineFx.IO;
 using FluorineFx.Messaging.Messages;
@@ -59,6 +61,72 @@ namespace DraneTro.Tests
             this.server = server;
         }
 
+        /// <summary>A panel opened on the stand-in's session the way SessionStart opens it (uid 10001, sid 1 of game.json).</summary>
+        private GameControl OpenPanel(string host)
+        {
+            GameControl gc = new GameControl();
+            // The panel's messages go through Invoke, which needs its window.
+            Assert.NotEqual(IntPtr.Zero, gc.Handle);
+            Set(gc, "uid", 10001);
+            Set(gc, "sid", 1);
+            Set(gc, "host", host);
+            Set(gc, "cmd", new DraneTro.Command.Command(gc, "http://" + host + "/gateway/amf", "amfphp") { uid = 10001 });
+            return gc;
+        }
+
+        private static void Set(object o, string name, object value)
+        {
+            o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
+        }
+
+        private static object Get(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static object Call(object o, string name, params object[] args)
+        {
+            foreach (MethodInfo m in o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (m.Name == name && m.GetParameters().Length == args.Length)
+                {
+                    return m.Invoke(o, args);
+                }
+            }
+            throw new MissingMethodException(name);
+        }
+
+        [Fact]
+        public void Session_loads_global_data_and_profile_from_the_game_stand_in_over_HTTP()
+        {
+            GameControl gc = OpenPanel(server.Host);
+
+            Assert.True((bool)Call(gc, "loadGlobalData"));
+            Call(gc, "loadUserInfo");
+
+            // The server time agrees with the program's clock, so the offset is (almost) nothing.
+            Assert.InRange((int)Get(gc, "timeoffset"), -5, 5);
+            Assert.Equal("Palace", ((Dictionary<int, string>)Get(gc, "buildingNameMap"))[1]);
+            Assert.Equal(300L, ((Dictionary<int, long>)Get(gc, "heroTotalExpMap"))[3]);
+            Assert.Equal("Server 1", Get(gc, "serverName"));
+            Assert.Equal("Lord1", Get(gc, "username"));
+            Assert.Equal(3, Get(gc, "nobility"));
+            Assert.Contains("global S_SC.loadGlobalData [] -> ok", server.Log);
+            Assert.Contains("global S_SC.UserInfo [", server.Log);
+        }
+
+        [Fact]
+        public void A_fault_from_the_stand_in_and_a_failed_connection_reach_the_wrapper_as_errors()
+        {
+            object[] args = { "S_SC", "noSuchMethod", null, null, new object[0] };
+
+            Assert.False((bool)Call(OpenPanel(server.Host), "sendGlobalCommand1", args));
+            Assert.StartsWith("no answer: global S_SC.noSuchMethod", (string)args[3]);
+
+            Assert.False((bool)Call(OpenPanel("127.0.0.1:1"), "sendGlobalCommand1", args));
+            Assert.Contains("ConnectFailure", (string)args[3]);
+        }
+
         [Fact]
         public void A_city_command_goes_over_HTTP_to_the_game_stand_in_and_its_reply_passes_the_city_check()
         {
@@ -70,18 +138,6 @@ namespace DraneTro.Tests
             Assert.True(AP.IsCommandCity(reply, out int code, out object heroes, out string err), err);
             Assert.Equal(501, AP.INT(((ASObject)((object[])heroes)[0])["hid"]));
             Assert.Contains("city 1 cid=101 -> ok", server.Log);
-        }
-
-        [Fact]
-        public void A_command_without_an_answer_and_a_failed_connection_come_back_as_faults()
-        {
-            object[] args = { new ArrayList { 10001, 1, 2, "S_SC", "noSuchMethod" }, new ArrayList() };
-
-            Assert.True(AP.Isfault(new RemotingObject("http://" + server.Host + "/gateway/amf", "amfphp").Call("87272", args), out string fault, out object[] list));
-            Assert.StartsWith("no answer: global S_SC.noSuchMethod", fault);
-
-            Assert.True(AP.Isfault(new RemotingObject("http://127.0.0.1:1/gateway/amf", "amfphp").Call("87272", args), out fault, out list));
-            Assert.Contains("ConnectFailure", fault);
         }
 
         [Fact]
