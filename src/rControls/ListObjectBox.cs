@@ -17,6 +17,9 @@ namespace DraneTro.rControls
         public ListObjectBox()
         {
             InitializeComponent();
+            // Its own binding context from the start: the rows bound before the form is shown
+            // are then already items when the form's context reaches the other controls.
+            this.BindingContext = new BindingContext();
             createtable();
             this.DrawMode = DrawMode.OwnerDrawFixed;
             this.DrawItem += new DrawItemEventHandler(ListBoxA_DrawItem);

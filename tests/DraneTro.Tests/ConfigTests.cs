@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using DraneTro.Frm;
 using DraneTro.rConfigs;
+using DraneTro.rControls;
 using DraneTro.rObjects;
 using Xunit;
 
@@ -13,7 +16,7 @@ namespace DraneTro.Tests
         /// a settings dialog hands it back, and the parse the task's worker and grid apply to the
         /// saved text (TryParse, OkFormat), written again.
         /// </summary>
-        private static readonly Dictionary<AutoType, Tuple<Func<string>, Func<string, FormatState>, Func<string, string>>> saved =
+        internal static readonly Dictionary<AutoType, Tuple<Func<string>, Func<string, FormatState>, Func<string, string>>> saved =
             new Dictionary<AutoType, Tuple<Func<string>, Func<string, FormatState>, Func<string, string>>>
         {
             { AutoType.自动养兵, T(() => { var c = new ConfigTroopSpring { isZhanluan = true, ZhanluanCitys = "1|2", ttlPerZCity = 3, countPerMyCity = 4, sid = 5, scount = 6, excptCity = "7", excptHeros = "8" };
@@ -102,6 +105,77 @@ namespace DraneTro.Tests
             Assert.EndsWith("地:5", w.ToString());
             var b = new ConfigBuild.ItemBuild { cid = 1, cname = "甲", bid = 1, taglevel = 7, x = 3, y = 4 };
             Assert.Contains("[等级7][3,4]", b.ToString());
+        }
+
+        /// <summary>
+        /// The settings dialog CreateConfigFrm opens for a task type.
+        /// </summary>
+        private static aConfigDialog Dialog(AutoType at)
+        {
+            switch (at)
+            {
+                case AutoType.自动养兵: return new ConfigFrmTroopSpring();
+                case AutoType.自动出征: return new ConfigFrmTroopStart();
+                case AutoType.自动内政: return new ConfigFrmInterior();
+                case AutoType.自动科技: return new ConfigFrmTechnology();
+                case AutoType.自动建设: return new ConfigFrmBuild();
+                case AutoType.招募兵将: return new ConfigFrmHeroSoilder();
+                case AutoType.据点战场: return new ConfigFrmWarPoint();
+                case AutoType.剧情战场: return new ConfigFrmWarBook();
+                case AutoType.自动历练: return new ConfigFrmAutoUp();
+                case AutoType.占领采集: return new ConfigFrmWildGet();
+                case AutoType.战斗指挥: return new ConfigFrmWarOpration();
+                case AutoType.自动赤壁: return new ConfigFrmChibi();
+                case AutoType.自动强化: return new ConfigFrmQiangHua();
+                case AutoType.报警设置: return new ConfigFrmWarning();
+                case AutoType.任务设置: return new ConfigFrmTasking();
+                case AutoType.烽火征途: return new ConfigFrmFengHuo();
+                default: return new ConfigFrmFastFitght();
+            }
+        }
+
+        [Fact]
+        public void Every_settings_dialog_hands_back_the_task_and_the_settings_it_was_opened_with()
+        {
+            using (GameControl gc = new GameControl())
+            {
+                foreach (AutoType at in Enum.GetValues(typeof(AutoType)))
+                {
+                    if (at == AutoType.Unknow)
+                        continue;
+                    string json = saved.ContainsKey(at) ? saved[at].Item1() : "";
+                    aConfigDialog d = Dialog(at);
+                    AutoType gotAt = AutoType.Unknow;
+                    string got = null;
+                    int delay = 0;
+                    d.OnConfigSaved += (a, s, m, dl) => { gotAt = a; got = s; delay = dl; };
+                    d.DelayNumerValue = 20;
+                    d.ConfigShow(gc, json);
+                    d.btnOK_Click(null, EventArgs.Empty);
+                    Assert.Equal(at, gotAt);
+                    Assert.Equal(json, got);
+                    Assert.Equal(20, delay);
+                    Assert.True(d.IsDisposed);
+                }
+            }
+        }
+
+        [Fact]
+        public void A_changed_setting_reaches_the_saved_text()
+        {
+            using (GameControl gc = new GameControl())
+            {
+                aConfigDialog d = new ConfigFrmWarning();
+                string got = null;
+                d.OnConfigSaved += (a, s, m, dl) => got = s;
+                d.ConfigShow(gc, saved[AutoType.报警设置].Item1());
+                ((NumericUpDown)d.Controls.Find("attackHoursMax", true)[0]).Value = 9;
+                d.btnOK_Click(null, EventArgs.Empty);
+                ConfigWarning c;
+                Assert.True(ConfigWarning.TryParse(got, out c));
+                Assert.Equal(9, c.attackHoursMax);
+                Assert.Equal("甲", c.exceptUserNames);
+            }
         }
     }
 }
