@@ -395,8 +395,8 @@ namespace DraneTro.Frm
         }
 
         /// <summary>
-        /// Returns true and sets savepath only when the user confirms. A non-empty path must
-        /// contain a backslash, because the start folder is the text before the last one.
+        /// Returns true and sets savepath only when the user confirms. The start folder is the
+        /// folder part of a non-empty path.
         /// </summary>
         bool getOpenPath(string path, ref string savepath)
         {
@@ -404,7 +404,7 @@ namespace DraneTro.Frm
             System.Windows.Forms.OpenFileDialog openFileDialog = new OpenFileDialog();
             if (path != "")
             {
-                openFileDialog.InitialDirectory = path.Substring(0, path.LastIndexOf(@"\"));
+                openFileDialog.InitialDirectory = Path.GetDirectoryName(path);
             }
             else
                 openFileDialog.InitialDirectory = Environment.CurrentDirectory;
@@ -442,7 +442,7 @@ namespace DraneTro.Frm
             }
             if (path != "")
             {
-                saveFileDialog.InitialDirectory = path.Substring(0, path.LastIndexOf(@"\"));
+                saveFileDialog.InitialDirectory = Path.GetDirectoryName(path);
             }
             else
                 saveFileDialog.InitialDirectory = Environment.CurrentDirectory;

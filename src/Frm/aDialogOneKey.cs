@@ -82,7 +82,7 @@ namespace DraneTro.Frm
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string loadConfigStr()
 		{
-			string savePath = this.savePath + "\\" + this.configName;
+			string savePath = Path.Combine(this.savePath, this.configName);
 			return this.getCommandFromFile(savePath);
 		}
 
@@ -90,7 +90,7 @@ namespace DraneTro.Frm
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void saveConfig(string configStr)
 		{
-			string savePath = this.savePath + "\\" + this.configName;
+			string savePath = Path.Combine(this.savePath, this.configName);
 			this.saveCommandToFile(savePath, configStr);
 		}
 
@@ -98,7 +98,7 @@ namespace DraneTro.Frm
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object loadConfig()
 		{
-			string savePath = this.savePath + "\\" + this.configName;
+			string savePath = Path.Combine(this.savePath, this.configName);
 			string configStr = this.getCommandFromFile(savePath);
 			return Serial.JsonDeserialize(configStr);
 		}
@@ -107,7 +107,7 @@ namespace DraneTro.Frm
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public T loadConfig<T>()
 		{
-			string savePath = this.savePath + "\\" + this.configName;
+			string savePath = Path.Combine(this.savePath, this.configName);
 			string input = this.getCommandFromFile(savePath);
 			JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
 			return javaScriptSerializer.Deserialize<T>(input);
@@ -117,7 +117,7 @@ namespace DraneTro.Frm
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void saveConfig(object configObject)
 		{
-			string savePath = this.savePath + "\\" + this.configName;
+			string savePath = Path.Combine(this.savePath, this.configName);
 			this.saveCommandToFile(savePath, Serial.JsonSerialize(configObject));
 		}
 
