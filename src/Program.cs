@@ -21,7 +21,7 @@ namespace DraneTro
             // The local cache (Data.dat) and the update files are named relative to the program's folder.
             Directory.SetCurrentDirectory(Application.StartupPath);
             Init(Application.StartupPath);
-            // Application.Run(new Form1()) comes in with Form1 (it waits for GameControl).
+            Application.Run(new Form1());
         }
 
         /// <summary>
