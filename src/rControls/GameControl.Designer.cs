@@ -17,9 +17,6 @@ namespace DraneTro.rControls
         public GameControl()
         {
             InitializeComponent();
-            // The log pane sits on a page that is not shown at first; its window is made now so
-            // that the lines written before the page is opened are kept.
-            IntPtr logHandle = rtb.Handle;
             mainHashTable = new List<MyAutoThread>();
             busyHeros = new List<int>();
             taskWilds = new List<TaskwildTag>();
@@ -27,6 +24,16 @@ namespace DraneTro.rControls
             ThreadControlButtonIni();
             CreatedTable();
             createEnum(gt);
+        }
+
+        /// <summary>
+        /// The log pane sits on a page that is not shown at first; its window is made with the
+        /// panel's, so the lines written before that page is opened are kept.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            IntPtr logHandle = rtb.Handle;
         }
 
         /// <summary>
@@ -721,8 +728,7 @@ namespace DraneTro.rControls
             // 
             // GameControl
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.panel3);
             this.Name = "GameControl";
             this.Size = new System.Drawing.Size(620, 700);

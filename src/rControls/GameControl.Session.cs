@@ -57,7 +57,9 @@ namespace DraneTro.rControls
                 if (IsDisposed)
                     return;
                 capturedSession = null;
-                StartWincap();
+                // A tab without a game address has nothing to watch until one is given.
+                if (GameEndpoints().Count > 0)
+                    StartWincap();
                 if (isAutoLogin && !isStartAutoLogin)
                 {
                     isStartAutoLogin = true;
