@@ -111,11 +111,7 @@ namespace DraneTro.Tests
         [Fact]
         public void Research_starts_a_configured_technology_below_its_target_where_the_city_has_an_academy()
         {
-            ConfigTechnology ct = new ConfigTechnology();
-            ct.TechnologyList.Add(new ConfigTechnology.ItemTechnology { techid = 1, techname = "Farming", destlevel = 5, priority = 1 });
-            ct.TechnologyList.Add(new ConfigTechnology.ItemTechnology { techid = 2, techname = "Drill", destlevel = 3, priority = 2 });
-
-            string log = f.RunPass(AutoType.自动科技, ct.ToJsonString(), true);
+            string log = f.RunPass(AutoType.自动科技, Research(), true);
 
             Assert.Contains("dialog 38962 cid,bid,pos,kind,extra=[101,7,31,0,1] -> ok", log);
             Assert.DoesNotContain("extra=[101,7,31,0,2]", log);
@@ -125,10 +121,16 @@ namespace DraneTro.Tests
         [Fact]
         public void A_VIP_only_task_stops_at_its_check_while_the_licence_is_refused()
         {
+            Assert.Equal("", f.RunPass(AutoType.自动科技, Research(), false));
+        }
+
+        /// <summary>Farming to level 5 (the capital has 2), Drill to level 3 (it has 3).</summary>
+        private static string Research()
+        {
             ConfigTechnology ct = new ConfigTechnology();
             ct.TechnologyList.Add(new ConfigTechnology.ItemTechnology { techid = 1, techname = "Farming", destlevel = 5, priority = 1 });
-
-            Assert.Equal("", f.RunPass(AutoType.自动科技, ct.ToJsonString(), false));
+            ct.TechnologyList.Add(new ConfigTechnology.ItemTechnology { techid = 2, techname = "Drill", destlevel = 3, priority = 2 });
+            return ct.ToJsonString();
         }
 
         [Fact]
