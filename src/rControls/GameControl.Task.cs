@@ -193,6 +193,8 @@ namespace DraneTro.rControls
                                     // The city's resources are read once here, and every surplus
                                     // below is computed from this snapshot.
                                     var ci = getCityInfo(cili.cid);
+                                    // A city whose details cannot be read is passed over.
+                                    if (ci == null) continue;
                                     var tds2 = tds.ToList().Where(x => x.name == "家园资源采集" || x.name == "城池扩建" || x.name == "略有家底" || x.name == "家财巨万" || x.name == "大富大贵").ToList();
                                     var sumres = 0;
                                     foreach (var td in tds2) {
