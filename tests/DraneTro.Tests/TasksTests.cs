@@ -72,18 +72,18 @@ namespace DraneTro.Tests
         }
 
         /// <summary>
-        /// One pass of the task's worker with these settings (licensed or not); the requests the
-        /// stand-in answered meanwhile, one a line.
+        /// The task with these settings started on the worker its type is bound to (licensed or
+        /// not) and left to end after its pass; the requests the stand-in answered meanwhile.
         /// </summary>
         internal string RunPass(AutoType at, string settings, bool licensed)
         {
             Set("isvip", licensed);
-            GameControl.MyAutoThread mat = new GameControl.MyAutoThread(at, null);
+            GameControl.MyAutoThread mat = new GameControl.MyAutoThread(at, (ParameterizedThreadStart)Call("getThreadProc", at));
             mat.ConfigString = settings;
-            mat.IsRun = true;
-            mat.isFirst = true;
             int start = Server.Log.Length;
-            Call("dothread" + (int)at, mat);
+            mat.Start();
+            Thread worker = (Thread)typeof(GameControl.MyAutoThread).GetField("_mythread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mat);
+            Assert.True(worker.Join(30000), at + " did not end after its pass");
             return Server.Log.Substring(start);
         }
 
