@@ -192,7 +192,7 @@ namespace DraneTro.rControls
                     hero.hid = AP.INT(item["hid"]);
                     hero.name = AP.STR(item["name"]);
                     hero.command = AP.INT(item["commandId"]);
-                    hero.wisdom = AP.INT(item["brave"]);
+                    hero.wisdom = AP.INT(item["wisdom"]);
                     hero.bravery = AP.INT(item["bravery"]);
                     hero.level = AP.INT(item["level"]);
                     hero.affairs = AP.INT(item["affairs"]);

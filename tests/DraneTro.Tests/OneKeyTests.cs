@@ -284,5 +284,19 @@ namespace DraneTro.Tests
             Assert.Contains("Riverside", text);
             Assert.Contains("Spearman", text);
         }
+
+        [Fact]
+        public void Rank_search_lists_the_heroes_of_the_ranking_with_their_wisdom()
+        {
+            GameControl gc = NewPanel();
+
+            List<string> shown = null;
+            string log = LogOf(() => shown = Run(() => Invoke(gc, "threadSearchHero", new object[] { new object[] { "0,0,0,0,0,0,10", "" } })));
+
+            Assert.Equal(1, log.Split('\n').Count(l => l.Contains("global rank.getHeroRankList")));
+            string text = Assert.Single(shown.Where(x => x.StartsWith("shown ")));
+            Assert.Contains("Guan", text);
+            Assert.Contains("Zhang", text);
+        }
     }
 }
