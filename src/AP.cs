@@ -753,8 +753,8 @@ namespace DraneTro
         public static DateTime getDateTime(long times)
         {
             DateTime.TryParse(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(8012), out DateTime dt);
-            int seconds = (int)times % 86400;
-            int day = (int)times / 86400;
+            int seconds = (int)(times % 86400);
+            int day = (int)(times / 86400);
             int hours = seconds / 3600;
             seconds %= 3600;
             int minutes = seconds / 60;
