@@ -59,7 +59,7 @@ namespace DraneTro.rControls
 				{
 					for (int i = 0; i < navTable.Rows.Count; i++)
 					{
-						if (AP.INT(navTable.Rows[i]["actionid"]) == atid)
+						if (AP.INT(navTable.Rows[i][XmlRootNav.NAV_AT_COL]) == atid)
 						{
 							navTable.Rows[i]["enable"] = true;
 							// Only the first row with a matching actionid is enabled, and later

@@ -289,11 +289,13 @@ namespace DraneTro.rControls
 
             navTable = new DataTable();
 
-            navTable.Columns.Add("autotype", typeof (int));
+            navTable.Columns.Add(XmlRootNav.NAV_AT_COL, typeof (int));
 
             navTable.Columns.Add("cmd", typeof (string));
 
-            navTable.Columns.Add("display", typeof (bool));
+            navTable.Columns.Add(XmlRootNav.NAV_ISCONTRL_COL, typeof (bool));
+
+            navTable.Columns.Add(XmlRootNav.NAV_STATUS_COL, typeof (string));
 
             navTable.Columns.Add("删除", typeof (string));
 
@@ -375,7 +377,7 @@ namespace DraneTro.rControls
                 var at2 = (int)at;
                 foreach (DataRow item in navTable.Rows)
                 {
-                    if (AP.INT(item["autotype"]) == at2) return true;
+                    if (AP.INT(item[XmlRootNav.NAV_AT_COL]) == at2) return true;
                 }
             }
 
