@@ -37,7 +37,6 @@ namespace SharpPcap
         public PcapDevice(LibPcap6.LibPcapLiveDevice device)
         {
             this.device = device;
-            device.OnPacketArrival += Device_OnPacketArrival;
         }
 
         public event Pcap.PacketArrivalEvent OnPacketArrival;
@@ -55,6 +54,9 @@ namespace SharpPcap
 
         public void Open(bool promiscuousMode, int readTimeoutMilliseconds)
         {
+            // Closing drops the device's handlers, so each opening attaches this one again.
+            device.OnPacketArrival -= Device_OnPacketArrival;
+            device.OnPacketArrival += Device_OnPacketArrival;
             device.Open(new Pcap6.DeviceConfiguration
             {
                 Mode = promiscuousMode ? Pcap6.DeviceModes.Promiscuous : Pcap6.DeviceModes.None,
@@ -75,6 +77,8 @@ namespace SharpPcap
         public void StopCapture()
         {
             device.StopCapture();
+            // A device stopped and started again delivers nothing unless it is closed in between.
+            device.Close();
         }
 
         private void Device_OnPacketArrival(object sender, Pcap6.PacketCapture e)

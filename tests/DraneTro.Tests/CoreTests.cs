@@ -126,13 +126,6 @@ namespace DraneTro.Tests
     [Collection("WinCapHelper")]
     public class CoreTests : IClassFixture<GameServerFixture>, IClassFixture<VendorServerFixture>, IDisposable
     {
-        /// <summary>
-        /// After WinCapHelper.StopAll (a capture test's end, a tab's logout) the same process
-        /// captures nothing again: SharpPcap 6 under Mono delivers no packets to a device that is
-        /// stopped and started again unless it is closed and opened in between.
-        /// </summary>
-        private const string WAITS_FOR_CAPTURE_RESTART = "needs the capture to start again after StopAll (stubs/SharpPcapLegacy PcapDevice: Close on StopCapture, handler on Open)";
-
         private readonly GameServerFixture game;
         private readonly VendorServerFixture vendor;
         private readonly string folder;
@@ -205,7 +198,7 @@ namespace DraneTro.Tests
             return File.ReadAllText(file).Trim('\uFEFF', '\r', '\n');
         }
 
-        [Fact(Skip = WAITS_FOR_CAPTURE_RESTART)]
+        [Fact]
         public void A_captured_client_login_takes_the_tab_online_and_logout_takes_it_offline()
         {
             using (PanelHost h = new PanelHost())
