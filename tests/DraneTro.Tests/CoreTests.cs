@@ -136,20 +136,6 @@ namespace DraneTro.Tests
     [Collection("WinCapHelper")]
     public class CoreTests : IClassFixture<GameServerFixture>, IClassFixture<VendorServerFixture>, IDisposable
     {
-        /// <summary>
-        /// The task table (CreatedTable, GameControl.41.cs) and the auto-start list (SetAutoBit,
-        /// Fx5nk…GameControl.cs) still name the type-id column "autotype"/"actionid" and have no
-        /// status column, while the grid and its click name them through XmlRootNav.
-        /// </summary>
-        private const string WAITS_FOR_COLUMN_NAMES = "needs XmlRootNav column names in CreatedTable (GameControl.41.cs) and SetAutoBit (Fx5nk)";
-
-        /// <summary>
-        /// After WinCapHelper.StopAll (a capture test's end, a tab's logout) the same process
-        /// captures nothing again: SharpPcap 6 under Mono delivers no packets to a device that is
-        /// stopped and started again unless it is closed and opened in between.
-        /// </summary>
-        private const string WAITS_FOR_CAPTURE_RESTART = "needs the capture to start again after StopAll (stubs/SharpPcapLegacy PcapDevice: Close on StopCapture, handler on Open)";
-
         private readonly GameServerFixture game;
         private readonly VendorServerFixture vendor;
         private readonly string folder;
@@ -222,7 +208,7 @@ namespace DraneTro.Tests
             return File.ReadAllText(file).Trim('\uFEFF', '\r', '\n');
         }
 
-        [Fact(Skip = WAITS_FOR_CAPTURE_RESTART)]
+        [Fact]
         public void A_captured_client_login_takes_the_tab_online_and_logout_takes_it_offline()
         {
             using (PanelHost h = new PanelHost())
@@ -246,7 +232,7 @@ namespace DraneTro.Tests
             }
         }
 
-        [Fact(Skip = WAITS_FOR_COLUMN_NAMES)]
+        [Fact]
         public void The_grid_menu_offers_every_task_type_and_an_added_task_gets_its_row()
         {
             using (PanelHost h = new PanelHost())
@@ -263,7 +249,7 @@ namespace DraneTro.Tests
             }
         }
 
-        [Fact(Skip = WAITS_FOR_COLUMN_NAMES)]
+        [Fact]
         public void Settings_open_from_the_grid_are_saved_and_come_back_after_logout_and_a_new_login()
         {
             using (PanelHost h = new PanelHost())
@@ -284,7 +270,7 @@ namespace DraneTro.Tests
             }
         }
 
-        [Fact(Skip = WAITS_FOR_COLUMN_NAMES)]
+        [Fact]
         public void One_task_starts_and_stops_from_its_status_cell_and_the_grid_shows_it()
         {
             using (PanelHost h = new PanelHost())
@@ -300,7 +286,7 @@ namespace DraneTro.Tests
             }
         }
 
-        [Fact(Skip = WAITS_FOR_COLUMN_NAMES)]
+        [Fact]
         public void Run_all_starts_the_enabled_tasks_and_stops_them_again()
         {
             using (PanelHost h = new PanelHost())
