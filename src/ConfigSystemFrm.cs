@@ -5,7 +5,6 @@
  * file, and the caller applies cs (Form1.ConfigReLoad). IsProxyFormat checks an "ip:port" proxy.
  */
 using System;
-using System.Data;
 using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
@@ -20,8 +19,6 @@ namespace DraneTro
         /// The settings being edited; saved on OK.
         /// </summary>
         public ConfigSystem cs;
-
-        DataTable accounts;
 
         public ConfigSystemFrm()
         {
@@ -54,18 +51,10 @@ namespace DraneTro
 
         void ConfigShow()
         {
-            accounts = new DataTable();
-            accounts.Columns.Add("address", typeof(string));
-            accounts.Columns.Add("passport", typeof(string));
-            accounts.Columns.Add("password", typeof(string));
-            accounts.Columns.Add("autoLogin", typeof(bool));
-            accounts.Columns.Add("gametype", typeof(string));
-            accounts.Columns.Add("isProcess", typeof(bool));
             foreach (ConfigSystem.PageParmeter pp in cs.list)
             {
-                accounts.Rows.Add(pp.address, pp.passport, pp.password, pp.autoLogin, pp.gt.ToString(), pp.isProcess);
+                dgvAccounts.Rows[dgvAccounts.Rows.Add(pp.address, pp.passport, pp.password, pp.autoLogin, pp.gt.ToString())].Tag = pp.isProcess;
             }
-            dgvAccounts.DataSource = accounts;
 
             ckDaili.Checked = cs.DailiEnabled;
             txtDaili.Text = cs.Daili;
@@ -92,14 +81,14 @@ namespace DraneTro
         {
             dgvAccounts.EndEdit();
             cs.list.Clear();
-            foreach (DataRow dr in accounts.Rows)
+            foreach (DataGridViewRow dr in dgvAccounts.Rows)
             {
-                if (dr.RowState == DataRowState.Deleted) continue;
-                if (AP.STR(dr["passport"]).Trim() == "" && AP.STR(dr["address"]).Trim() == "") continue;
+                if (dr.IsNewRow) continue;
+                if (AP.STR(dr.Cells["passport"].Value).Trim() == "" && AP.STR(dr.Cells["address"].Value).Trim() == "") continue;
                 gameType gt;
-                if (!Enum.TryParse(AP.STR(dr["gametype"]), out gt)) gt = gameType.rxsg;
-                cs.list.Add(new ConfigSystem.PageParmeter(cs.list.Count, AP.STR(dr["address"]).Trim(), AP.STR(dr["passport"]).Trim(),
-                    AP.STR(dr["password"]), AP.BIT(dr["autoLogin"]), AP.BIT(dr["isProcess"]), gt));
+                if (!Enum.TryParse(AP.STR(dr.Cells["gametype"].Value), out gt)) gt = gameType.rxsg;
+                cs.list.Add(new ConfigSystem.PageParmeter(cs.list.Count, AP.STR(dr.Cells["address"].Value).Trim(), AP.STR(dr.Cells["passport"].Value).Trim(),
+                    AP.STR(dr.Cells["password"].Value), AP.BIT(dr.Cells["autoLogin"].Value), AP.BIT(dr.Tag), gt));
             }
             cs.DailiEnabled = ckDaili.Checked;
             cs.Daili = txtDaili.Text.Trim();
@@ -179,7 +168,6 @@ namespace DraneTro
         void AddColumn(DataGridViewColumn column, string name, string caption)
         {
             column.Name = name;
-            column.DataPropertyName = name;
             column.HeaderText = caption;
             dgvAccounts.Columns.Add(column);
         }
@@ -215,7 +203,6 @@ namespace DraneTro
             this.dgvAccounts.Name = "dgvAccounts";
             this.dgvAccounts.Dock = DockStyle.Fill;
             this.dgvAccounts.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            this.dgvAccounts.AutoGenerateColumns = false;
             AddColumn(new DataGridViewTextBoxColumn(), "address", "游戏地址");
             AddColumn(new DataGridViewTextBoxColumn(), "passport", "账号");
             AddColumn(new DataGridViewTextBoxColumn(), "password", "密码");

@@ -78,7 +78,11 @@ namespace DraneTro.Tests
                 Get<CheckBox>(d, "ckDaili").Checked = true;
                 Get<TextBox>(d, "txtDaili").Text = "127.0.0.1:3128";
                 Get<NumericUpDown>(d, "numKeJi").Value = 650;
-                Get<DataTable>(d, "accounts").Rows.Add("", "carol", "c", true, "rxsg2", false);
+                DataGridView grid = Get<DataGridView>(d, "dgvAccounts");
+                Type(grid, "address", "http://127.0.0.1:1/", "passport", "carol", "password", "c");
+                grid.Rows[0].Cells["gametype"].Value = "rxsg2";
+                Type(grid, "address", "http://127.0.0.1:1/", "passport", "dave");
+                Type(grid, "password", "only a password");
                 Get<Button>(d, "btnOK").PerformClick();
             }, () => true);
 
@@ -89,10 +93,28 @@ namespace DraneTro.Tests
             ConfigSystem cs = new ConfigSystem();
             cs.ConfigIni();
             Assert.Equal(650, cs.ScanKeJi);
-            ConfigSystem.PageParmeter pp = Assert.Single(cs.list);
-            Assert.Equal("carol", pp.passport);
-            Assert.Equal(gameType.rxsg2, pp.gt);
-            Assert.True(pp.autoLogin);
+            Assert.Equal(new[] { "carol", "dave" }, cs.list.Select(p => p.passport));
+            Assert.Equal(gameType.rxsg2, cs.list[0].gt);
+            Assert.Equal("c", cs.list[0].password);
+            Dialogs(() => Click("账号设置"), d =>
+            {
+                Assert.Equal(new object[] { "carol", "dave", null }, Get<DataGridView>(d, "dgvAccounts").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["passport"].Value));
+                d.Close();
+            }, () => true);
+        }
+
+        /// <summary>Types into the grid's new row as a user does: each cell edited in turn, values in pairs of column and text.</summary>
+        static void Type(DataGridView grid, params string[] cells)
+        {
+            int row = grid.NewRowIndex;
+            for (int i = 0; i < cells.Length; i += 2)
+            {
+                grid.CurrentCell = grid.Rows[row].Cells[cells[i]];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = cells[i + 1];
+                grid.NotifyCurrentCellDirty(true);
+                grid.EndEdit();
+            }
         }
 
         [Fact]
