@@ -271,7 +271,7 @@ namespace DraneTro.rControls
         {
             try
             {
-                Process.Start("http://bbs.cz.com/thread-8229200-1-1.html", (sender as Button).Text);
+                aDialogHelp.OpenURL(aDialogHelp.getDefwebBrowserStr(), "http://bbs.cz.com/thread-8229200-1-1.html");
             }
             catch (Exception ex)
             {
