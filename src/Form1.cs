@@ -513,6 +513,8 @@ namespace DraneTro
                 }
             }
             catch { }
+            systemNotify.Visible = false;
+            systemNotify.Dispose();
         }
         /// <summary>
         /// 会话提示语变更，关闭会话
@@ -538,7 +540,9 @@ namespace DraneTro
                     break;
 
                 case 2:
-                    //移除！
+                    //移除！先选中留下的页，只剩这一页时焦点交给 tabControl1
+                    if (tabControl1.TabPages.Count == 1) tabControl1.Focus();
+                    else if (tabControl1.SelectedTab == tp) tabControl1.SelectedIndex = tabControl1.SelectedIndex == 0 ? 1 : tabControl1.SelectedIndex - 1;
                     tabControl1.TabPages.Remove(tp);
                     DisposePanel(tp);
                     break;
