@@ -154,9 +154,11 @@ namespace DraneTro.Tests
                     Call(d, "link_LinkClicked", link, null);
                 }, () => help && item.Enabled);
                 Click("关于");
+                GameControl tab = Tabs().Single().Controls.OfType<GameControl>().Single();
+                Dialogs(() => Call(tab, "btnQingBao_Click_1", Get<Button>(tab, "btnQingBao"), EventArgs.Empty), null, () => true);
 
                 Assert.True(help);
-                Assert.Equal(new[] { "http://txb.elvibex.com/2011pc/read.aspx", "http://txb.elvibex.com/joinm/qunf.aspx" }, ReadLines(opened, 2));
+                Assert.Equal(new[] { "http://bbs.cz.com/thread-8229200-1-1.html", "http://txb.elvibex.com/2011pc/read.aspx", "http://txb.elvibex.com/joinm/qunf.aspx" }, ReadLines(opened, 3));
             }
             finally
             {
@@ -169,12 +171,15 @@ namespace DraneTro.Tests
         {
             ShowForm();
             NotifyIcon tray = Get<NotifyIcon>(form, "systemNotify");
-            Message key = Message.Create(form.Handle, 0x0100, (IntPtr)(int)Keys.Home, IntPtr.Zero);
+            // Home pressed while the root window, not the program, has the keyboard
+            Action home = () => System.Diagnostics.Process.Start("sh", "-c 'xdotool windowfocus $(xdotool search --maxdepth 0 \"\" 2>/dev/null); xdotool key Home'").WaitForExit();
 
-            Assert.True(form.hk.PreFilterMessage(ref key));
+            home();
+            Pump(() => !form.Visible);
             Assert.False(form.Visible);
             Assert.False(tray.Visible);
-            form.hk.PreFilterMessage(ref key);
+            home();
+            Pump(() => form.Visible);
             Assert.True(form.Visible);
             Assert.True(tray.Visible);
 
@@ -201,7 +206,7 @@ namespace DraneTro.Tests
 
             Call(form, "gameControl1_OnStateChaned", tabs[0], 2, "");
             Assert.True(first.Join(5000));
-            Assert.Single(Tabs());
+            Assert.True(Tabs().Single().Visible);
             Assert.True(second.IsAlive);
 
             // (Without a window manager Xvfb cannot show the minimised state.)
@@ -213,7 +218,20 @@ namespace DraneTro.Tests
             Click("退出");
             Application.DoEvents();
             Assert.True(form.IsDisposed);
+            Assert.False(Get<NotifyIcon>(form, "systemNotify").Visible);
             Assert.True(second.Join(5000));
+        }
+
+        [Fact]
+        public void Logging_out_of_the_last_tab_leaves_the_window_open()
+        {
+            ShowForm();
+            GameControl tab = Tabs().Single().Controls.OfType<GameControl>().Single();
+            Get<Button>(tab, "button40").Focus();
+
+            Call(form, "gameControl1_OnStateChaned", tab, 2, "");
+
+            Assert.Empty(Tabs());
         }
 
         [Fact]
