@@ -31,6 +31,7 @@ namespace DraneTro.Frm
         {
             int row = this.RowCount++;
             this.RowStyles.Add(new RowStyle(st, height));
+            this.AutoScrollMinSize = new Size(0, this.AutoScrollMinSize.Height + (int)height);
             c.Dock = DockStyle.Fill;
             if (label == null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using DraneTro.Frm;
 using DraneTro.rConfigs;
@@ -156,6 +157,25 @@ namespace DraneTro.Tests
                     Assert.Equal(json, got);
                     Assert.Equal(20, delay);
                     Assert.True(d.IsDisposed);
+                }
+            }
+        }
+
+        [Fact]
+        public void Each_settings_dialog_on_config_fields_scrolls_down_to_its_last_row()
+        {
+            using (GameControl gc = new GameControl())
+            {
+                foreach (AutoType at in Enum.GetValues(typeof(AutoType)))
+                {
+                    aConfigDialog d = Dialog(at);
+                    ConfigFields f = d.Controls.OfType<ConfigFields>().FirstOrDefault();
+                    if (f != null)
+                    {
+                        d.ConfigShow(gc, "");
+                        Assert.True(f.Controls.Cast<Control>().Max(c => c.Bottom) <= f.DisplayRectangle.Bottom, d.Text);
+                    }
+                    d.Dispose();
                 }
             }
         }
