@@ -537,11 +537,7 @@ namespace DraneTro.Frm
                 return;
             }
             cid = (int)buiCbCity.SelectedValue;
-            ucname = buiCbCity.Text;
-            // The city's display text must contain '('; the name is everything before the last
-            // one, so "Name(3,4)" gives "Name". This runs outside any try, so a text with no '('
-            // ends the handler with an exception.
-            ucname = ucname.Substring(0, ucname.LastIndexOf('('));
+            ucname = myCitys.First(c => c.cid == cid).name;
             path = "";
             cok = !getOpenPath(AP.buildpath, ref path);
             if (cok)
@@ -652,9 +648,7 @@ namespace DraneTro.Frm
                 m.x = (int)buiNucX.Value;
                 m.y = (int)buiNucY.Value;
                 m.bid = (int)buiLbbuildtype.SelectedValue;
-                var s = buiCbCity.Text;
-                // Same name rule as the import: the text before the last '(' with spaces trimmed.
-                m.cname = s.Substring(0, s.LastIndexOf('(')).Trim();
+                m.cname = myCitys.First(c => c.cid == m.cid).name;
                 // An existing order is a duplicate when it has the same city and x,y and its bid
                 // falls on the same side of 4. For example, a new bid 7 at (2,3) replaces an old
                 // bid 9 at (2,3) in that city but not an old bid 3 there.
@@ -764,8 +758,7 @@ namespace DraneTro.Frm
                 m.priority = bui1CbLevel.SelectedIndex;
                 m.taglevel = (int)bui1NucLevel.Value;
                 m.bid = (int)bui1Lbbuildtype.SelectedValue;
-                var s = bui1CbCity.Text;
-                m.cname = s.Substring(0, s.LastIndexOf('(')).Trim();
+                m.cname = myCitys.First(c => c.cid == m.cid).name;
                 // The count comes from buiNucCount, whose range is 1–50.
                 m.count = (int)buiNucCount.Value;
 

@@ -271,6 +271,31 @@ namespace DraneTro.Tests
         }
 
         [Fact]
+        public void Both_build_order_adds_put_an_order_for_the_selected_city_in_their_list()
+        {
+            using (PanelHost h = new PanelHost())
+            {
+                Online(h);
+                AddTask(h, AutoType.自动建设);
+                h.ClickCell(AutoType.自动建设, "colConfig");
+                aConfigDialog dlg = h.Ui(() => (aConfigDialog)h.Member("currentConfigFrm"));
+                Func<string, Control> get = n => dlg.Controls.Find(n, true)[0];
+                Assert.True(PanelHost.WaitFor(() => h.Ui(() => get("groupBox7").Enabled && ((ComboBox)get("buiCbCity")).Items.Count > 0)));
+                foreach (string p in new[] { "bui", "bui1" })
+                {
+                    // a click's message box would hold the UI thread: the click is posted
+                    h.Form.BeginInvoke(new Action(() =>
+                    {
+                        ((ComboBox)get(p + "CbCity")).SelectedIndex = 0;
+                        ((ListBox)get(p + "Lbbuildtype")).SelectedIndex = 0;
+                        ((Button)get(p + "BtnAdd")).PerformClick();
+                    }));
+                    Assert.True(PanelHost.WaitFor(() => h.Ui(() => ((ListObjectBox)get(p + "LoTag")).Items.Count == 1), 5000), p);
+                }
+            }
+        }
+
+        [Fact]
         public void One_task_starts_and_stops_from_its_status_cell_and_the_grid_shows_it()
         {
             using (PanelHost h = new PanelHost())
