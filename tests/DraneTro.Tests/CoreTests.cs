@@ -303,10 +303,7 @@ namespace DraneTro.Tests
                 });
                 Button all = h.Ui(() => (Button)h.Member("btnAllContrl"));
 
-                // after login the tasks count as running: the first click stops, the second starts
-                h.Ui(() => all.PerformClick());
-                Assert.True(PanelHost.WaitFor(() => h.Ui(() => all.Enabled && all.Text == "执行")), h.Log);
-                Assert.Equal("STOP", h.Status(AutoType.自动内政));
+                // after login the first click starts
                 h.Ui(() => all.PerformClick());
                 Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.自动内政) == "AUTO"), h.Log);
                 Assert.True(PanelHost.WaitFor(() => h.Ui(() => all.Enabled && all.Text == "停止")));
