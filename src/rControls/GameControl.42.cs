@@ -46,20 +46,15 @@ namespace DraneTro.rControls
         MyAutoThread myAutoThread = this.mainHashTable.Find(new Predicate<MyAutoThread>(faVar.azo));
         if (myAutoThread == null)
           return;
-        if (this.IsOnLine)
+        if (this.IsOnLine && !myAutoThread.IsRun)
         {
-          if (!myAutoThread.IsRun)
-            myAutoThread.Start();
-          else
-            myAutoThread.Stop();
+          myAutoThread.Start();
+          return;
         }
-        else
-        {
-          // While offline, a click always stops the task and resets its button, even when the task
-          // was not running.
-          myAutoThread.Stop();
-          this.checkThreadCtrolBtnState(faVar.myat, false);
-        }
+        // A stop resets the button itself, since a worker that Stop aborts never reports it. While
+        // offline, a click always stops the task, even when the task was not running.
+        myAutoThread.Stop();
+        this.checkThreadCtrolBtnState(faVar.myat, false);
         return;
       }
       MessageBox.Show(yMs8kGHnxK8u8PsnAJ.D75ygOBQH(54062));

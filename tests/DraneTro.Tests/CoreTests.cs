@@ -287,6 +287,25 @@ namespace DraneTro.Tests
         }
 
         [Fact]
+        public void A_task_stopped_from_its_status_cell_while_its_pass_runs_shows_STOP_and_starts_again()
+        {
+            using (PanelHost h = new PanelHost())
+            {
+                Online(h);
+                AddTask(h, AutoType.占领采集);
+                SaveSettings(h, AutoType.占领采集, 0);
+                h.ClickCell(AutoType.占领采集, "colStatus");
+                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.占领采集) == "AUTO"), h.Log);
+
+                // passes run back to back; while the UI thread is held the pass waits to show a line
+                h.Ui(() => { Thread.Sleep(500); h.ClickCell(AutoType.占领采集, "colStatus"); });
+                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.占领采集) == "STOP"), h.Log);
+                h.ClickCell(AutoType.占领采集, "colStatus");
+                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.占领采集) == "AUTO"), h.Log);
+            }
+        }
+
+        [Fact]
         public void Run_all_starts_the_enabled_tasks_and_stops_them_again()
         {
             using (PanelHost h = new PanelHost())
