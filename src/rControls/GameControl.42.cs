@@ -49,10 +49,13 @@ namespace DraneTro.rControls
         if (this.IsOnLine && !myAutoThread.IsRun)
         {
           myAutoThread.Start();
-          return;
+          if (myAutoThread.Error == "")
+            return;
+          this.ShowMsg(Command.MessageType.Error, myAutoThread.ToString() + myAutoThread.Error);
         }
-        // A stop resets the button itself, since a worker that Stop aborts never reports it. While
-        // offline, a click always stops the task, even when the task was not running.
+        // A stop, or a start that failed (a type with no worker), resets the button itself, since a
+        // worker that Stop aborts never reports it. While offline, a click always stops the task,
+        // even when the task was not running.
         myAutoThread.Stop();
         this.checkThreadCtrolBtnState(faVar.myat, false);
         return;

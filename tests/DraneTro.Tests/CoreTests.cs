@@ -306,6 +306,24 @@ namespace DraneTro.Tests
         }
 
         [Fact]
+        public void A_task_type_without_a_worker_shows_why_it_did_not_start_and_its_status_cell_stays_usable()
+        {
+            using (PanelHost h = new PanelHost())
+            {
+                Online(h);
+                AddTask(h, AutoType.剧情战场);
+                h.ClickCell(AutoType.剧情战场, "colStatus");
+
+                object mat = h.Call("getMAT", AutoType.剧情战场);
+                string error = (string)mat.GetType().GetProperty("Error").GetValue(mat);
+                Assert.NotEqual("", error);
+                Assert.Contains(error, h.Log);
+                Assert.Equal("STOP", h.Status(AutoType.剧情战场));
+                Assert.True(h.Ui(() => ((DataGridViewDisableButtonCell)h.Grid.Rows[h.RowOf(AutoType.剧情战场)].Cells["colStatus"]).Enabled));
+            }
+        }
+
+        [Fact]
         public void Run_all_starts_the_enabled_tasks_and_stops_them_again()
         {
             using (PanelHost h = new PanelHost())
