@@ -312,6 +312,43 @@ namespace DraneTro.Tests
         }
 
         [Fact]
+        public void A_task_stopped_from_its_status_cell_while_its_pass_runs_shows_STOP_and_starts_again()
+        {
+            using (PanelHost h = new PanelHost())
+            {
+                Online(h);
+                AddTask(h, AutoType.占领采集);
+                SaveSettings(h, AutoType.占领采集, 0);
+                h.ClickCell(AutoType.占领采集, "colStatus");
+                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.占领采集) == "AUTO"), h.Log);
+
+                // passes run back to back; while the UI thread is held the pass waits to show a line
+                h.Ui(() => { Thread.Sleep(500); h.ClickCell(AutoType.占领采集, "colStatus"); });
+                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.占领采集) == "STOP"), h.Log);
+                h.ClickCell(AutoType.占领采集, "colStatus");
+                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.占领采集) == "AUTO"), h.Log);
+            }
+        }
+
+        [Fact]
+        public void A_task_type_without_a_worker_shows_why_it_did_not_start_and_its_status_cell_stays_usable()
+        {
+            using (PanelHost h = new PanelHost())
+            {
+                Online(h);
+                AddTask(h, AutoType.剧情战场);
+                h.ClickCell(AutoType.剧情战场, "colStatus");
+
+                object mat = h.Call("getMAT", AutoType.剧情战场);
+                string error = (string)mat.GetType().GetProperty("Error").GetValue(mat);
+                Assert.NotEqual("", error);
+                Assert.Contains(error, h.Log);
+                Assert.Equal("STOP", h.Status(AutoType.剧情战场));
+                Assert.True(h.Ui(() => ((DataGridViewDisableButtonCell)h.Grid.Rows[h.RowOf(AutoType.剧情战场)].Cells["colStatus"]).Enabled));
+            }
+        }
+
+        [Fact]
         public void Run_all_starts_the_enabled_tasks_and_stops_them_again()
         {
             using (PanelHost h = new PanelHost())
@@ -328,10 +365,7 @@ namespace DraneTro.Tests
                 });
                 Button all = h.Ui(() => (Button)h.Member("btnAllContrl"));
 
-                // after login the tasks count as running: the first click stops, the second starts
-                h.Ui(() => all.PerformClick());
-                Assert.True(PanelHost.WaitFor(() => h.Ui(() => all.Enabled && all.Text == "执行")), h.Log);
-                Assert.Equal("STOP", h.Status(AutoType.自动内政));
+                // after login the first click starts
                 h.Ui(() => all.PerformClick());
                 Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.自动内政) == "AUTO"), h.Log);
                 Assert.True(PanelHost.WaitFor(() => h.Ui(() => all.Enabled && all.Text == "停止")));
