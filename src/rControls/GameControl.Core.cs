@@ -248,6 +248,12 @@ namespace DraneTro.rControls
                         continue;
                     }
                     mat.Start();
+                    if (mat.Error != "")
+                    {
+                        // a type with no worker: say why, and leave it stopped
+                        threadShow(MessageType.Error, mat.ToString() + mat.Error);
+                        mat.Stop();
+                    }
                 }
             }
         }

@@ -345,6 +345,17 @@ namespace DraneTro.Tests
                 Assert.Contains(error, h.Log);
                 Assert.Equal("STOP", h.Status(AutoType.剧情战场));
                 Assert.True(h.Ui(() => ((DataGridViewDisableButtonCell)h.Grid.Rows[h.RowOf(AutoType.剧情战场)].Cells["colStatus"]).Enabled));
+
+                // the same through 启用 + 执行
+                SaveSettings(h, AutoType.剧情战场, 5);
+                h.Ui(() =>
+                {
+                    h.Grid.Rows[h.RowOf(AutoType.剧情战场)].Cells["colEnable"].Value = true;
+                    ((DataRowView)h.Grid.Rows[h.RowOf(AutoType.剧情战场)].DataBoundItem).EndEdit();
+                    ((Button)h.Member("btnAllContrl")).PerformClick();
+                });
+                Assert.True(PanelHost.WaitFor(() => h.Log.Split(new[] { error }, StringSplitOptions.None).Length == 3), h.Log);
+                Assert.False((bool)mat.GetType().GetProperty("IsRun").GetValue(mat));
             }
         }
 
