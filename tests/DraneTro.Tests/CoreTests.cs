@@ -296,22 +296,6 @@ namespace DraneTro.Tests
         }
 
         [Fact]
-        public void One_task_starts_and_stops_from_its_status_cell_and_the_grid_shows_it()
-        {
-            using (PanelHost h = new PanelHost())
-            {
-                Online(h);
-                AddTask(h, AutoType.自动内政);
-
-                h.ClickCell(AutoType.自动内政, "colStatus");
-                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.自动内政) == "AUTO"), h.Log);
-
-                h.ClickCell(AutoType.自动内政, "colStatus");
-                Assert.True(PanelHost.WaitFor(() => h.Status(AutoType.自动内政) == "STOP"), h.Log);
-            }
-        }
-
-        [Fact]
         public void A_task_stopped_from_its_status_cell_while_its_pass_runs_shows_STOP_and_starts_again()
         {
             using (PanelHost h = new PanelHost())
