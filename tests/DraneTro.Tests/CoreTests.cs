@@ -16,33 +16,57 @@ using Xunit;
 namespace DraneTro.Tests
 {
     /// <summary>
-    /// One account panel (GameControl) in a shown form on its own UI thread, as Form1 hosts it; the
-    /// task page (grid and log) is selected.
+    /// One account panel (GameControl) in a shown form, as Form1 hosts it; the task page (grid and
+    /// log) is selected. Every panel is made on one UI thread that lasts as long as the test host,
+    /// because Mono's forms do not take a UI thread for each test coming and going.
     /// </summary>
     internal sealed class PanelHost : IDisposable
     {
-        private readonly Thread ui;
+        private static Control pump;
         public Form Form;
         public GameControl Panel;
         public readonly List<string> Captions = new List<string>();
 
         public PanelHost()
         {
-            ManualResetEvent ready = new ManualResetEvent(false);
-            ui = new Thread(() =>
+            lock (typeof(PanelHost))
+            {
+                if (pump == null)
+                {
+                    ManualResetEvent started = new ManualResetEvent(false);
+                    Exception failed = null;
+                    Thread ui = new Thread(() =>
+                    {
+                        try
+                        {
+                            pump = new Control();
+                            IntPtr handle = pump.Handle;
+                        }
+                        catch (Exception e)
+                        {
+                            failed = e;
+                        }
+                        started.Set();
+                        if (failed == null) Application.Run();
+                    });
+                    ui.SetApartmentState(ApartmentState.STA);
+                    ui.IsBackground = true;
+                    ui.Start();
+                    started.WaitOne();
+                    if (failed != null) throw new Exception("UI thread: " + failed, failed);
+                }
+            }
+            pump.Invoke(new Action(() =>
             {
                 Form = new Form { Width = 700, Height = 760 };
                 Panel = new GameControl();
                 Panel.OnStateChaned += (s, type, str) => { lock (Captions) Captions.Add(type + ":" + str); };
                 Form.Controls.Add(Panel);
-                Form.Load += (s, e) => ready.Set();
-                Application.Run(Form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            ready.WaitOne(10000);
-            Ui(() => ((TabControl)Member("tabControl1")).SelectedIndex = 1);
+                Form.Show();
+                // the panel's own layout, which Mono may leave for a later message
+                Panel.PerformLayout();
+                ((TabControl)Member("tabControl1")).SelectedIndex = 1;
+            }));
         }
 
         public T Ui<T>(Func<T> f) => (T)Form.Invoke(f);
@@ -119,13 +143,12 @@ namespace DraneTro.Tests
             catch (Exception)
             {
             }
-            ui.Join(10000);
         }
     }
 
     /// <summary>
     /// The tests that capture (one WinCapHelper a process) and the account panel's tests, which
-    /// show a form on their own UI thread: run one at a time, after the others, because Mono's
+    /// show a form on a UI thread of their own: run one at a time, after the others, because Mono's
     /// drawing does not take two UI threads painting at once.
     /// </summary>
     [CollectionDefinition("WinCapHelper", DisableParallelization = true)]
