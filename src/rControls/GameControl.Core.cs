@@ -251,7 +251,7 @@ namespace DraneTro.rControls
                     if (mat.Error != "")
                     {
                         // a type with no worker: say why, and leave it stopped
-                        threadShow(MessageType.Error, mat.ToString() + mat.Error);
+                        threadShowErr(mat.ToString() + mat.Error);
                         mat.Stop();
                     }
                 }
