@@ -241,7 +241,7 @@ namespace DraneTro
 
         /// <summary>
         /// Reports a rollover when the current mark differs from daycur. Outside maintenance it
-        /// compares against the calendar date, but it always stores the shifted mark. On a
+        /// compares against and stores the calendar date, otherwise the shifted mark. On a
         /// rollover, defTime is reset to 0, so callers should treat true as the start of a fresh
         /// day.
         /// </summary>
@@ -253,7 +253,7 @@ namespace DraneTro
                 {
                     return false;
                 }
-                daycur = getDataMark();
+                daycur = getDataMark1();
                 defTime = 0;
                 return true;
             }
