@@ -254,7 +254,7 @@ namespace DraneTro.Command
                     }
                 }
 
-                b = w.UploadFile(ConstVal.APPHost + host + RxfyPath + "uploadfile.ashx?machinemark=" + machinemark + "&passport=" + mypassport, filePath);
+                b = w.UploadFile(ConstVal.APPHost + host + RxfyPath + "uploadfile.ashx?machinemark=" + machinemark + "&passport=" + HttpUtility.UrlEncode(mypassport), filePath);
                 err = Encoding.UTF8.GetString(b);
 
                 if (err == "1") return true;
@@ -289,7 +289,7 @@ namespace DraneTro.Command
                     }
                 }
 
-                b = w.UploadFile(ConstVal.APPHost + host + RxfyPath + "uploadfile.ashx?machinemark=" + machinemark + "&passport=" + mypassport + "&u1=" + u1 + "&p1=" + p1, filePath);
+                b = w.UploadFile(ConstVal.APPHost + host + RxfyPath + "uploadfile.ashx?machinemark=" + machinemark + "&passport=" + HttpUtility.UrlEncode(mypassport) + "&u1=" + HttpUtility.UrlEncode(u1) + "&p1=" + HttpUtility.UrlEncode(p1), filePath);
                 err = Encoding.UTF8.GetString(b);
 
                 if (err == "1") return true;
@@ -326,7 +326,7 @@ namespace DraneTro.Command
 
 
 
-                data = w.DownloadData(ConstVal.APPHost + host + RxfyPath + "downloadfile.ashx?machinemark=" + machinemark + "&passport=" + mypassport);
+                data = w.DownloadData(ConstVal.APPHost + host + RxfyPath + "downloadfile.ashx?machinemark=" + machinemark + "&passport=" + HttpUtility.UrlEncode(mypassport));
                 string[] h = w.ResponseHeaders.GetValues("Content-Disposition");
                 if (h == null || h.Length == 0)
                 {
@@ -374,7 +374,7 @@ namespace DraneTro.Command
 
 
 
-                data = w.DownloadData(ConstVal.APPHost + host + RxfyPath + "downloadfile.ashx?machinemark=" + machinemark + "&passport=" + mypassport + "&u1=" + u1 + "&p1=" + p1);
+                data = w.DownloadData(ConstVal.APPHost + host + RxfyPath + "downloadfile.ashx?machinemark=" + machinemark + "&passport=" + HttpUtility.UrlEncode(mypassport) + "&u1=" + HttpUtility.UrlEncode(u1) + "&p1=" + HttpUtility.UrlEncode(p1));
                 string[] h = w.ResponseHeaders.GetValues("Content-Disposition");
                 if (h == null || h.Length == 0)
                 {
