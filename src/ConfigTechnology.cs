@@ -143,7 +143,7 @@ namespace DraneTro
                 // Searches only direct children, by the caption used as key, and adds nothing when
                 // a match is found.
                 if ((tns = tn.Nodes.Find(this.ToString(), false)) != null && tns.Length > 0) return;
-                tn.Nodes.Add(new TreeNode() { Text = this.ToString() });
+                tn.Nodes.Add(new TreeNode() { Name = this.ToString(), Text = this.ToString() });
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override string ToString()
