@@ -37,7 +37,7 @@ namespace DraneTro.Frm
                 // it would throw.
                 if (!IsDisposed)
                 {
-                    groupBox6.Enabled = false;
+                    Invoke(new Action(() => groupBox6.Enabled = false));
                     Invoke(new Action<string, bool>(SetButtonState), "démarrage", false);
                 }
                 else
@@ -104,8 +104,10 @@ namespace DraneTro.Frm
                 // Runs on every exit after the start, including the early returns after a failed
                 // equip, so the button is always restored.
                 if (!IsDisposed)
+                {
                     Invoke(new Action<string, bool>(SetButtonState), "démarrage", true);
-                groupBox6.Enabled = true;
+                    Invoke(new Action(() => groupBox6.Enabled = true));
+                }
             }
         }
 
