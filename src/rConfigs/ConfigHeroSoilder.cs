@@ -222,6 +222,7 @@ namespace DraneTro.rConfigs
 			TreeNodeCollection nodes = tn.Nodes;
 			TreeNode treeNode = new TreeNode();
 			treeNode.Text = X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(86750);
+			treeNode.Name = this.ToString();
 			nodes.Add(treeNode);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
