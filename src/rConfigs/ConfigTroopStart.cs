@@ -96,10 +96,11 @@ namespace DraneTro.rConfigs
 		public void CreateTreeNodes(TreeNode tn)
 		{
 			TreeNode[] array = tn.Nodes.Find(ToString(), false);
-			if (array == null)
+			if (array.Length == 0)
 			{
 				TreeNode node = new TreeNode
 				{
+					Name = ToString(),
 					Text = "卡封配置"
 				};
 				tn.Nodes.Add(node);
