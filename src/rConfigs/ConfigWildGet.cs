@@ -121,11 +121,12 @@ namespace DraneTro.rConfigs {
         public void CreateTreeNodes(TreeNode tn) {
             TreeNode[] a = tn.Nodes.Find(ToString(), false);
 
-            if (a != null) {
+            if (a.Length > 0) {
                 return;
             }
 
             tn.Nodes.Add(new TreeNode {
+                Name = ToString(),
                 Text = "打野"
             });
         }
