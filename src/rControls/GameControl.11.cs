@@ -261,7 +261,7 @@ namespace DraneTro.rControls
                 object[] s;
                 f = true;
                 s = vs[0] as object[];
-                for (int i = 0; i < s.Length; i++)
+                for (int i = 0; s != null && i < s.Length; i++)
                 {
                     rxHero1 h = null;
                     object o = s[i];
