@@ -59,6 +59,10 @@ namespace DraneTro.rControls
                 return false;
             }
             var groups = source[0] as object[];
+            if (groups == null)
+            {
+                return false;
+            }
             foreach (var item in groups)
             {
                 var obj = item as ASObject;
@@ -99,6 +103,10 @@ namespace DraneTro.rControls
                 return false;
             }
             var details = source[0] as object[];
+            if (details == null)
+            {
+                return false;
+            }
             foreach (var item in details)
             {
                 var obj = item as ASObject;
