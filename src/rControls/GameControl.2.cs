@@ -161,6 +161,7 @@ namespace DraneTro.rControls
                    gameUrl = f.UserUrl;
                    notView = f.UserNoView;
                    configLoadBeforeStart = f.UserConfigAutoLoad;
+                   isAutoLogin = f.UserAutoLogin;
                    // Switches to the second tab before the browser is created with the new display
                    // choice.
                    tabControl1.SelectedIndex = 1;
