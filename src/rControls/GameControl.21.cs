@@ -205,7 +205,7 @@ namespace DraneTro.rControls
                     resArr2 = resArr[0] as object[];
                     ASObject heroObj;
                     rxHero1 rHro1;
-                    for (int i = 0; i < resArr2.Length; i++)
+                    for (int i = 0; resArr2 != null && i < resArr2.Length; i++)
                     {
                         heroObj = resArr2[i] as ASObject;
                         if (heroObj == null) continue;
