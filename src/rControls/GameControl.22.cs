@@ -89,6 +89,7 @@ namespace DraneTro.rControls
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(host + "game/report.php?rid=" + rid + "&uid=" + uid + "&sid=" + sid);
                 req.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.0; .NET4.0C; .NET4.0E; 360SE)";
                 req.Headers.Add("Accept-Encoding: gzip, deflate");
+                req.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 HttpWebResponse httpWebResponse = (HttpWebResponse)req.GetResponse();
                 Stream responseStream = httpWebResponse.GetResponseStream();
                 if (httpWebResponse.StatusCode == HttpStatusCode.OK)
