@@ -36,9 +36,9 @@ namespace DraneTro.rControls
             }
 
             a = obj as object[];
-            // Replies that are not an array, or have fewer than 11 elements, are rejected before
+            // Replies that are not an array, or have fewer than 8 elements, are rejected before
             // any indexed read.
-            if (a == null || a.Length < 11)
+            if (a == null || a.Length < 8)
             {
                 return false;
             }
@@ -53,22 +53,22 @@ namespace DraneTro.rControls
             // instead of a[3].
             index = 1;
 
-            attackuid = AP.INT(a[index++]);
+            attackuid = AP.INT(getBattleReplyItem(a, index++));
             if (attackuid > 0)
             {
-                xs = a[index++] as ASObject;
+                xs = getBattleReplyItem(a, index++) as ASObject;
                 if (xs != null)
                 {
                     attackName = AP.STR(xs["nickname"]);
                 }
             }
 
-            resistuid = AP.INT(a[index++]);
+            resistuid = AP.INT(getBattleReplyItem(a, index++));
             // A resister object is also expected when num is 4 and resistuid is exactly 0; a
             // negative resistuid never has one.
             if (resistuid > 0 || (num == 4 && resistuid == 0))
             {
-                xs = a[index++] as ASObject;
+                xs = getBattleReplyItem(a, index++) as ASObject;
                 if (xs != null)
                 {
                     resisterName = AP.STR(xs["nickname"]);
@@ -76,13 +76,13 @@ namespace DraneTro.rControls
             }
 
             // When this count is positive, the entry after it is stepped over without being read.
-            n = AP.INT(a[index++]);
+            n = AP.INT(getBattleReplyItem(a, index++));
             if (n > 0)
             {
                 index++;
             }
 
-            n = AP.INT(a[index++]);
+            n = AP.INT(getBattleReplyItem(a, index++));
             if (n > 0)
             {
                 index++;
@@ -90,10 +90,10 @@ namespace DraneTro.rControls
 
             attackSpeed = 0;
             attackHeroName = "";
-            n = AP.INT(a[index++]);
+            n = AP.INT(getBattleReplyItem(a, index++));
             if (n > 0)
             {
-                xs = a[index++] as ASObject;
+                xs = getBattleReplyItem(a, index++) as ASObject;
                 if (xs != null)
                 {
                     attackHeroName = AP.STR(xs["nickname"]);
@@ -103,10 +103,10 @@ namespace DraneTro.rControls
 
             resistSpeed = 0;
             resisterHeroName = "";
-            n = AP.INT(a[index++]);
+            n = AP.INT(getBattleReplyItem(a, index++));
             if (n > 0)
             {
-                xs = a[index++] as ASObject;
+                xs = getBattleReplyItem(a, index++) as ASObject;
                 if (xs != null)
                 {
                     resisterHeroName = AP.STR(xs["nickname"]);
@@ -125,7 +125,7 @@ namespace DraneTro.rControls
 
             // After the optional entries, the cursor points at a nested array. Elements 1, 3 and 4
             // of it are read, hence the length check of 5.
-            args = a[index] as object[];
+            args = getBattleReplyItem(a, index) as object[];
             if (args == null || args.Length < 5)
             {
                 return false;
@@ -220,6 +220,11 @@ namespace DraneTro.rControls
             }
 
             return true;
+        }
+
+        private static object getBattleReplyItem(object[] a, int i)
+        {
+            return i < a.Length ? a[i] : (object)0;
         }
     }
 }
