@@ -153,6 +153,10 @@ namespace DraneTro.rControls
                     // The invites sit in a nested array inside the first reply element, not in the
                     // reply itself.
                     robjs = robjs[0] as object[];
+                    if (robjs == null)
+                    {
+                        return false;
+                    }
                     for (int i = 0; i < robjs.Length; i++)
                     {
                         asobj = robjs[i] as ASObject;
@@ -256,6 +260,10 @@ namespace DraneTro.rControls
                     pageCount = AP.INT(robjs[0]);
 
                     blist = robjs[2] as object[];
+                    if (blist == null)
+                    {
+                        return false;
+                    }
                     for (int i = 0; i < blist.Length; i++)
                     {
                         asobj = blist[i] as ASObject;
