@@ -71,7 +71,7 @@ namespace DraneTro.rControls
 					}
 					// A failed lookup is retried once only when tmperr equals that one error
 					// value, and failing both times rejects the city.
-					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && tmperr == yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) && !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr))
+					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && (tmperr != yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) || !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr)))
 					{
 						return false;
 					}
@@ -129,7 +129,7 @@ namespace DraneTro.rControls
 					{
 						return false;
 					}
-					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && tmperr == yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) && !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr))
+					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && (tmperr != yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) || !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr)))
 					{
 						return false;
 					}
