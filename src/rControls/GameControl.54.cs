@@ -152,7 +152,7 @@ namespace DraneTro.rControls
                                 // The lookup is repeated once, and only when the first failure has
                                 // exactly this error text. A first success short-circuits and
                                 // skips the second call.
-                                if (getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false && tmperr == "<unreadable-2>" && getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false)
+                                if (getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false && (tmperr != "<unreadable-2>" || getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false))
                                 {
                                     return false;
                                 }
@@ -215,7 +215,7 @@ namespace DraneTro.rControls
                             if (n.flag == 5 && (names.Count == 0 || names.Contains(n.username)))
                             {
                                 rObjects.FieldInfo fif = null;
-                                if (getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false && tmperr == "<unreadable-2>" && getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false)
+                                if (getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false && (tmperr != "<unreadable-2>" || getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) == false))
                                 {
                                     return false;
                                 }
