@@ -189,7 +189,7 @@ namespace DraneTro.rControls
                 object item;
                 FluorineFx.ASObject troop;
                 DraneTro.rObjects.ArmyTroop ar;
-                object[] troops = objAry;
+                object[] troops = objAry ?? new object[0];
                 int index = 0;
                 while (index < troops.Length) {
                     item = troops[index];
