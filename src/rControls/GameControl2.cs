@@ -48,6 +48,11 @@ namespace DraneTro.rControls
             }
 
             object[] list = resp0[1] as object[];
+            if (list == null)
+            {
+                armorList = null;
+                return false;
+            }
 
             // The list starts empty, so a reply with an empty item list returns true with zero
             // items.
