@@ -218,7 +218,7 @@ namespace DraneTro.rControls
                 return false;
 
             pageCount = AP.INT(retArray[0]);
-            realArray = retArray[2] as object[];
+            realArray = retArray[2] as object[] ?? new object[0];
 
             for (int i = 0; i < realArray.Length; i++)
             {
