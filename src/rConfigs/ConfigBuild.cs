@@ -97,13 +97,14 @@ namespace DraneTro.rConfigs
                 // Searches only the direct children of tn (searchAllChildren is false), by the key
                 // text that ToString() returns.
                 nl = tn.Nodes.Find(ToString(), false);
-                F_pres = !(nl == null);
+                F_pres = nl.Length > 0;
                 if (F_pres) return;
             }
             while (false);
 
             tn.Nodes.Add(new TreeNode()
             {
+                Name = this.ToString(),
                 Text = this.ToString()
             });
         }

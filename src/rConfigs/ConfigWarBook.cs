@@ -283,6 +283,7 @@ public void CreateTreeNodes(TreeNode tn)
             // This is the same lookup and key that ToString returns, so the node text and the
             // search key agree.
             TreeNode.Text = X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(5758);
+            TreeNode.Name = this.ToString();
             tn.Nodes.Add(TreeNode);
         }
 

@@ -53,6 +53,7 @@ namespace DraneTro.rConfigs {
             TreeNodeCollection nodes = tn.Nodes;
             TreeNode treeNode = new TreeNode();
             treeNode.Text = "配置作业";
+            treeNode.Name = ToString();
             nodes.Add(treeNode);
         }
 

@@ -95,6 +95,7 @@ namespace DraneTro.rConfigs {
             TreeNodeCollection nodes = tn.Nodes;
             TreeNode treeNode = new TreeNode();
             treeNode.Text = "警告设置";
+            treeNode.Name = ToString();
             nodes.Add(treeNode);
         }
 
