@@ -216,13 +216,19 @@ namespace DraneTro.Tests
         }
 
         [Fact]
-        public void The_wild_scan_picks_the_nearest_squares_of_the_type_that_nobody_holds()
+        public void The_wild_scan_picks_the_nearest_squares_of_the_type_that_nobody_holds_and_passes_over_a_city_it_cannot_look_up()
         {
             object[] args = { 101, 5, false, 1, 10, 1, new List<int> { 1 }, 0, "", "", null, null };
 
             Assert.True((bool)f.Call("refreshWild", args), (string)args[11]);
 
             Assert.Equal("104", args[10]);
+
+            // a free city of the listed type whose field the game does not answer for
+            object[] cities = { 101, 15, false, 1, 10, 1, new List<int> { 0 }, 0, "", "1", null, null };
+            Assert.False((bool)f.Call("refreshWild", cities));
+            Assert.Contains("没有目标", (string)cities[11]);
+            Assert.Contains("gai.gif [1012] -> fault", f.Server.Log);
         }
 
         [Fact]
