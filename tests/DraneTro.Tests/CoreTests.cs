@@ -427,6 +427,32 @@ namespace DraneTro.Tests
         }
 
         [Fact]
+        public void The_login_dialog_opens_again_with_the_auto_login_choice_confirmed_in_it()
+        {
+            using (PanelHost h = new PanelHost())
+            {
+                Func<GameLoginFrm> open = () =>
+                {
+                    GameLoginFrm d = null;
+                    h.Form.BeginInvoke(new Action(() => ((Button)h.Member("btLoginGame")).PerformClick()));
+                    Assert.True(PanelHost.WaitFor(() => (d = h.Ui(() => Application.OpenForms.OfType<GameLoginFrm>().FirstOrDefault(f => f.Visible))) != null));
+                    return d;
+                };
+                GameLoginFrm dlg = open();
+                h.Ui(() =>
+                {
+                    dlg.Controls.OfType<CheckBox>().First(c => c.Text == "自动登录").Checked = true;
+                    dlg.AcceptButton.PerformClick();
+                });
+                // the choice is taken once the dialog has closed
+                Assert.True(PanelHost.WaitFor(() => h.Ui(() => dlg.IsDisposed)));
+                dlg = open();
+                Assert.True(h.Ui(() => dlg.UserAutoLogin));
+                h.Ui(() => dlg.CancelButton.PerformClick());
+            }
+        }
+
+        [Fact]
         public void A_task_line_keeps_its_delay_apart_from_its_settings()
         {
             Type matType = typeof(GameControl).GetNestedType("MyAutoThread", BindingFlags.NonPublic);
