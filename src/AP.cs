@@ -33,7 +33,7 @@ namespace DraneTro
     {
         /// <summary>The program's hidden string table under this name.</summary>
         public static string Enc(int id) => X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(id);
-        /// <summary>The armour service, as GameControl.15.cs names it.</summary>
+        /// <summary>The armour service, as GameControl.Goods.cs names it.</summary>
         public const string ARMOR_KRY = "armorCmd";
         /// <summary>Field names of an armour record; each name is its key.</summary>
         public const string PRO_ID = "PRO_ID", PRO_UID = "PRO_UID", PRO_SID = "PRO_SID", PRO_HID = "PRO_HID";

@@ -1,5 +1,5 @@
 /*
- * Texts the account panel shows the user around a session (GameControl.2.cs, as ccn).
+ * Texts the account panel shows the user around a session (GameControl.TaskSettings.cs, as ccn).
  */
 namespace DraneTro.Command
 {

@@ -1,5 +1,5 @@
 /*
- * 授权登录对话框：只有 getMailPassport 留存（GameControl.5 的非工会会员检查用它）。
+ * 授权登录对话框：只有 getMailPassport 留存（GameControl.CityInfo.cs 的非工会会员检查用它）。
  */
 namespace DraneTro.Frm
 {

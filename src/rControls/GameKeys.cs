@@ -1,11 +1,11 @@
 /*
- * Names the game's commands and replies are read under by the wrappers (GameControl.11, 23, 26,
- * 29, BattleAction): each name is its own key. MyString answers its messages the way the
+ * Names the game's commands and replies are read under by the wrappers (GameControl.RatesAndCommanders.cs,
+ * BattleData, Battlefield, UseArmorItem, BattleAction): each name is its own key. MyString answers its messages the way the
  * placeholder table does (the id as text).
  */
 namespace DraneTro.rControls
 {
-    /// <summary>Field names of an armour record (GameControl.29.cs).</summary>
+    /// <summary>Field names of an armour record (GameControl.UseArmorItem.cs).</summary>
     internal static class InfoKeys
     {
         public const string id = "id", uid = "uid", sid = "sid", hid = "hid", armorid = "armorid", name = "name",
@@ -17,20 +17,20 @@ namespace DraneTro.rControls
             combine_level = "combine_level", special = "special", bid = "bid", tieid = "tieid";
     }
 
-    /// <summary>Command names of the city and hero requests (GameControl.11.cs).</summary>
+    /// <summary>Command names of the city and hero requests (GameControl.RatesAndCommanders.cs).</summary>
     internal static class C
     {
         public const string set_city_product_rate = "set_city_product_rate", upgradeHero = "upgradeHero",
             set_hero_name = "set_hero_name", jiejiao = "jiejiao";
     }
 
-    /// <summary>Command name of the battlefield requests (GameControl.26.cs).</summary>
+    /// <summary>Command name of the battlefield requests (GameControl.Battlefield.cs).</summary>
     internal static class global_commandEnum
     {
         public const string pvpBattle = "pvpBattle";
     }
 
-    /// <summary>Command names of the battle query (GameControl.23.cs).</summary>
+    /// <summary>Command names of the battle query (GameControl.BattleData.cs).</summary>
     internal static class CF3Configs
     {
         public const string CFG_spell_getBattle = "CFG_spell_getBattle", GF3_spell_getBattle = "GF3_spell_getBattle";

@@ -1,5 +1,5 @@
 /*
- * Value lists the troop worker (GameControl.43.cs) names bare through `using static RXControls`.
+ * Value lists the troop worker (GameControl.TroopStartWorker.cs) names bare through `using static RXControls`.
  */
 namespace DraneTro.rObjects
 {

@@ -1,6 +1,6 @@
 /*
  * One building of a city as the server lists it. The position number is split into inner, X and Y
- * by the reader (GameControl.6.cs); ids 4 and below are resource fields outside the walls.
+ * by the reader (GameControl.CityLists.cs); ids 4 and below are resource fields outside the walls.
  */
 using System;
 
