@@ -3,7 +3,7 @@
  * casts it to one concrete type (building, build config item, hero, battle invite, troop, report,
  * battle unit, war operation, armor or task) and returns a flag, a sort key or a field, so it can
  * serve as a filter, key or transform over a list. Most only read, but aqy and ard rewrite a
- * building's start time, and ate fills a report's enemyUser from its description. MyAutoThread
+ * building's start time, and withEnemyUser fills a report's enemyUser from its description. MyAutoThread
  * keeps one worker's settings: a delay, a first-run flag, run and modified flags, a config string
  * and its AutoType. A wrong element type fails the cast with an exception, so each selector must
  * only see elements of the list it was written for.
@@ -249,7 +249,7 @@ namespace DraneTro.rControls
         /// current time.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static bool asb(object n) => AP.getDateTime(((rConfigs.ConfigWildGet.WGTroop)n).nexttime) <= DateTime.Now;
+        static bool isWildTroopDue(object n) => AP.getDateTime(((rConfigs.ConfigWildGet.WGTroop)n).nexttime) <= DateTime.Now;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int asc(object n) => ((rConfigs.ConfigWildGet.WGTroop)n).cid;
@@ -341,10 +341,10 @@ namespace DraneTro.rControls
         /// 1000.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static bool asz(object n) => ((rObjects.Armor)n).hp < ((rObjects.Armor)n).hp_max * 10;
+        static bool needsRepair(object n) => ((rObjects.Armor)n).hp < ((rObjects.Armor)n).hp_max * 10;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static int ata(object n) => ((rObjects.Armor)n).sid;
+        static int armorSid(object n) => ((rObjects.Armor)n).sid;
 
         /// <summary>
         /// Keeps unread reports with title 23 whose time is under an hour before now. The cheap
@@ -366,13 +366,13 @@ namespace DraneTro.rControls
         /// per-item action; ath and atl do the same.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static void atc(object m) => PublicClass.PopMessag(m);
+        static void popMessage(object m) => PublicClass.PopMessag(m);
 
         /// <summary>
         /// Excludes only the empty string; unlike art, a whitespace-only string passes.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static bool atd(object n) => ((string)n) != "";
+        static bool isNotEmpty(object n) => ((string)n) != "";
 
         /// <summary>
         /// Copies the text before the first marker character into enemyUser, e.g. a name, then the
@@ -380,7 +380,7 @@ namespace DraneTro.rControls
         /// first character (0), enemyUser keeps its previous value. The same instance is returned.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static rObjects.unionEnemyReport ate(object n)
+        static rObjects.unionEnemyReport withEnemyUser(object n)
         {
             int s = ((rObjects.unionEnemyReport)n).description.IndexOf("︽");
             bool z = s <= 0;
@@ -393,25 +393,25 @@ namespace DraneTro.rControls
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static long atf(object n) => ((rObjects.unionEnemyReport)n).time;
+        static long unionReportTime(object n) => ((rObjects.unionEnemyReport)n).time;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static string atg(object n) => ((rObjects.unionEnemyReport)n).enemyUser;
+        static string unionReportEnemyUser(object n) => ((rObjects.unionEnemyReport)n).enemyUser;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void ath(object m) => PublicClass.PopMessag(m);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static int ati(object n) => ((rObjects.EnemyTroop)n).state;
+        static int enemyTroopState(object n) => ((rObjects.EnemyTroop)n).state;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static int atj(object n) => ((rObjects.EnemyTroop)n).endtime;
+        static int enemyTroopEndtime(object n) => ((rObjects.EnemyTroop)n).endtime;
 
         /// <summary>
         /// Projects any element to its ToString text; a null element throws.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static string atk(object n) => n.ToString();
+        static string textOf(object n) => n.ToString();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void atl(object m) => PublicClass.PopMessag(m);
@@ -420,14 +420,14 @@ namespace DraneTro.rControls
         /// True for hero states 1, 7 or 8; unlike arn, state 0 is excluded.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static bool atm(object n) => ((rObjects.ItemHero)n).state == 1 || (((rObjects.ItemHero)n).state == 7 || ((rObjects.ItemHero)n).state == 8);
+        static bool holdsPost(object n) => ((rObjects.ItemHero)n).state == 1 || (((rObjects.ItemHero)n).state == 7 || ((rObjects.ItemHero)n).state == 8);
 
         /// <summary>
         /// Builds a two-item list of the hero id as a string followed by the integer 0, e.g. hid 42
         /// gives ["42", 0].
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static ArrayList atn(object n)
+        static ArrayList chiefEntry(object n)
         {
             ArrayList al = new ArrayList();
             int id = ((rObjects.ItemHero)n).hid;
@@ -447,10 +447,10 @@ namespace DraneTro.rControls
         /// Requires both open and id to equal 1.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static bool atq(object n) => ((rObjects.FenghuoBattleinfo)n).open == 1 && ((rObjects.FenghuoBattleinfo)n).id == 1;
+        static bool isFirstOpenBattle(object n) => ((rObjects.FenghuoBattleinfo)n).open == 1 && ((rObjects.FenghuoBattleinfo)n).id == 1;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static int atr(object n) => ((rObjects.FenghuoArmHero)n).pid;
+        static int campPid(object n) => ((rObjects.FenghuoArmHero)n).pid;
 
         /// <summary>
         /// Instance wrapper, since DisposeWincap is called on this control rather than statically.

@@ -259,7 +259,7 @@ namespace DraneTro.rControls
                 #endregion
 
                 #region 占领
-                foreach (ConfigWildGet.WGTroop item in cts.items.Where(n => n.enabled && asb(n)).ToList())
+                foreach (ConfigWildGet.WGTroop item in cts.items.Where(n => n.enabled && isWildTroopDue(n)).ToList())
                 {
                     if (exceptCids.Contains(item.cid))
                         continue;
@@ -330,7 +330,7 @@ namespace DraneTro.rControls
                             threadShowErr(string.Format("{0} {1} {2}", caption, h.hname, err));
                             continue;
                         }
-                        List<int> sids = armors.Where(asz).Select(ata).ToList();
+                        List<int> sids = armors.Where(needsRepair).Select(armorSid).ToList();
                         if (sids.Count == 0)
                             continue;
                         if (repairAllArmor(cts.cityTiejiang, h.hid, sids, out err))
@@ -376,7 +376,7 @@ namespace DraneTro.rControls
                 WarningFilter wf = new WarningFilter();
                 wf.reportFilter = seen;
                 wf.cts = cts;
-                wf.exceptList = cts.exceptUserNames.Split(',').Select(n => n.Trim()).Where(atd).ToList();
+                wf.exceptList = cts.exceptUserNames.Split(',').Select(n => n.Trim()).Where(isNotEmpty).ToList();
                 string err;
 
                 #region 侦查
@@ -405,21 +405,21 @@ namespace DraneTro.rControls
                         uf.warningFilter = wf;
                         uf.reportFilter = seen;
                         uf.sertim = getServerTime();
-                        foreach (unionEnemyReport u in unionReports.Select(ate).Where(wf.NotExceptedUnion).Where(uf.IsNewUnionReport).OrderBy(atf).ToList())
+                        foreach (unionEnemyReport u in unionReports.Select(withEnemyUser).Where(wf.NotExceptedUnion).Where(uf.IsNewUnionReport).OrderBy(unionReportTime).ToList())
                         {
                             seen.WarnUnionIDs.Add(u.id);
                             lock (waring_tool)
                             {
                                 waring_tool.NionList.Add(u.id);
                             }
-                            warnOf(cts, string.Format("{0}{1} {2}", caption, atg(u), u.description));
+                            warnOf(cts, string.Format("{0}{1} {2}", caption, unionReportEnemyUser(u), u.description));
                         }
                     }
                 }
                 #endregion
 
                 #region 敌军
-                List<EnemyTroop> enemys = getEnemyTroops().Where(n => ati(n) == 0).Where(wf.NotExceptedEnemy).Where(wf.WithinAttackHours).OrderBy(atj).ToList();
+                List<EnemyTroop> enemys = getEnemyTroops().Where(n => enemyTroopState(n) == 0).Where(wf.NotExceptedEnemy).Where(wf.WithinAttackHours).OrderBy(enemyTroopEndtime).ToList();
                 List<EnemyTroop> news = enemys.Where(seen.IsNewEnemy).ToList();
                 lock (waring_tool)
                 {
@@ -431,10 +431,10 @@ namespace DraneTro.rControls
                 foreach (EnemyTroop et in news)
                 {
                     seen.EnmeyIDs.Add(et.id);
-                    warnOf(cts, caption + atk(et));
+                    warnOf(cts, caption + textOf(et));
                 }
                 if (!IsDisposed)
-                    Invoke(new Action<List<string>>(PrintEnmeyInfo), enemys.Select(atk).ToList());
+                    Invoke(new Action<List<string>>(PrintEnmeyInfo), enemys.Select(textOf).ToList());
                 lock (waring_tool)
                 {
                     waring_tool.WarnStart();
@@ -451,13 +451,13 @@ namespace DraneTro.rControls
                         foreach (int tagcid in news.Select(n => n.targetcid).Distinct().Where(n => !exceptCids.Contains(n)))
                         {
                             // The heroes holding a post (城守, 主将, 军师) that mianChuStr names.
-                            List<ItemHero> heros = GetCityHeros1(tagcid).Where(atm).Where(wf.IsExemptHero).ToList();
+                            List<ItemHero> heros = GetCityHeros1(tagcid).Where(holdsPost).Where(wf.IsExemptHero).ToList();
                             if (heros.Count == 0)
                                 continue;
                             rxCity city = getCityInfo(tagcid);
                             if (city == null)
                                 continue;
-                            if (setCityChief(city, new ArrayList(heros.Select(atn).ToArray())))
+                            if (setCityChief(city, new ArrayList(heros.Select(chiefEntry).ToArray())))
                                 threadShowSuc(string.Format("{0} {1} {2}", caption, city.name, string.Join(",", heros.Select(h => h.hname).ToArray())));
                         }
                     }
@@ -474,7 +474,7 @@ namespace DraneTro.rControls
         {
             threadShow(MessageType.Warning, msg);
             if (cts.warningPaopao)
-                atc(msg);
+                popMessage(msg);
         }
 
         /// <summary>
@@ -509,7 +509,7 @@ namespace DraneTro.rControls
                     List<FenghuoBattleinfo> battles;
                     FenghuoBattleinfo battle = null;
                     if (fh_getAllFengHuoBattleConfig(out battles, out err))
-                        battle = battles.Find(atq);
+                        battle = battles.Find(isFirstOpenBattle);
                     int pid;
                     List<FenghuoArmHero> camps;
                     if (battle == null)
@@ -527,7 +527,7 @@ namespace DraneTro.rControls
                         FenghuoUpToFilter reached = new FenghuoUpToFilter();
                         reached.parent = ff;
                         reached.pid = pid;
-                        List<FenghuoArmHero> open = camps.Where(reached.InRangeUpTo).OrderBy(atr).ToList();
+                        List<FenghuoArmHero> open = camps.Where(reached.InRangeUpTo).OrderBy(campPid).ToList();
                         FenghuoArmHero camp = open.Find(ff.IsCurrent) ?? open.FirstOrDefault();
                         FenghuoCity fc;
                         if (camp == null)
