@@ -1,8 +1,9 @@
 /*
- * Filters map cities and wild fields into targets. gd.bde tests a city against the type list and
- * one of eight owner modes held in bdd. Where a level range applies, it fetches the field level
- * from the server and writes it back onto the matching rxsWild entry. gi and gk are predicates
- * over rxsWild lists, and they reach the shared gd state through their bdv, bee and ber fields.
+ * Filters map cities and wild fields into targets. CityFilter.Accepts tests a city against the
+ * type list and one of eight owner modes held in settings. Where a level range applies, it fetches
+ * the field level from the server and writes it back onto the matching rxsWild entry. CityMatch
+ * and gk are predicates over rxsWild lists, and they reach the shared CityFilter state through
+ * their filter, bee and ber fields.
  */
 namespace DraneTro.rControls
 {
@@ -22,7 +23,7 @@ namespace DraneTro.rControls
 		/// owner mode, the level range, the wild list whose levels get written back, and the
 		/// GameControl that looks up field levels.
 		/// </summary>
-		private sealed class ga
+		private sealed class CityFilterSettings
 		{
 			public List<int> cityType;
 
@@ -36,12 +37,12 @@ namespace DraneTro.rControls
 
 			public List<DraneTro.rObjects.rxsWild> wlist;
 
-			public GameControl bcy;
+			public GameControl owner;
 		}
 
-		private sealed partial class gd
+		private sealed partial class CityFilter
 		{
-			public GameControl.ga bdd;
+			public GameControl.CityFilterSettings settings;
 
 			/// <summary>
 			/// The last field lookup's error text.
@@ -49,19 +50,19 @@ namespace DraneTro.rControls
 			public string tmperr;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public bool bde(DraneTro.rObjects.CityInfo n)
+			public bool Accepts(DraneTro.rObjects.CityInfo n)
 			{
 				DraneTro.rObjects.FieldInfo fif;
 				DraneTro.rObjects.rxsWild wild;
 				// The type check runs before the mode switch, so every mode, including unknown
 				// ones, rejects cities of unlisted types.
-				if (!bdd.cityType.Contains(n.citytype))
+				if (!settings.cityType.Contains(n.citytype))
 				{
 					return false;
 				}
 				// Modes 1 to 3 need the owner name, the alliance name or either one to be listed.
 				// Modes 4 to 6 need it to be absent, and a value above 7 rejects the city.
-				switch (bdd.userType)
+				switch (settings.userType)
 				{
 				case 0:
 					// Mode 0 accepts only cities whose owner and alliance names are both empty.
@@ -71,73 +72,73 @@ namespace DraneTro.rControls
 					}
 					// A failed lookup is retried once only when tmperr equals that one error
 					// value, and failing both times rejects the city.
-					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && (tmperr != yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) || !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr)))
+					if (!settings.owner.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && (tmperr != yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) || !settings.owner.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr)))
 					{
 						return false;
 					}
 					// Bounds are inclusive: with levelMin 3 and LevelMax 6, levels 3 through 6
 					// pass.
-					if (fif.level < bdd.levelMin || fif.level > bdd.LevelMax)
+					if (fif.level < settings.levelMin || fif.level > settings.LevelMax)
 					{
 						return false;
 					}
-					wild = bdd.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == fif.wid);
+					wild = settings.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == fif.wid);
 					if (wild != null)
 					{
 						wild.level = fif.level;
 					}
 					break;
 				case 1:
-					if (!bdd.names.Contains(n.username))
+					if (!settings.names.Contains(n.username))
 					{
 						return false;
 					}
 					break;
 				case 2:
-					if (!bdd.names.Contains(n.unionname))
+					if (!settings.names.Contains(n.unionname))
 					{
 						return false;
 					}
 					break;
 				case 3:
-					if (!bdd.names.Exists((string m) => m == n.username || m == n.unionname))
+					if (!settings.names.Exists((string m) => m == n.username || m == n.unionname))
 					{
 						return false;
 					}
 					break;
 				case 4:
-					if (bdd.names.Contains(n.username))
+					if (settings.names.Contains(n.username))
 					{
 						return false;
 					}
 					break;
 				case 5:
-					if (bdd.names.Contains(n.unionname))
+					if (settings.names.Contains(n.unionname))
 					{
 						return false;
 					}
 					break;
 				case 6:
-					if (bdd.names.Exists((string m) => m == n.username || m == n.unionname))
+					if (settings.names.Exists((string m) => m == n.username || m == n.unionname))
 					{
 						return false;
 					}
 					break;
 				case 7:
 					// Mode 7 needs flag 5, and an empty names list accepts any owner.
-					if (n.flag != 5 || (bdd.names.Count != 0 && !bdd.names.Contains(n.username)))
+					if (n.flag != 5 || (settings.names.Count != 0 && !settings.names.Contains(n.username)))
 					{
 						return false;
 					}
-					if (!bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && (tmperr != yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) || !bdd.bcy.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr)))
+					if (!settings.owner.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr) && (tmperr != yMs8kGHnxK8u8PsnAJ.D75ygOBQH(7628) || !settings.owner.getWorldFieldInfo(AP.cid2wid(n.cid), out fif, out tmperr)))
 					{
 						return false;
 					}
-					if (fif.level < bdd.levelMin || fif.level > bdd.LevelMax)
+					if (fif.level < settings.levelMin || fif.level > settings.LevelMax)
 					{
 						return false;
 					}
-					wild = bdd.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == fif.wid);
+					wild = settings.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == fif.wid);
 					if (wild != null)
 					{
 						wild.level = fif.level;
@@ -148,12 +149,12 @@ namespace DraneTro.rControls
 				}
 				// Mode 7 keeps the server level written above. Every other accepted city marks its
 				// field entry with level 20, so in mode 0 the fetched level is overwritten.
-				if (bdd.userType == 7)
+				if (settings.userType == 7)
 				{
 					return true;
 				}
 				int wid = AP.cid2wid(n.cid);
-				wild = bdd.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == wid);
+				wild = settings.wlist.Find((DraneTro.rObjects.rxsWild mn) => mn.wid == wid);
 				if (wild != null)
 				{
 					wild.level = 20;
@@ -162,16 +163,16 @@ namespace DraneTro.rControls
 			}
 		}
 
-		private sealed class gi
+		private sealed class CityMatch
 		{
-			public GameControl.gd bdv;
+			public GameControl.CityFilter filter;
 
-			public GameControl.ga bdw;
+			public GameControl.CityFilterSettings settings;
 
 			public List<DraneTro.rObjects.CityInfo> result_q;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public bool bdz(DraneTro.rObjects.rxsWild n)
+			public bool IsMatchedCity(DraneTro.rObjects.rxsWild n)
 			{
 				// Only type-0 entries can match an accepted city, and each city's cid is mapped to
 				// a wid for the comparison.
@@ -188,9 +189,9 @@ namespace DraneTro.rControls
 
 		private sealed class gk
 		{
-			public GameControl.gd bee;
+			public GameControl.CityFilter bee;
 
-			public GameControl.ga bef;
+			public GameControl.CityFilterSettings bef;
 
 			public List<DraneTro.rObjects.rxsWild> queryw;
 
@@ -232,9 +233,9 @@ namespace DraneTro.rControls
 		{
 			public GameControl.gk beq;
 
-			public GameControl.gd ber;
+			public GameControl.CityFilter ber;
 
-			public GameControl.ga bes;
+			public GameControl.CityFilterSettings bes;
 
 			public int trytime;
 

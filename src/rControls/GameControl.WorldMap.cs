@@ -248,7 +248,7 @@ namespace DraneTro.rControls
         }
         /// <summary>
         /// 扫描城池 vcid 周围 r 格内的目标: 类型在 types 中 (exceptShaoshu 时只取 provinceid &lt; 14)。
-        /// 城池 (type 0) 按城池类型 cityTypeStr、归属方式 userType 与名字 userNames 筛选 (gd.bde),
+        /// 城池 (type 0) 按城池类型 cityTypeStr、归属方式 userType 与名字 userNames 筛选 (CityFilter.Accepts),
         /// 其他野地按等级 levelMin..levelMax 与归属 (checkWildMatch) 筛选; 取最近的 count 个, cids 为其城池坐标, 逗号分隔。
         /// </summary>
         private bool refreshWild(int vcid, int r, bool exceptShaoshu, int levelMin, int levelMax, int count, List<int> types, int userType, string userNames, string cityTypeStr, out string cids, out string err)
@@ -258,16 +258,16 @@ namespace DraneTro.rControls
             if (!getBlockData(vcid, r, out wlist, out err)) return false;
             List<string> names = (userNames ?? "").Replace("，", ",").Split(',').Select(n => n.Trim()).Where(n => n.Length > 0).ToList();
             List<rxsWild> queryw = wlist.Where(w => types.Contains(w.type) && (!exceptShaoshu || w.provinceid < 14)).ToList();
-            gi cityMatch = new gi();
+            CityMatch cityMatch = new CityMatch();
             cityMatch.result_q = new List<CityInfo>();
             if (queryw.Exists(w => w.type == (int)wildType.WORLD_CITY))
             {
                 List<CityInfo> citys = null;
                 if (!getWorldCityInfo(queryw, out citys, out err)) return false;
-                cityMatch.result_q = citys.FindAll(wildFilter(AP.getCids(cityTypeStr), userType, names, levelMin, levelMax, wlist).bde);
+                cityMatch.result_q = citys.FindAll(wildFilter(AP.getCids(cityTypeStr), userType, names, levelMin, levelMax, wlist).Accepts);
             }
             cids = string.Join(",", queryw.OrderBy(w => getWildDistance(vcid, w))
-                .Where(w => w.type == (int)wildType.WORLD_CITY ? cityMatch.bdz(w) : w.level >= levelMin && w.level <= levelMax && checkWildMatch(w, names, userType))
+                .Where(w => w.type == (int)wildType.WORLD_CITY ? cityMatch.IsMatchedCity(w) : w.level >= levelMin && w.level <= levelMax && checkWildMatch(w, names, userType))
                 .Take(count).Select(w => AP.wid2cid(w.wid)));
             if (cids == "") err = string.Format("{0} 周围 {1} 格内没有目标", AP.GetCityPos(vcid), r);
             return cids != "";
@@ -282,12 +282,12 @@ namespace DraneTro.rControls
             wlist.Add(w);
             List<CityInfo> citys = null;
             if (!getWorldCityInfo(wlist, out citys, out err)) return false;
-            return citys.Exists(wildFilter(cityTypes, userType, names, levelMin, levelMax, wlist).bde);
+            return citys.Exists(wildFilter(cityTypes, userType, names, levelMin, levelMax, wlist).Accepts);
         }
-        //城池筛选 (gd.bde): 城池类型、归属方式与名字、等级; 等级写回 wlist
-        private gd wildFilter(List<int> cityTypes, int userType, List<string> names, int levelMin, int levelMax, List<rxsWild> wlist)
+        //城池筛选 (CityFilter.Accepts): 城池类型、归属方式与名字、等级; 等级写回 wlist
+        private CityFilter wildFilter(List<int> cityTypes, int userType, List<string> names, int levelMin, int levelMax, List<rxsWild> wlist)
         {
-            return new gd { bdd = new ga { cityType = cityTypes, userType = userType, names = names, levelMin = levelMin, LevelMax = levelMax, wlist = wlist, bcy = this } };
+            return new CityFilter { settings = new CityFilterSettings { cityType = cityTypes, userType = userType, names = names, levelMin = levelMin, LevelMax = levelMax, wlist = wlist, owner = this } };
         }
     }
 }
