@@ -151,32 +151,32 @@ namespace DraneTro.Frm
             return MessageBox.Show(caption, "操作确认", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes;
         }
 
-        private sealed class ar
+        private sealed class TvCountJob
         {
             public List<Armor> q;
-            public ConfigFrmQiangHua wk;
-            public void wl(object x) { wk.thTvCount(x); }
+            public ConfigFrmQiangHua form;
+            public void Run(object x) { form.thTvCount(x); }
         }
 
-        private sealed class au
+        private sealed class TvDeleteJob
         {
             public List<Armor> q;
-            public ConfigFrmQiangHua wm;
-            public void wn(object x) { wm.th_TvDelete(x); }
+            public ConfigFrmQiangHua form;
+            public void Run(object x) { form.th_TvDelete(x); }
         }
 
-        private sealed class av
+        private sealed class TvRemoveJob
         {
             public List<Armor> q;
-            public ConfigFrmQiangHua wp;
-            public void wq(object x) { wp.th_TvRemove(x); }
+            public ConfigFrmQiangHua form;
+            public void Run(object x) { form.th_TvRemove(x); }
         }
 
-        private sealed class aw
+        private sealed class ArmorOperationJob
         {
             public List<Armor> q;
-            public ConfigFrmQiangHua wr;
-            public void ws(object x) { wr.armorOpration(x as List<Armor>); }
+            public ConfigFrmQiangHua form;
+            public void Run(object x) { form.armorOpration(x as List<Armor>); }
         }
 
         private bool pickCity(ref int cid, TextBox nameBox)

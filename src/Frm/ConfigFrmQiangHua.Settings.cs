@@ -310,7 +310,7 @@ namespace DraneTro.Frm
         {
             // The steps below return at the first failed check, so the worker is queued only when
             // cities, armor and CheckOpration all pass.
-            var ar=new ConfigFrmQiangHua.ar();
+            var job=new TvCountJob();
             #region 准备 MJ TJ 2件
             if (!checkMajiuTCity()) return;
             #endregion
@@ -318,8 +318,8 @@ namespace DraneTro.Frm
             #region 准备 中装
             // For example, if the filter leaves three armors, q holds those three; if it leaves
             // none, a message is shown and nothing is queued.
-            ar.q = this.rxp_AmrorCheck1.getResultArmors();
-            if (ar.q.Count == 0) {
+            job.q = this.rxp_AmrorCheck1.getResultArmors();
+            if (job.q.Count == 0) {
                 MessageBox.Show(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(15130));return;
             }
             #endregion
@@ -331,8 +331,8 @@ namespace DraneTro.Frm
 
             // The form reference is set before queuing because the pool may start the callback at
             // once; the same list also goes in as the callback state.
-            ar.wk=this;
-            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(ar.wl),ar.q);
+            job.form=this;
+            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(job.Run),job.q);
        
             
         }
@@ -340,7 +340,7 @@ namespace DraneTro.Frm
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void button8_Click(object sender, EventArgs e)
         {
-            var arr = new au();
+            var job = new TvDeleteJob();
             #region 准备 MJ TJ 2件
             // This button follows the same sequence as button7_Click; only the CheckOpration key
             // and the worker type differ.
@@ -351,8 +351,8 @@ namespace DraneTro.Frm
             #endregion
 
             #region 准备 武器
-            arr.q = this.rxp_AmrorCheck1.getResultArmors();
-            if (arr.q.Count == 0)
+            job.q = this.rxp_AmrorCheck1.getResultArmors();
+            if (job.q.Count == 0)
             {
                 MessageBox.Show(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(15130)); return;
             }
@@ -367,14 +367,14 @@ namespace DraneTro.Frm
             #endregion
             // The form must be attached before QueueUserWorkItem, since the callback may run
             // immediately.
-            arr.wm=this;
-            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(arr.wn), arr.q); 
+            job.form=this;
+            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(job.Run), job.q); 
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void button9_Click(object sender, EventArgs e)
         {
-            var qi = new av();
+            var job = new TvRemoveJob();
             #region 准备 MJ TJ 2件
             // Follows the same sequence as the other job buttons, using its own CheckOpration key.
             if (!checkMajiuTCity())
@@ -384,8 +384,8 @@ namespace DraneTro.Frm
             #endregion
 
             #region 准备 中装
-            qi.q = this.rxp_AmrorCheck1.getResultArmors();
-            if (qi.q.Count == 0)
+            job.q = this.rxp_AmrorCheck1.getResultArmors();
+            if (job.q.Count == 0)
             {
                 MessageBox.Show(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(15130)); return;
             }
@@ -399,14 +399,14 @@ namespace DraneTro.Frm
             }
             #endregion
             // Set before queuing for the same reason as in the other handlers.
-            qi.wp=this;
-            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(qi.wq), qi.q); 
+            job.form=this;
+            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(job.Run), job.q); 
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void button10_Click(object sender, EventArgs e)
         {
-            var awrs=new aw();
+            var job=new ArmorOperationJob();
             #region 准备 MJ TJ 2件
             // Same guard order as above: cities first, then a non-empty armor list, then
             // CheckOpration.
@@ -417,8 +417,8 @@ namespace DraneTro.Frm
             #endregion
 
             #region 准备 中装
-            awrs.q = this.rxp_AmrorCheck1.getResultArmors();
-            if (awrs.q.Count == 0)
+            job.q = this.rxp_AmrorCheck1.getResultArmors();
+            if (job.q.Count == 0)
             {
                 MessageBox.Show(X4vckRISblwYfhcLu1.yMs8kGHnxK8u8PsnAJ.D75ygOBQH(15130));
                 return;
@@ -433,8 +433,8 @@ namespace DraneTro.Frm
             }
             #endregion
             // Attached before the worker is queued with the armor list as its state argument.
-            awrs.wr = this;
-            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(awrs.ws), awrs.q);
+            job.form = this;
+            System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(job.Run), job.q);
         }
     }
 }

@@ -110,13 +110,13 @@ namespace DraneTro.rControls
         /// <summary>
         /// Matches a worker against the task type of a clicked grid row (NavClik).
         /// </summary>
-        private sealed class fa
+        private sealed class TaskTypeMatch
         {
             public AutoType myat;
 
-            public bool azn(MyAutoThread m) => m.AT == myat;
+            public bool IsTaskToConfigure(MyAutoThread m) => m.AT == myat;
 
-            public bool azo(MyAutoThread m) => m.AT == myat;
+            public bool IsTaskToSwitch(MyAutoThread m) => m.AT == myat;
         }
 
         /// <summary>

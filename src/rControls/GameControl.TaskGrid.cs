@@ -22,14 +22,14 @@ namespace DraneTro.rControls
   {
     private void NavClik(DataRow dr, string datapro)
     {
-      GameControl.fa faVar = new GameControl.fa();
+      GameControl.TaskTypeMatch faVar = new GameControl.TaskTypeMatch();
       if (dr == null)
         return;
       int typeId = AP.INT(dr[yMs8kGHnxK8u8PsnAJ.D75ygOBQH(31850)]);
       faVar.myat = (AutoType) typeId;
       if (datapro == yMs8kGHnxK8u8PsnAJ.D75ygOBQH(53878))
       {
-        MyAutoThread myAutoThread = this.mainHashTable.Find(new Predicate<MyAutoThread>(faVar.azn));
+        MyAutoThread myAutoThread = this.mainHashTable.Find(new Predicate<MyAutoThread>(faVar.IsTaskToConfigure));
         if (myAutoThread != null)
           this.CreateConfigFrm(myAutoThread.AT);
         return;
@@ -43,7 +43,7 @@ namespace DraneTro.rControls
       {
         // This runs before the lookup, so it still takes effect when no thread matches.
         this.ButtonDisabled(faVar.myat);
-        MyAutoThread myAutoThread = this.mainHashTable.Find(new Predicate<MyAutoThread>(faVar.azo));
+        MyAutoThread myAutoThread = this.mainHashTable.Find(new Predicate<MyAutoThread>(faVar.IsTaskToSwitch));
         if (myAutoThread == null)
           return;
         if (this.IsOnLine && !myAutoThread.IsRun)
