@@ -3,8 +3,8 @@
  * hero eligibility, troop-queue durations, and daily battle events. Each class keeps the values it
  * compares against in public fields. The caller must fill those fields before passing a method as
  * a predicate to List.Exists or a LINQ filter. Several holders also keep references to other
- * holders (hl, hj, hi, hn, hv and so on), so one filter step can reach values set by an earlier
- * one.
+ * holders (BuildPlaceScope, hj, hi, hn, hv and so on), so one filter step can reach values set by
+ * an earlier one.
  */
 using DraneTro.rConfigs;
 using DraneTro.rObjects;
@@ -19,7 +19,7 @@ namespace DraneTro.rControls
 	{
 		/// <summary>
 		/// Outer scopes of the construction filters (hi, hj) and of the armour-level filler
-		/// (jy): the filters keep references to them but read nothing from them.
+		/// (ArmorFillScope): the filters keep references to them but read nothing from them.
 		/// </summary>
 		private sealed class hi
 		{
@@ -29,20 +29,20 @@ namespace DraneTro.rControls
 		{
 		}
 
-		private sealed class jy
+		private sealed class ArmorFillScope
 		{
 		}
 
-		private sealed partial class hl
+		private sealed partial class BuildPlaceScope
 		{
-			internal sealed class hm
+			internal sealed class BuildPlaceMatch
 			{
 				/// <summary>
 				/// True only when m sits on n's x,y and both bids fall on the same side of 4. For
 				/// example, m.bid 3 against n.bid 1 at the same spot gives true, but against n.bid
 				/// 5 it gives false.
 				/// </summary>
-				public bool bhk(rxBuild m)
+				public bool IsSamePlace(rxBuild m)
 				{
 					if (m.X != this.n.x || m.Y != this.n.y)
 					{
@@ -55,7 +55,7 @@ namespace DraneTro.rControls
 					return this.n.bid > 4;
 				}
 
-				public GameControl.hl bhh;
+				public GameControl.BuildPlaceScope bhh;
 
 				public GameControl.hj bhi;
 
@@ -82,7 +82,7 @@ namespace DraneTro.rControls
 				return this.qthisbds.Exists(new Predicate<ConfigBuild.ItemBuild1>(match.IsSameBid));
 			}
 
-			public GameControl.hl bhl;
+			public GameControl.BuildPlaceScope bhl;
 
 			public GameControl.hj bhm;
 
@@ -99,7 +99,7 @@ namespace DraneTro.rControls
 
 				public GameControl.hn parent;
 
-				public GameControl.hl hlScope;
+				public GameControl.BuildPlaceScope hlScope;
 
 				public GameControl.hj hjScope;
 
@@ -122,7 +122,7 @@ namespace DraneTro.rControls
 
 			public GameControl.hn bhv;
 
-			public GameControl.hl bhw;
+			public GameControl.BuildPlaceScope bhw;
 
 			public GameControl.hj bhx;
 
@@ -168,7 +168,7 @@ namespace DraneTro.rControls
 
 			public GameControl.hn bib;
 
-			public GameControl.hl bic;
+			public GameControl.BuildPlaceScope bic;
 
 			public GameControl.hj bie;
 
@@ -191,7 +191,7 @@ namespace DraneTro.rControls
 
 				public GameControl.hn hnScope;
 
-				public GameControl.hl hlScope;
+				public GameControl.BuildPlaceScope hlScope;
 
 				public GameControl.hj hjScope;
 
@@ -201,17 +201,17 @@ namespace DraneTro.rControls
 			}
 		}
 
-		private sealed class hu
+		private sealed class BuildKindFilter
 		{
 			/// <summary>
-			/// Selects builds of the configured bid; biv then checks the target level.
+			/// Selects builds of the configured bid; HasReachedLevel then checks the target level.
 			/// </summary>
-			public bool biu(rxBuild n)
+			public bool IsOfKind(rxBuild n)
 			{
 				return n.bid == this.qb1.bid;
 			}
 
-			public bool biv(rxBuild n)
+			public bool HasReachedLevel(rxBuild n)
 			{
 				// Inclusive: with taglevel 10, a build at level 10 already passes.
 				return n.level >= this.qb1.taglevel;
@@ -219,7 +219,7 @@ namespace DraneTro.rControls
 
 			public GameControl.hn bip;
 
-			public GameControl.hl biq;
+			public GameControl.BuildPlaceScope biq;
 
 			public GameControl.hj bir;
 

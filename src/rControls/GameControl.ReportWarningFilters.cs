@@ -22,7 +22,7 @@ using IKeys = System.Windows.Forms.Keys;
 namespace DraneTro.rControls {
     internal partial class GameControl : UserControl {
         private sealed class ArmorLevelFiller {
-            public jy owner;
+            public ArmorFillScope owner;
 
             public List<Armor> armors;
 
@@ -57,7 +57,7 @@ namespace DraneTro.rControls {
             internal sealed class ArmorSidMatch {
                 public ArmorLevelFiller parent;
 
-                public jy owner;
+                public ArmorFillScope owner;
 
                 public DraneTro.rConfigs.ConfigQiangHua.ItemQiangHua n;
 

@@ -139,16 +139,16 @@ namespace DraneTro.rControls
 
                     foreach (ConfigBuild.ItemBuild1 qb1 in cts.Batlist.Where(n => n.cid == cid && !n.IsComplete).OrderBy(n => n.priority).ToList())
                     {
-                        hu kind = new hu();
+                        BuildKindFilter kind = new BuildKindFilter();
                         kind.qb1 = qb1;
-                        List<rxBuild> ofKind = city.Builds.Where(kind.biu).ToList();
-                        if (ofKind.Count(kind.biv) >= qb1.count)
+                        List<rxBuild> ofKind = city.Builds.Where(kind.IsOfKind).ToList();
+                        if (ofKind.Count(kind.HasReachedLevel) >= qb1.count)
                         {
                             qb1.IsComplete = true;
                             threadShowSuc(string.Format("{0} {1} {2} {3}", caption, city.name, qb1, "完成"));
                             continue;
                         }
-                        foreach (rxBuild b in ofKind.Where(b => !kind.biv(b) && !cUplist.Exists(m => m.bid == b.bid && m.X == b.X && m.Y == b.Y)).OrderBy(b => b.level).ToList())
+                        foreach (rxBuild b in ofKind.Where(b => !kind.HasReachedLevel(b) && !cUplist.Exists(m => m.bid == b.bid && m.X == b.X && m.Y == b.Y)).OrderBy(b => b.level).ToList())
                         {
                             if (!startUpgradeBuilding(b.X, b.Y, cid, b.bid, out err))
                             {
@@ -169,9 +169,9 @@ namespace DraneTro.rControls
 
                     foreach (ConfigBuild.ItemBuild n in cts.Onelist.Where(n => n.cid == cid && !n.IsComplete).OrderBy(n => n.priority).ToList())
                     {
-                        hl.hm place = new hl.hm();
+                        BuildPlaceScope.BuildPlaceMatch place = new BuildPlaceScope.BuildPlaceMatch();
                         place.n = n;
-                        rxBuild b = city.Builds.Find(place.bhk);
+                        rxBuild b = city.Builds.Find(place.IsSamePlace);
                         bool ok;
                         if (b == null)
                         {
