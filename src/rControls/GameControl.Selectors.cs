@@ -3,9 +3,9 @@
  * casts it to one concrete type (building, build config item, hero, battle invite, troop, report,
  * battle unit, war operation, armor or task) and returns a flag, a sort key or a field, so it can
  * serve as a filter, key or transform over a list. Most only read, but aqy and ard rewrite a
- * building's start time, and withEnemyUser fills a report's enemyUser from its description. MyAutoThread
- * keeps one worker's settings: a delay, a first-run flag, run and modified flags, a config string
- * and its AutoType. A wrong element type fails the cast with an exception, so each selector must
+ * building's start time, and withEnemyUser fills a report's enemyUser from its description.
+ * MyAutoThread keeps one worker's settings: a delay, a first-run flag, run and modified flags, a
+ * config string and its AutoType. A wrong element type fails the cast with an exception, so each selector must
  * only see elements of the list it was written for.
  */
 using System;

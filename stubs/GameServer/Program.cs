@@ -1,5 +1,5 @@
 /*
- * Stand-in for the game (issue 8).
+ * Stand-in for the game.
  *   GameServer.exe [port] [data file]        the gateway on 127.0.0.1:port (default 18080, data game.json)
  *   GameServer.exe client <port> <passport>  plays the Flash client's part for one account
  */

@@ -10,15 +10,16 @@ using Xunit;
 namespace DraneTro.Tests
 {
     /// <summary>
-    /// The timed tasks of issue 14, each run for one pass on the shared account panel (TasksFixture);
-    /// what a pass sent is read from the stand-in's log, what it saved from the task's settings file.
+    /// The timed tasks of GameControl.Workers.cs, each run for one pass on the shared account panel
+    /// (TasksFixture); what a pass sent is read from the stand-in's log, what it saved from the
+    /// task's settings file.
     /// None of these tasks is VIP-only, so they run with the licence refused.
     /// </summary>
-    public class Workers14Tests : IClassFixture<TasksFixture>
+    public class WorkersTests : IClassFixture<TasksFixture>
     {
         private readonly TasksFixture f;
 
-        public Workers14Tests(TasksFixture f)
+        public WorkersTests(TasksFixture f)
         {
             this.f = f;
         }
