@@ -815,8 +815,7 @@ namespace DraneTro.Command
                         break;
                 }
 
-                string res = plans;
-                return res;
+                return plans;
             }
 
             public string resStr; // 帖内容

@@ -383,13 +383,11 @@ namespace DraneTro.rControls
         static rObjects.unionEnemyReport withEnemyUser(object n)
         {
             int s = ((rObjects.unionEnemyReport)n).description.IndexOf("︽");
-            bool z = s <= 0;
-            if (!z)
+            if (s > 0)
             {
                 ((rObjects.unionEnemyReport)n).enemyUser = ((rObjects.unionEnemyReport)n).description.Substring(0, s);
             }
-            rObjects.unionEnemyReport r = (rObjects.unionEnemyReport)n;
-            return r;
+            return (rObjects.unionEnemyReport)n;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -433,8 +431,7 @@ namespace DraneTro.rControls
             int id = ((rObjects.ItemHero)n).hid;
             al.Add(id.ToString());
             al.Add(0);
-            ArrayList ali = al;
-            return ali;
+            return al;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
