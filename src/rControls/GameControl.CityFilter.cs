@@ -174,9 +174,9 @@ namespace DraneTro.rControls
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool IsMatchedCity(DraneTro.rObjects.rxsWild n)
 			{
-				// Only type-0 entries can match an accepted city, and each city's cid is mapped to
+				// Only world-city entries can match an accepted city, and each city's cid is mapped to
 				// a wid for the comparison.
-				if (n.type != 0)
+				if (n.type != (int)wildType.WORLD_CITY)
 				{
 					return false;
 				}
@@ -198,9 +198,9 @@ namespace DraneTro.rControls
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool beg(DraneTro.rObjects.rxsWild n)
 			{
-				// Returns true only for entries that are not type 0 and whose wid is absent from
+				// Returns true only for entries that are not world cities and whose wid is absent from
 				// queryw.
-				if (n.type == 0)
+				if (n.type == (int)wildType.WORLD_CITY)
 				{
 					return false;
 				}
@@ -213,7 +213,7 @@ namespace DraneTro.rControls
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public bool beh(DraneTro.rObjects.rxsWild n)
 			{
-				if (n.type == 0)
+				if (n.type == (int)wildType.WORLD_CITY)
 				{
 					return false;
 				}
