@@ -127,31 +127,31 @@ namespace DraneTro.rControls
             switch (at)
             {
                 case AutoType.自动出征:
-                    return dothread2;
+                    return troopStartWorker;
                 case AutoType.自动内政:
-                    return dothread3;
+                    return interiorWorker;
                 case AutoType.自动科技:
-                    return dothread4;
+                    return technologyWorker;
                 case AutoType.据点战场:
-                    return dothread7;
+                    return warPointWorker;
                 case AutoType.招募兵将:
-                    return dothread6;
+                    return recruitWorker;
                 case AutoType.自动历练:
-                    return dothread9;
+                    return trainingWorker;
                 case AutoType.任务设置:
-                    return dothread15;
+                    return taskingWorker;
                 case AutoType.自动养兵:
-                    return dothread1;
+                    return troopSpringWorker;
                 case AutoType.自动建设:
-                    return dothread5;
+                    return buildWorker;
                 case AutoType.占领采集:
-                    return dothread10;
+                    return wildGetWorker;
                 case AutoType.自动强化:
-                    return dothread13;
+                    return strengthenWorker;
                 case AutoType.报警设置:
-                    return dothread14;
+                    return warningWorker;
                 case AutoType.烽火征途:
-                    return dothread16;
+                    return fenghuoWorker;
                 // 剧情战场, 战斗指挥, 自动赤壁 and 快速过关 have no worker (GameControl.Workers.cs).
                 default:
                     return null;

@@ -41,7 +41,7 @@ namespace DraneTro.rControls
         /// Entry point for the worker thread; state must be a MyAutoThread.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void dothread4(object state)
+        void technologyWorker(object state)
         {
             MyAutoThread AT = state as MyAutoThread;
             bool resultcheckVIP = threadCheckVIP(AT.AT);

@@ -13,7 +13,7 @@ namespace DraneTro.rControls
 	internal partial class GameControl : UserControl
 	{
         [MethodImpl(MethodImplOptions.NoInlining)]
-		private void dothread3(object state)
+		private void interiorWorker(object state)
 		{
 			MyAutoThread myAutoThread=state as MyAutoThread;
             bool isKingReword = false;

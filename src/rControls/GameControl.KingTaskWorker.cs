@@ -171,7 +171,7 @@ namespace DraneTro.rControls
         /// 领取奖励
         /// </summary>
         /// <param name="state"></param>
-        private void dothread15(object state)
+        private void taskingWorker(object state)
         {
             // state is expected to be a MyAutoThread; th.AT is what the VIP check and the thread
             // start and stop calls use.

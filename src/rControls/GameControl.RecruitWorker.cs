@@ -24,7 +24,7 @@ namespace DraneTro.rControls
         /// state object.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void dothread6(object state)
+        private void recruitWorker(object state)
         {
             MyAutoThread tt = state as MyAutoThread;
             string name = tt.ToString();

@@ -1,6 +1,6 @@
 /*
  * Runs the background hero-training job for one automation thread and, before ordinary heroes
- * train, gives them a loyalty reward based on the 自动内政 thread's settings. On every pass dothread9
+ * train, gives them a loyalty reward based on the 自动内政 thread's settings. On every pass trainingWorker
  * parses the thread's private command into a ConfigAutoUp, resolves the listed ids to cities, and
  * for each idle listed hero starts training and applies speed-ups. LargessHero is called from
  * inside that loop; it reads a second thread's ConfigInterior and gives at most one reward per
@@ -26,7 +26,7 @@ namespace DraneTro.rControls
         /// A failed VIP check stops the thread before the start message is shown.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread9(object state)
+        private void trainingWorker(object state)
         {
             MyAutoThread at = default(MyAutoThread);
             string caption = default(string);

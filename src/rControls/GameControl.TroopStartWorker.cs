@@ -25,7 +25,7 @@ namespace DraneTro.rControls
     partial class GameControl : UserControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void dothread2(Object state)
+        void troopStartWorker(Object state)
         {
             MyAutoThread me = state as MyAutoThread;
             if (!threadCheckVIP(me.AT))

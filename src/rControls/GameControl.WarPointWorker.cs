@@ -14,7 +14,7 @@ namespace DraneTro.rControls
     partial class GameControl : UserControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread7(object state)
+        private void warPointWorker(object state)
         {
             // state must be a MyAutoThread, or myat is null and the next line throws.
             GameControl.MyAutoThread myat = state as GameControl.MyAutoThread;

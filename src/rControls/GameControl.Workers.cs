@@ -1,7 +1,8 @@
 /*
- * The timed tasks whose workers were missing: 自动养兵 (dothread1), 自动建设 (dothread5), 占领采集
- * (dothread10), 自动强化 (dothread13), 报警设置 (dothread14) and 烽火征途 (dothread16). Each runs in
- * runTimedTask, the frame of dothread3/4/9: the VIP check, the start text and mark, then one pass per
+ * The timed tasks whose workers were missing: 自动养兵 (troopSpringWorker), 自动建设 (buildWorker),
+ * 占领采集 (wildGetWorker), 自动强化 (strengthenWorker), 报警设置 (warningWorker) and 烽火征途
+ * (fenghuoWorker). Each runs in runTimedTask, the frame of interiorWorker, technologyWorker and
+ * trainingWorker: the VIP check, the start text and mark, then one pass per
  * wait (DelayWaitSecend) with the task's saved settings parsed into its settings class, settings that
  * changed saved back. 剧情战场, 战斗指挥, 自动赤壁 and 快速过关 have no worker: nothing in the code shows
  * what their passes send (剧情战场 keeps only the filters of its battles, 战斗指挥's settings match no
@@ -54,7 +55,7 @@ namespace DraneTro.rControls
         }
 
         /// <summary>
-        /// 自动养兵 (dothread1), the worker of ConfigTroopSpring (捐小号兵). One pass goes through the
+        /// 自动养兵 (troopSpringWorker), the worker of ConfigTroopSpring (捐小号兵). One pass goes through the
         /// settings' records: for each target city (tagcid) every city of the account, except those the
         /// record (exceptCityStr) or the settings (excptCity) name, dispatches (派遣) troopCountPerCity
         /// soldiers with foodcount food, starting beforeScoend seconds later, as long as at least
@@ -62,7 +63,7 @@ namespace DraneTro.rControls
         /// countPerMyCity, sid, scount, excptHeros) and offsetmax are kept but nothing here reads them.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread1(object state)
+        private void troopSpringWorker(object state)
         {
             MyAutoThread at = state as MyAutoThread;
             string caption = at.ToString();
@@ -106,7 +107,7 @@ namespace DraneTro.rControls
         }
 
         /// <summary>
-        /// 自动建设 (dothread5), the worker of ConfigBuild. One pass visits every city that still has an
+        /// 自动建设 (buildWorker), the worker of ConfigBuild. One pass visits every city that still has an
         /// open order. First the 自动升级建筑 orders (Batlist, 优先级1): the buildings of the order's kind are
         /// raised one after another, lowest level first, until count of them stand at taglevel; then
         /// the 建议指令 orders (Onelist, 优先级2): the building at the order's place is built, or raised until
@@ -115,7 +116,7 @@ namespace DraneTro.rControls
         /// saved back. With autofast every started building gets fastbuild's speed-up goods.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread5(object state)
+        private void buildWorker(object state)
         {
             MyAutoThread at = state as MyAutoThread;
             string caption = at.ToString();
@@ -207,7 +208,7 @@ namespace DraneTro.rControls
         }
 
         /// <summary>
-        /// 占领采集 (dothread10), the worker of ConfigWildGet (打野). One pass has two parts. 采集: on every
+        /// 占领采集 (wildGetWorker), the worker of ConfigWildGet (打野). One pass has two parts. 采集: on every
         /// field of the account's cities (except excptCityStr) where a troop of ours stands, gathering
         /// is started, and ended once it has run getLong hours. 占领: every enabled troop (items) whose
         /// nexttime has come and whose hero is idle in its city sends its troops (troopStr) to occupy
@@ -219,7 +220,7 @@ namespace DraneTro.rControls
         /// PreseValueDay are kept but not read here.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread10(object state)
+        private void wildGetWorker(object state)
         {
             MyAutoThread at = state as MyAutoThread;
             string caption = at.ToString();
@@ -302,14 +303,14 @@ namespace DraneTro.rControls
         }
 
         /// <summary>
-        /// 自动强化 (dothread13), the worker of ConfigQiangHua. Of its two jobs only 修理 (enabledXiu) has a
+        /// 自动强化 (strengthenWorker), the worker of ConfigQiangHua. Of its two jobs only 修理 (enabledXiu) has a
         /// server call in the program: one pass loads the worn armour of every chosen hero (hidStr,
         /// found in the cities of cidStr) and repairs, in the 铁匠铺 city (cityTiejiang), the pieces worn
         /// down (hp below ten times hp_max). No call that strengthens a piece survives, so enabledQiang
         /// and the strengthening list (Items, Items1, sucessContinue, cityMajiu) are not acted on here.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread13(object state)
+        private void strengthenWorker(object state)
         {
             MyAutoThread at = state as MyAutoThread;
             string caption = at.ToString();
@@ -344,7 +345,7 @@ namespace DraneTro.rControls
         }
 
         /// <summary>
-        /// 报警设置 (dothread14), the worker of ConfigWarning. One pass watches three things and warns once
+        /// 报警设置 (warningWorker), the worker of ConfigWarning. One pass watches three things and warns once
         /// for each new one (in the log, and in the bubble window with warningPaopao):
         ///   - with zhencaInLog, unread 侦查 reports (title 23) of the last hour on the first report
         ///     page;
@@ -359,7 +360,7 @@ namespace DraneTro.rControls
         /// kept but not read here.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread14(object state)
+        private void warningWorker(object state)
         {
             MyAutoThread at = state as MyAutoThread;
             string caption = at.ToString();
@@ -478,7 +479,7 @@ namespace DraneTro.rControls
         }
 
         /// <summary>
-        /// 烽火征途 (dothread16), the worker of ConfigFenghuo. One pass makes at most one attack: on the
+        /// 烽火征途 (fenghuoWorker), the worker of ConfigFenghuo. One pass makes at most one attack: on the
         /// open first 烽火 battle it takes the camp the settings stand at (curIndex) among the camps
         /// startIndex..endindex already reached, puts the hero (hid) with troopString into the
         /// formation, and attacks the camp while it has attacks left. A won attack moves curIndex on to
@@ -487,7 +488,7 @@ namespace DraneTro.rControls
         /// settings.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void dothread16(object state)
+        private void fenghuoWorker(object state)
         {
             MyAutoThread at = state as MyAutoThread;
             string caption = at.ToString();
