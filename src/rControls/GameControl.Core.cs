@@ -194,7 +194,7 @@ namespace DraneTro.rControls
                 row[XmlRootNav.NAV_DEL_COL] = "删除";
                 navTable.Rows.Add(row);
             }
-            alv(OkFormat(mat.AT, mat.ConfigString), mat.AT);
+            markConfigState(OkFormat(mat.AT, mat.ConfigString), mat.AT);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace DraneTro.rControls
         /// <summary>
         /// Colours the settings cell of a task's row by the state of its settings.
         /// </summary>
-        private void alv(FormatState fs, AutoType at)
+        private void markConfigState(FormatState fs, AutoType at)
         {
             lock (navTable)
             {

@@ -453,7 +453,7 @@ namespace DraneTro.rControls
         /// Instance wrapper, since DisposeWincap is called on this control rather than statically.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void ats() { DisposeWincap(); }
+        void disposeCapture() { DisposeWincap(); }
 
         /// <summary>
         /// Positive test: 0 and negative values give false; atu applies the same rule.

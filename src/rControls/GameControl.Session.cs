@@ -234,7 +234,7 @@ namespace DraneTro.rControls
         /// </summary>
         private void SessionStart(CapturedSession cs)
         {
-            ats();
+            disposeCapture();
             uid = cs.uid;
             sid = cs.sid;
             host = cs.host;

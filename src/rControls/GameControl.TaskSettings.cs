@@ -362,9 +362,9 @@ namespace DraneTro.rControls
                {
                    foreach (MyAutoThread mat in mainHashTable)
                    {
-                       // Invoke blocks until alv has run on the UI thread for each thread, with
-                       // the OkFormat result of that thread's settings.
-                       this.Invoke(new Action<DraneTro.rConfigs.FormatState, rObjects.AutoType>(alv), OkFormat(mat.AT, mat.ConfigString), mat.AT);
+                       // Invoke blocks until markConfigState has run on the UI thread for each
+                       // thread, with the OkFormat result of that thread's settings.
+                       this.Invoke(new Action<DraneTro.rConfigs.FormatState, rObjects.AutoType>(markConfigState), OkFormat(mat.AT, mat.ConfigString), mat.AT);
                        
                    }
                }
