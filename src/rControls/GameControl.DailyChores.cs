@@ -54,7 +54,7 @@ namespace DraneTro.rControls
         /// <summary>
         /// This overload reports through err and makes a single call. An err containing the
         /// already-signed text counts as done and returns true. Otherwise element 0 of the reply is
-        /// stored in err with the receipt label, shown as a success, and the method returns false.
+        /// stored in err with the receipt label, shown as a success, and the method returns true.
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool daliySign(out string err) {
@@ -70,7 +70,7 @@ namespace DraneTro.rControls
                 return false;
             err = $"{line}{ret[0].ToString()}";
             threadShowSuc(err);
-            return false;
+            return true;
         }
 
         /// <summary>

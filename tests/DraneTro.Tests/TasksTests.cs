@@ -179,6 +179,10 @@ namespace DraneTro.Tests
 
             Assert.Contains("global set_hero_name.hero/hero/largessHero [101,502,2] -> ok", log);
             Assert.True(log.Contains("dialog 38656 cid,bid,pos,kind,extra=[101,8,65,6,501,104,1,3600,,,false] -> ok"), log);
+            // a sign-in that the game answers with its receipt counts as done, so the next pass leaves it
+            Assert.Contains("daliySign.regularlySignIn", log);
+            object[] sign = { null };
+            Assert.True((bool)f.Call("daliySign", sign), (string)sign[0]);
         }
 
         private static ConfigInterior Interior()
