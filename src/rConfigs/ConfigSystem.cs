@@ -307,14 +307,14 @@ namespace DraneTro.rConfigs
             {
                 try
                 {
-                    return getKeyValue(loginPassWordKey);
+                    return Unprotect(getKeyValue(loginPassWordKey));
                 }
                 catch
                 {
                     return "";
                 }
             }
-            set { setKeyValue(loginPassWordKey, value); }
+            set { setKeyValue(loginPassWordKey, Protect(value)); }
         }
         public bool loginRemember
         {
@@ -476,7 +476,7 @@ namespace DraneTro.rConfigs
                 {
                     try
                     {
-                        PageParmeter pp = new PageParmeter(AP.INT(dr["index"]), AP.STR(dr["address"]), AP.STR(dr["passport"]), AP.STR(dr["password"]), AP.BIT(dr["autoLogin"]), AP.BIT(dr["isProcess"]));
+                        PageParmeter pp = new PageParmeter(AP.INT(dr["index"]), AP.STR(dr["address"]), AP.STR(dr["passport"]), Unprotect(AP.STR(dr["password"])), AP.BIT(dr["autoLogin"]), AP.BIT(dr["isProcess"]));
                         // If the account table has no gametype column, every entry gets
                         // gameType.rxsg; otherwise the stored integer is cast back to gameType.
                         if (!ds.Tables[1].Columns.Contains("gametype")) { pp.gt = gameType.rxsg; }
@@ -514,7 +514,7 @@ namespace DraneTro.rConfigs
                 dr["index"] = pp.index;
                 dr["address"] = pp.address;
                 dr["passport"] = pp.passport;
-                dr["password"] = pp.password;
+                dr["password"] = Protect(pp.password);
                 dr["autoLogin"] = pp.autoLogin;
                 // Cast to int to fit the int column; it is read back with a cast to gameType.
                 dr["gametype"] = (int)pp.gt;
@@ -524,6 +524,30 @@ namespace DraneTro.rConfigs
             ds.Tables.Add(dt);
 
             return ds;
+        }
+
+        /// <summary>
+        /// Passwords go to the file sealed for the current user (DPAPI), as base64.
+        /// </summary>
+        static string Protect(string text)
+        {
+            return Convert.ToBase64String(System.Security.Cryptography.ProtectedData.Protect(System.Text.Encoding.UTF8.GetBytes(text ?? ""), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// Opens a password that Protect sealed; a file written before passwords were sealed holds
+        /// them as typed, and such a value is taken as it stands.
+        /// </summary>
+        static string Unprotect(string text)
+        {
+            try
+            {
+                return System.Text.Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(text), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return text;
+            }
         }
 
         void SaveDatasetToFile(DataSet ds)

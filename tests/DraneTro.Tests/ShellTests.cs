@@ -96,6 +96,7 @@ namespace DraneTro.Tests
             Assert.Equal(new[] { "carol", "dave" }, cs.list.Select(p => p.passport));
             Assert.Equal(gameType.rxsg2, cs.list[0].gt);
             Assert.Equal("c", cs.list[0].password);
+            Assert.DoesNotContain("<password>c</password>", File.ReadAllText(Path.Combine(AP.configpath, "config.ini")));
             Dialogs(() => Click("账号设置"), d =>
             {
                 Assert.Equal(new object[] { "carol", "dave", null }, Get<DataGridView>(d, "dgvAccounts").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["passport"].Value));
