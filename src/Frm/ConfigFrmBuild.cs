@@ -542,10 +542,17 @@ namespace DraneTro.Frm
             cok = !getOpenPath(AP.buildpath, ref path);
             if (cok)
                 return;
-            // Clicking "clear current" first removes this city's existing orders, so an import
-            // replaces them instead of adding to them.
-            buiBtnConfigDel.PerformClick();
-            using (var fs = new FileStream(path, FileMode.Open))
+            FileStream fs;
+            try
+            {
+                fs = new FileStream(path, FileMode.Open);
+            }
+            catch (Exception ez)
+            {
+                MessageBox.Show("发生错误：" + ez.Message);
+                return;
+            }
+            using (fs)
             {
                 var len = fs.Length;
                 var buff = new byte[len];
@@ -587,6 +594,7 @@ namespace DraneTro.Frm
                         if (cok)
                         {
                             var dd = ddd as object[];
+                            var read = new List<ConfigBuild.ItemBuild>();
 
                             foreach (var o in dd)
                             {
@@ -602,6 +610,13 @@ namespace DraneTro.Frm
                                 cc.taglevel = AP.INT(dd2["taglevel"]);
                                 cc.cid = cid;
                                 cc.cname = ucname;
+                                read.Add(cc);
+                            }
+                            // Only a file read in full clears this city's existing orders, so an
+                            // import replaces them instead of adding to them.
+                            buiBtnConfigDel.PerformClick();
+                            foreach (var cc in read)
+                            {
                                 buiLoTag.AddObject(cc);
                             }
                         }

@@ -294,7 +294,7 @@ namespace DraneTro.Tests
         }
 
         [Fact]
-        public void Both_build_order_adds_put_an_order_for_the_selected_city_in_their_list()
+        public void Both_build_order_adds_put_an_order_for_the_selected_city_in_their_list_and_a_file_that_is_no_export_leaves_it()
         {
             using (PanelHost h = new PanelHost())
             {
@@ -315,6 +315,26 @@ namespace DraneTro.Tests
                     }));
                     Assert.True(PanelHost.WaitFor(() => h.Ui(() => ((ListObjectBox)get(p + "LoTag")).Items.Count == 1), 5000), p);
                 }
+
+                // an import of a file that is no export is refused and leaves the city's order in place
+                string bad = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".build");
+                File.WriteAllText(bad, "not an export");
+                Func<Form> modal = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                h.Form.BeginInvoke(new Action(() => ((Button)get("buiBtnImportIn")).PerformClick()));
+                Assert.True(PanelHost.WaitFor(() => h.Ui(() => modal()?.AcceptButton != null)));
+                h.Ui(() =>
+                {
+                    Form open = modal();
+                    Func<Control, IEnumerable<Control>> all = null;
+                    all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+                    // the file name box is the dialog's one editable combo box
+                    all(open).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = bad;
+                    open.BeginInvoke(new Action(((Button)open.AcceptButton).PerformClick));
+                });
+                Assert.True(PanelHost.WaitFor(() => h.Ui(() => modal()?.GetType().Name == "MessageBoxForm")));
+                h.Ui(() => modal().Close());
+                File.Delete(bad);
+                Assert.Equal(1, h.Ui(() => ((ListObjectBox)get("buiLoTag")).Items.Count));
             }
         }
 
